@@ -1,0 +1,12 @@
+namespace EVRINO.Belsatix.Busines.Definitions.Corrections
+{
+    /// <summary>
+    /// Which data of one browser to check; all three start false.
+    /// </summary>
+    public class CDiagnostic_Params_Browser
+    {
+        public bool Browser_History { get; set; } = false;
+        public bool Browser_Cache { get; set; } = false;
+        public bool Browser_Cookies { get; set; } = false;
+    }
+}
