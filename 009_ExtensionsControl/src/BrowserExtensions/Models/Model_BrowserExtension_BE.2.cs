@@ -5,44 +5,10 @@ using BrowserExtensions.Models.Enums;
 
 namespace BrowserExtensions.Models
 {
-    public class Model_BrowserExtension_BE : INotifyPropertyChanged
+    public partial class Model_BrowserExtension_BE
     {
-        private string srx;
-        private string version;
-        private string name = string.Empty;
-        private string decriptions;
-        private string browser;
-        private bool isenabled = false;
         private string selectedEnbled;
 
-        public string Srx { get => srx; set { srx = value; OnPropertyChanged(); } }
-        public string Version { get => version; set { version = value; OnPropertyChanged(); } }
-        public string Name
-        {
-            get => name;
-
-            set { name = value; OnPropertyChanged(); }
-        }
-        public string Decriptions
-        {
-            get => decriptions;
-
-            set { decriptions = value; OnPropertyChanged(); }
-        }
-        public string Browser
-        {
-            get => browser;
-
-            set { browser = value; OnPropertyChanged(); }
-        }
-        public bool isEnabled
-        {
-            get => isenabled;
-
-            // Visibility_EnabledOrDisabled is derived from isEnabled, so its change is raised here
-            // as well. Without that, bindings to it would show stale text.
-            set { isenabled = value; OnPropertyChanged(); OnPropertyChanged(nameof(Visibility_EnabledOrDisabled)); }
-        }
         public string SelectedEnbled
         {
             get => selectedEnbled;
@@ -50,10 +16,6 @@ namespace BrowserExtensions.Models
             set { selectedEnbled = value; OnPropertyChanged(); }
         }
         public RelayCommand OpenAction { get; private set; }
-        public Model_BrowserExtension_BE()
-        {
-            OpenAction = new RelayCommand(Open);
-        }
         public void Open(object sender)
         {
             if (sender != null)
@@ -92,12 +54,6 @@ namespace BrowserExtensions.Models
                 }
             }
         }
-        public event PropertyChangedEventHandler? PropertyChanged;
-        public void OnPropertyChanged([CallerMemberName] String? propertyName = null)
-        {
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
-        }
-        public EBrowsers EBrowser { get; set; }
         /// <summary>
         /// Each read returns a new list holding "Off" then "On", which are the values Open compares
         /// against.

@@ -3,7 +3,7 @@ using BrowserExtensions.Models.Enums;
 
 namespace BrowserExtensions.Models
 {
-    public class Model_BrowserExtension_BE : ObservableObject
+    public partial class Model_BrowserExtension_BE : ObservableObject
     {
         private bool _isEnabled;
         public int ID { get; set; }
@@ -21,7 +21,7 @@ namespace BrowserExtensions.Models
         public bool isEnabled
         {
             get => _isEnabled;
-            set => SetProperty(ref _isEnabled, value);
+            set { if (SetProperty(ref _isEnabled, value)) OnPropertyChanged(nameof(Visibility_EnabledOrDisabled)); }
         }
  
 
@@ -32,6 +32,6 @@ namespace BrowserExtensions.Models
         public Model_BrowserExtension_BE
         (
 
-        ) { }
+        ) { OpenAction = new RelayCommand(Open); }
     }
 }
