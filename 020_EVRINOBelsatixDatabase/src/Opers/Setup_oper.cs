@@ -88,7 +88,7 @@ namespace EVRINO.Belsatix.Database.Opers
         /// <param name="KeyName"></param>
         /// <param name="KeyValue"></param>
         /// <returns></returns>
-        public Setup? Add(string KeyName, string? KeyValue)
+        public Setup? Add(string KeyName, string? KeyValue = null)
 
         {
             var debug_info =
