@@ -234,7 +234,7 @@ namespace EVRINO.Belsatix.Busines {
                 // The local row is keyed by the ID the server returned, so later sync by ID
                 // matches it and does not insert it again.
                 Talk_AI? result_db = this._dl_Talk_AI.Add(
-                    Chat_ID: result_api.Value.Value,
+                    ID: result_api.Value.Value,
                     Date_Send: DateTime.Now,
                     TopicID: TopicID,
                     Message: Message,
@@ -242,7 +242,7 @@ namespace EVRINO.Belsatix.Busines {
                     Flag_IsStimulation: false,
                     Flag_Fail: false,
                     FileName: null,
-                    FileID: null,
+                    FileId: null,
                     File_Data: null
                     );
 
@@ -268,7 +268,7 @@ namespace EVRINO.Belsatix.Busines {
             if (result_api.IsSuccess == true && result_api.Value != null) {
 
                 Talk_AI? result_db = this._dl_Talk_AI.Add(
-                    Chat_ID: result_api.Value.Value,
+                    ID: result_api.Value.Value,
                     Date_Send: DateTime.Now,
                     TopicID: TopicID,
                     Message: Message,
@@ -276,7 +276,7 @@ namespace EVRINO.Belsatix.Busines {
                     Flag_IsStimulation: false,
                     Flag_Fail: false,
                     FileName: null,
-                    FileID: null,
+                    FileId: null,
                     File_Data: File_Data
                     );
 

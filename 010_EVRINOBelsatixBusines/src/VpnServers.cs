@@ -75,7 +75,7 @@ public class VpnServers
             _log.LogError("Ошибка, запрос GetList завершился неуспешно source == null || source.Length == 0");
             return null;
         }
-        var EVRINO = new EVRINO_AES256("AES_KEY_PLACEHOLDER", "AES_IV_PLACEHOLDER");
+        var EVRINO = new EVRINO_AES256(AppConfig.VpnAes_Key, AppConfig.VpnAes_IV);
         var Json = EVRINO.DecryptStringFromBytes_Aes(Fl, out string Err);
         if(Json==null)
         {
@@ -128,7 +128,7 @@ public class VpnServers
             _log.LogError("Ошибка, запрос GetConfig_SS завершился неуспешно source == null || source.Length == 0");
             return null;
         }
-        var EVRINO = new EVRINO_AES256("AES_KEY_PLACEHOLDER", "AES_IV_PLACEHOLDER");
+        var EVRINO = new EVRINO_AES256(AppConfig.VpnAes_Key, AppConfig.VpnAes_IV);
         var Str = EVRINO.DecryptStringFromBytes_Aes(Fl, out string Err);
         if (Str == null)
         {
@@ -177,7 +177,7 @@ public class VpnServers
             return null;
         }
 
-        var EVRINO = new EVRINO_AES256("AES_KEY_PLACEHOLDER", "AES_IV_PLACEHOLDER");
+        var EVRINO = new EVRINO_AES256(AppConfig.VpnAes_Key, AppConfig.VpnAes_IV);
         var Str = EVRINO.DecryptStringFromBytes_Aes(Fl, out string Err);
         if (Str == null)
         {
@@ -228,7 +228,7 @@ public class VpnServers
             _log.LogError("Ошибка, запрос GetConfig_Trojan_Api завершился неуспешно source == null || source.Length == 0");
             return null;
         }
-        var EVRINO = new EVRINO_AES256("AES_KEY_PLACEHOLDER", "AES_IV_PLACEHOLDER");
+        var EVRINO = new EVRINO_AES256(AppConfig.VpnAes_Key, AppConfig.VpnAes_IV);
         var Str = EVRINO.DecryptStringFromBytes_Aes(Fl, out string Err);
         if (Str == null)
         {

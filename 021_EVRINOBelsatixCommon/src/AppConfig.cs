@@ -40,6 +40,12 @@ namespace EVRINO.Belsatix.Common
         public static string? ConnectionString_Logs { get; set; } = $"Data Source={DatabaseFile_Logs}";
 
         /// <summary>
+        /// Address of the API address list (JSON with List_Anon / List_Auth of ApiUrl + ApiRegex)
+        /// that Firebases reads; a deployment sets it (environment variable EVRINO_API_LIST_URL).
+        /// </summary>
+        public static string? FB_ApiListUrl { get; set; } = Environment.GetEnvironmentVariable("EVRINO_API_LIST_URL");
+
+        /// <summary>
         /// AES-256 key (32 characters) of the VPN server data that the web API sends.
         /// </summary>
         public static string VpnAes_Key { get; set; } = Environment.GetEnvironmentVariable("EVRINO_VPN_AES_KEY") ?? "AES_KEY_PLACEHOLDER";

@@ -127,5 +127,15 @@ namespace EVRINO.Belsatix.Busines.Common
         public static List<string> List_ApiUrls { get; set; } = new List<string>();
         public static string? ApiUrl { get; set; } = null;
         public static string? ApiTempMailUrl { get; set; } = null;
+
+        // Names of the settings (keys of the Setups table) that the main window keeps.
+        public const string UI_Theme_Black = nameof(UI_Theme_Black);
+        public const string UI_OnBoardingStarted = nameof(UI_OnBoardingStarted);
+        public const string UI_NotifyWindow1_DateStart = nameof(UI_NotifyWindow1_DateStart);
+        public const string MainWindow_Width = nameof(MainWindow_Width);
+        public const string MainWindow_Height = nameof(MainWindow_Height);
+        public const string Servers_LastConnectedVpnServerID = nameof(Servers_LastConnectedVpnServerID);
+        public const string DeviceID = nameof(DeviceID);
+        public const string DeviceID_ID = nameof(DeviceID_ID);
     }
 }

@@ -35,7 +35,7 @@ public static class H_Apis
                 _ => throw new NotFiniteNumberException("Нет такого варианта в списке для тестирования")
             };
             var Apis = new Apis();
-            var ConnectionSuccessful = Apis.CheckConnection(url: St, timeoutMs: 5000);
+            var ConnectionSuccessful = Apis.CheckConnection(Url: St, Timeout: 5000);
             if (!ConnectionSuccessful && _log.IsEnabled(Microsoft.Extensions.Logging.LogLevel.Information))
             {
                 _log.LogInformation("{}", "Не удалось подключиться к " + St);
@@ -94,7 +94,7 @@ public static class H_Apis
             try
             {
                 var Apis = new Apis();
-                if (Apis.CheckConnection(url: url, timeoutMs: 5000))
+                if (Apis.CheckConnection(Url: url, Timeout: 5000))
                 {
                     lock (lockObject)
                     {
@@ -140,7 +140,7 @@ public static class H_Apis
     {
         var Apis = new Apis();
         AppProps.ApiUrl = Apis.GetApiUrl(AppProps.ClientID, DeviceID_NoAuth_Hash);
-        if (AppProps.ApiUrl == "https://api.v4.service.example/v5")
+        if (AppProps.ApiUrl == "https://api.example/v5")
         {
             AppProps.List_ApiUrls.Clear();
             _log.LogError("Неудачный запрос к API.\tВариантов для перебора не осталось.");

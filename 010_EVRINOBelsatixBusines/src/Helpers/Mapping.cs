@@ -19,8 +19,7 @@ public static class Mapping
             // Разрешить маппинг публичных и внутренних свойств
             cfg.ShouldMapProperty = p => p.GetMethod?.IsPublic == true || p.GetMethod?.IsAssembly == true;
             cfg.AddProfile<MappingProfile>();
-        }
-        ,Factory);
+        });
         return configuration.CreateMapper();
     });
 

@@ -1,6 +1,5 @@
 using Microsoft.Extensions.Logging;
 using System.Collections.Generic;
-using EVRINO.Belsatix.Busines.Api.v5.Models.General;
 using EVRINO.Belsatix.Busines.Api.v5.Models.Talks_AI;
 using EVRINO.Belsatix.Busines.Definitions._Results;
 using EVRINO.Belsatix.Busines.Helpers;

@@ -107,11 +107,11 @@ namespace EVRINO.Belsatix.Busines.Api.v5
         }
 
         /// <summary>
-        /// Builds the request exactly as the method above does, including the same ApiPath.
+        /// Same request shape as GetSSoString_Secure, but sent to the Trojan endpoint.
         /// </summary>
         public CResult<byte[]> GetTrojanString_Secure(int VpnServerID)
         {
-            var ApiPath = "/VpnServers/GetVlessString_Secure";
+            var ApiPath = "/VpnServers/GetTrojanString_Secure";
             bool flag;
             byte[] Res;
 

@@ -120,7 +120,7 @@ namespace EVRINO.Belsatix.Busines.Api.v6
             {
                 // Even on failure TopicIdMalo holds the int the post returned, so Value is never
                 // null here despite the int? type.
-                TopicIdMalo = Apis_DatasPost<Model_Talks_AI_AddMessage_v5, int>.PostData(model: model, ApiMethod, true, out _isSuccess, out _);
+                TopicIdMalo = Apis_DatasPost<Model_Talks_AI_AddMessage_v5, int>.PostData(Datas: model, ApiMethod, true, out _isSuccess, out _);
             } while (!_isSuccess && H_Apis.LogsFail_AndChangeApi(_log, ApiMethod));
 
             return new CResult<int?>(_isSuccess)
@@ -148,7 +148,7 @@ namespace EVRINO.Belsatix.Busines.Api.v6
             //Ak bola chyba apijky skúsime to opakovať  ináč nastav inú apijku
             do
             {
-                TopicIdMalo = Apis_DatasPost<Model_Talks_AI_AddMessageWithFile_v5, int>.PostData(model: model, ApiMethod, true, out _isSuccess, out _);
+                TopicIdMalo = Apis_DatasPost<Model_Talks_AI_AddMessageWithFile_v5, int>.PostData(Datas: model, ApiMethod, true, out _isSuccess, out _);
             } while (!_isSuccess && H_Apis.LogsFail_AndChangeApi(_log, ApiMethod));
 
             return new CResult<int?>(_isSuccess)
@@ -202,7 +202,7 @@ namespace EVRINO.Belsatix.Busines.Api.v6
             //Ak bola chyba apijky skúsime to opakovať  ináč nastav inú apijku
             do
             {
-                ChatMessage_ID = Apis_DatasPost<Model_TalksAI_DeleteMessage, int>.PostData(model: model, ApiMethod, true, out _isSuccess, out _);
+                ChatMessage_ID = Apis_DatasPost<Model_TalksAI_DeleteMessage, int>.PostData(Datas: model, ApiMethod, true, out _isSuccess, out _);
             } while (!_isSuccess && H_Apis.LogsFail_AndChangeApi(_log, ApiMethod));
 
             return new CResult<int?>(_isSuccess)
@@ -227,7 +227,7 @@ namespace EVRINO.Belsatix.Busines.Api.v6
             //Ak bola chyba apijky skúsime to opakovať  ináč nastav inú apijku
             do
             {
-                ChatMessage_ID = Apis_DatasPost<Model_TalksAI_DeleteMessage, int>.PostData(model: model, ApiMethod, true, out _isSuccess, out _);
+                ChatMessage_ID = Apis_DatasPost<Model_TalksAI_DeleteMessage, int>.PostData(Datas: model, ApiMethod, true, out _isSuccess, out _);
             } while (!_isSuccess && H_Apis.LogsFail_AndChangeApi(_log, ApiMethod));
 
             return new CResult<int?>(_isSuccess)
@@ -321,7 +321,7 @@ namespace EVRINO.Belsatix.Busines.Api.v6
             //Ak bola chyba apijky skúsime to opakovať  ináč nastav inú apijku
             do
             {
-                AIModelID = Apis_DatasPost<Model_TalksAI_DeleteMessage, int>.PostData(model: model, ApiMethod, true, out _isSuccess, out _);
+                AIModelID = Apis_DatasPost<Model_TalksAI_DeleteMessage, int>.PostData(Datas: model, ApiMethod, true, out _isSuccess, out _);
             } while (!_isSuccess && H_Apis.LogsFail_AndChangeApi(_log, ApiMethod));
 
             return new CResult<int?>(_isSuccess)
@@ -365,7 +365,7 @@ namespace EVRINO.Belsatix.Busines.Api.v6
                     new
                     {
                         Message = Message,
-                        ToicId = TopicID
+                        TopicId = TopicID
 
                     });
 
