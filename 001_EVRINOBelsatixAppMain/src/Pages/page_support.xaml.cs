@@ -20,7 +20,7 @@ using Newtonsoft.Json;
 using EVRINO.Belsatix.Busines.Definitions.Corrections;
 using EVRINO.Belsatix.Common.Enums;
 using EVRINO.Belsatix.App.Main.Processes.Actions;
-using static EVRINO.Belsatix.App.Main.Models.Models_Enums;
+using EVRINO.Belsatix.App.Main.Models.Models_Enums;
 using EVRINO.Belsatix.App.Main.Helpers;
 
 using System.Windows.Media.Imaging;

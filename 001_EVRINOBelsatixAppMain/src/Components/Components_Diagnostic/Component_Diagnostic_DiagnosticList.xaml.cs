@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using static EVRINO.Belsatix.App.Main.Models.Models_Enums;
+using EVRINO.Belsatix.App.Main.Models.Models_Enums;
 
 namespace EVRINO.Belsatix.App.Main.Components.Components_Diagnostic
 {

@@ -13,7 +13,7 @@ using EVRINO.Belsatix.App.Main.Models;
 using EVRINO.Belsatix.App.Main.Pages.Modals;
 using EVRINO.Belsatix.Busines;
 using EVRINO.Belsatix.Busines.Definitions;
-using static EVRINO.Belsatix.App.Main.Models.Models_Enums;
+using EVRINO.Belsatix.App.Main.Models.Models_Enums;
 
 namespace EVRINO.Belsatix.App.Main.Components.Components_Profile
 {

@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using static EVRINO.Belsatix.App.Main.Models.Models_Enums;
+using EVRINO.Belsatix.App.Main.Models.Models_Enums;
 
 namespace EVRINO.Belsatix.App.Main.Components._Components_Common
 {

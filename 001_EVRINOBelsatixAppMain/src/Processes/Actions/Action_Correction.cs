@@ -3,7 +3,6 @@ using System;
 using System.Threading.Tasks;
 using EVRINO.Belsatix.App.Main.Common;
 using EVRINO.Belsatix.App.Main.Common.Enums;
-using Models_Enums = EVRINO.Belsatix.App.Main.Models.Models_Enums;
 using EVRINO.Belsatix.Busines.Definitions.Corrections;
 using EVRINO.BelsaTix.Infos.Corrections;
 using EVRINO.BelsaTix.Infos.OsParams;
