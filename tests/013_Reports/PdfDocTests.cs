@@ -29,7 +29,7 @@ public class PdfDocTests
         try
         {
             var doc = new PdfDoc();
-            doc.AddHeader("Отчет по диагностике BelsaTix", 16);
+            doc.AddHeader("Отчет по диагностике ПК", 16);
             for (int i = 1; i <= 30; i++)
                 doc.AddParagraph(Para(i));
 
@@ -45,14 +45,14 @@ public class PdfDocTests
             string Words(int n) => string.Join(" ", pages[n].GetWords().Select(w => w.Text));
             string all = string.Join(" ", pages.Select((_, n) => Words(n)));
 
-            Assert.StartsWith("Отчет по диагностике BelsaTix " + Para(1), Words(0));
+            Assert.StartsWith("Отчет по диагностике ПК " + Para(1), Words(0));
             Assert.EndsWith(Para(30), all);
             for (int i = 2; i < 30; i++)
                 Assert.Contains(Para(i), all);
             Assert.DoesNotContain("Абзац 30:", Words(0));
 
             var header = pages[0].Letters.Where(l => l.PointSize > 14).ToList();
-            Assert.Equal("ОтчетподиагностикеBelsaTix", string.Concat(header.Where(l => l.Value != " ").Select(l => l.Value)));
+            Assert.Equal("ОтчетподиагностикеПК", string.Concat(header.Where(l => l.Value != " ").Select(l => l.Value)));
             double left = header.Min(l => l.BoundingBox.Left), right = header.Max(l => l.BoundingBox.Right);
             Assert.InRange(left + right - pages[0].Width, -3, 3);
             Assert.All(pages[0].Letters.Except(header), l => Assert.Equal(12, l.PointSize, 0.5));
