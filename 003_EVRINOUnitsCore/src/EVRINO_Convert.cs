@@ -163,7 +163,7 @@ namespace EVRINO.Units_Core
 				throw new ArgumentException("Не удается привести к Int32");
 			}
 		}
-		public static int? ToInt_Nullable(object ValueToConvert)
+		public static int? ToInt_Nullable(this object ValueToConvert)
 		{
 			if (ValueToConvert == null)
 				return null;

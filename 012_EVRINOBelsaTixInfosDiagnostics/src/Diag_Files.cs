@@ -22,8 +22,8 @@ public static class Diag_Files {
 		// Обход "Запрещенных" папок
 		foreach (string folder in Datas_Files.Dirs_Exlude) {
 			// The match is a substring test on the upper-cased path, so the exclusion names must
-			// be upper case.
-			if (StartPath.ToUpper().Contains(folder)) {
+			// be upper case. Empty entries (special folders missing here) are skipped.
+			if (folder.Length > 0 && StartPath.ToUpper().Contains(folder)) {
 				return Result;
 			}
 		}

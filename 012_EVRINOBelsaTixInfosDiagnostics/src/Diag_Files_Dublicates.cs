@@ -22,7 +22,7 @@ public static class Diag_Files_Dublicates {
 	public static List<CDiagnostic_DublicateBySize> GetDublicates_BySize(List<string> List_Filenames) {
 		var tmp_list = new List<string>();
 		foreach (string file in List_Filenames) {
-			if (Datas_Files_Dublicates.Extensions_Dublicates.Contains(Path.GetExtension(file))) {
+			if (Datas_Files_Dublicates.Extensions_Dublicates.Contains(Path.GetExtension(file).ToLowerInvariant())) {
 				tmp_list.Add(file);
 			}
 		}

@@ -16,7 +16,7 @@ public static class Diag_Files_Large {
 		var List_Files = new List<CDiagnostic_File>();
 		foreach (string file in List_Filenames) {
 
-			if (!Datas_Files_Large.Extensions_Large.Contains(Path.GetExtension(file))) {
+			if (!Datas_Files_Large.Extensions_Large.Contains(Path.GetExtension(file).ToLowerInvariant())) {
 				continue;
 			}
 			if (!File.Exists(file)) {

@@ -11,7 +11,7 @@ namespace EVRINO.BelsaTix.Infos.Diagnostics.Datas
             get
             {
                 // Special folders that are unavailable on this machine resolve to an empty string,
-                // which becomes an empty entry here.
+                // which becomes an empty entry here; GetAllFiles skips those.
                 return new List<string>
                 {
                     // директории - которые нужно исключить

@@ -51,7 +51,7 @@ namespace EVRINO.Belsatix.App.Main.Processes.Timer
 
                 // This result is not used; the temperature below comes from Prop_Temps.
                 var cpuTempResult = AppVars.HardwaresData.GetCpuTemperature();
-                double? cpuTemp = cpuTempResult.Value;
+                double? cpuTemp = cpuTempResult.temp;
                 // Averages all sensor readings, rounded to one decimal; no sensors, or an average
                 // of exactly 0, shows 50. Example: 48.2 and 51.9 give 50.1.
                 AppDatas_Os.Cpu_Temp =
