@@ -3,6 +3,7 @@ using DnsManager.Configurators;
 
 namespace EVRINO.Belsatix.Tests.DnsManagerTests;
 
+[Collection("Process environment")]
 public class FirefoxConfiguratorTests
 {
     [Fact]
