@@ -6,6 +6,7 @@ namespace belsaTixWPF_Installer;
 
 public class Program
 {
+    [STAThread]
     private static int Main()
     {
         try

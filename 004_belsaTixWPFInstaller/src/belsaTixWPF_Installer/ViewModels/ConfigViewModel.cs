@@ -200,7 +200,7 @@ namespace belsaTixWPF_Installer.ViewModels
                 else
                     return string.Empty;
             }
-            set => _model.Engine.SetVariableString("FolderName", value, false);
+            set => _model.Engine.SetVariableString("InstallFolder", value, false);
         }
 
         public void AfterDetect()

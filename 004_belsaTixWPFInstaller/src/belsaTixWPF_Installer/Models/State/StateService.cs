@@ -177,6 +177,17 @@ namespace belsaTixWPF_Installer.Models.State
     }
 
     /// <summary>
+    /// State of the current run, shared through the Model: where the bootstrapper application is,
+    /// what detect found, and the HRESULT the run ends with.
+    /// </summary>
+    public class StateService
+    {
+        public BaStatus BaStatus { get; set; } = BaStatus.Initializing;
+        public BundleStatus BundleStatus { get; set; } = BundleStatus.Unknown;
+        public int PhaseResult { get; set; }
+    }
+
+    /// <summary>
     /// Detection State of particular package or feature or the bundle itself.
     /// </summary>
     public enum DetectionState
