@@ -73,9 +73,10 @@ public class InstallerTests
         var shell = new ShellViewModel(model);
         var seen = new List<int>();
         shell.ProgressVm.PropertyChanged += (o, e) => { lock (seen) seen.Add(shell.ProgressVm.Progress); };
+        // The view model sets the command on the thread it was made on, after detect.
         var detected = new TaskCompletionSource();
         var applied = new TaskCompletionSource();
-        model.Bootstrapper.DetectComplete += (o, e) => detected.TrySetResult();
+        shell.PropertyChanged += (o, e) => detected.TrySetResult();
         model.Bootstrapper.ApplyComplete += (o, e) => applied.TrySetResult();
         if (onProgress != null)
             model.Bootstrapper.ExecuteProgress += (o, e) => onProgress(shell);
