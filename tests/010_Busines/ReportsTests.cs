@@ -14,12 +14,12 @@ public class ReportsTests
     public void Each_report_kind_is_read_back_under_the_names_the_pages_open_it_by()
     {
         using var db = new TempDatabases();
-        var reports = new Reports();
+        var reports = new EVRINO.Belsatix.Busines.Reports();
         Assert.True(reports.ReportAdd_Diagnostic(new CDiagnostic_Result { Registry_Errors = ["diag"] }));
         Assert.True(reports.ReportAdd_Correction(new CCorrection_Report { List_Registry_Deleted = ["corr"] }));
         Assert.True(reports.ReportAdd_Full(new CFull_Report { Cpu_Name = "full" }));
 
-        var list = new Reports().GetList();
+        var list = new EVRINO.Belsatix.Busines.Reports().GetList();
         Assert.Equal(3, list.Count);
 
         // page_support opens Diagnostic / CorrectionFull / Full; the PDF list names the first two
