@@ -7,7 +7,6 @@ using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
 using EVRINO.BelsaTix.Infos.OsParams;
 using EVRINO.Belsatix.App.Main.Common;
-using EVRINO.Belsatix.App.Main.Common.FolderPaths;
 using EVRINO.Belsatix.App.Main.Helpers;
 using EVRINO.Belsatix.App.Main.Models.Models_Enums;
 using EVRINO.Belsatix.App.Main.Processes.Actions;
@@ -151,8 +150,8 @@ namespace EVRINO.Belsatix.App.Main
             builder.ConfigureLogging(builder =>
             {
                 builder.SetMinimumLevel(LogLevel.Debug);
-                // Relative file name, so the log4net configuration is looked up by path relative
-                // to the current working directory.
+                // Relative file name: the provider looks it up in the program's folder, where the
+                // build copies it.
                 builder.AddLog4Net("log4net.config");
             });
 

@@ -8,7 +8,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
-using Hardcodet.Wpf.TaskbarNotification;
+using H.NotifyIcon;
 using Microsoft.Extensions.Logging;
 using EVRINO.Belsatix.App.Main.Common;
 using EVRINO.Belsatix.App.Main.Components.Components_Home;
@@ -1418,7 +1418,7 @@ namespace EVRINO.Belsatix.App.Main
 						// Action_Vpn_Connect pick on its own.
 						int? vpnserverid = new Setups().GetIntVal(nameof(AppProps.Servers_LastConnectedVpnServerID));
 						Action_Vpn_Connect action_Vpn_Connect = new Action_Vpn_Connect();
-						action_Vpn_Connect.Start_Once(vpnServerID: vpnserverid, Flag_PreferConnectFirst: true);
+						action_Vpn_Connect.Start_Once(VpnServerID: vpnserverid, TryNext: true);
 						// Both handlers are attached right after Start_Once. They marshal through
 						// Dispatcher.Invoke because the action raises them from its own thread.
 						action_Vpn_Connect.Ev_OK_Connection += (Sender, Ev) =>
@@ -1723,7 +1723,7 @@ namespace EVRINO.Belsatix.App.Main
 						await Task.Delay(2000);
 						int? vpnserverid = new Setups().GetIntVal(nameof(AppProps.Servers_LastConnectedVpnServerID));
 						Action_Vpn_Connect action_Vpn_Connect = new Action_Vpn_Connect();
-						action_Vpn_Connect.Start_Once(vpnServerID: vpnserverid, Flag_PreferConnectFirst: true);
+						action_Vpn_Connect.Start_Once(VpnServerID: vpnserverid, TryNext: true);
 						action_Vpn_Connect.Ev_OK_Connection += (Sender, Ev) =>
 						{
 							Dispatcher.Invoke(() =>

@@ -8,7 +8,7 @@ namespace EVRINO.Belsatix.App.Main.Common
 {
     public static class AppDatas_Os
     {
-        private static readonly ILogger _log = LogManager.Get(typeof(AppDatas_Os));
+        private static readonly ILogger _log = AppLog.CreateLogger(typeof(AppDatas_Os));
 
         /// <summary>
         /// Same reflection dump as AppConfigWPF.DebugData, applied to this class.

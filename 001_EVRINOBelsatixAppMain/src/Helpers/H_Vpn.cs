@@ -2,7 +2,6 @@ using Microsoft.Extensions.Logging;
 using System.Text.RegularExpressions;
 using EVRINO.BelsaTix.Infos.OsParams.Helpers;
 using EVRINO.Belsatix.App.Main.Common;
-using EVRINO.Belsatix.App.Main.Helpers.Infos;
 using EVRINO.Belsatix.App.Main.Processes.Actions;
 using EVRINO.Belsatix.Busines;
 using EVRINO.Belsatix.Busines.Definitions;

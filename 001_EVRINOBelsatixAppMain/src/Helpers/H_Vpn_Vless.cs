@@ -6,9 +6,7 @@ using EVRINO.BelsaTix.Infos.OsParams.Helpers;
 using EVRINO.Belsatix.App.Main.Common;
 using EVRINO.Belsatix.Busines;
 using EVRINO.Belsatix.Busines.Definitions;
-using EVRINO.Belsatix.Busines.Events;
 using EVRINO.Belsatix.Common;
-using EVRINO.Belsatix.Dialogs;
 
 namespace EVRINO.Belsatix.App.Main.Helpers
 {

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using EVRINO.Belsatix.App.Main.Common;
-using EVRINO.Belsatix.Dialogs;
 
 namespace EVRINO.Belsatix.App.Main.Windows
 {

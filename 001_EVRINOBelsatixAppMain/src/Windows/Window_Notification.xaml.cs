@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 using System.Runtime.Versioning;
 using System.Timers;
 using EVRINO.Belsatix.App.Main.Common;
-using EVRINO.Belsatix.Dialogs;
 using Windows.UI.Notifications;
 
 namespace EVRINO.Belsatix.App.Main.Windows

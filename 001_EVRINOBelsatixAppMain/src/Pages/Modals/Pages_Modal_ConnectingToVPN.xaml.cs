@@ -1,7 +1,6 @@
 using System.Windows.Controls;
 using System.Windows;
 
-using EVRINO.Belsatix.App.Main.Pages.Help;
 
 namespace EVRINO.Belsatix.App.Main.Pages.Modals;
 

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using EVRINO.Belsatix.App.Main.Pages.Help;
 
 namespace EVRINO.Belsatix.App.Main.Pages.Modals;
 

@@ -1082,8 +1082,8 @@ public class Action_ReportBuilder
                 foreach (CSubscribeClient item in Report.List_SubscribeClient)
                 {
                     string statusText = "Не установлено";
-                    // The status is mapped to text from the enum. Active, Expired, Updated and
-                    // Canceled have their own wording, and every other value, including any added
+                    // The status is mapped to text from the enum. Active, Ended, Upgrade and
+                    // Cancel have their own wording, and every other value, including any added
                     // to the enum later, prints as "disabled". The initial "not set" text is
                     // always overwritten by one of the branches.
                     switch (item.Subscribe_Client_StatusID)
@@ -1091,13 +1091,13 @@ public class Action_ReportBuilder
                         case Busines.Definitions.Enums.ESubscribeClient_Status.Active:
                             statusText = "Подписка активна";
                             break;
-                        case Busines.Definitions.Enums.ESubscribeClient_Status.Expired:
+                        case Busines.Definitions.Enums.ESubscribeClient_Status.Ended:
                             statusText = "Подписка истекла";
                             break;
-                        case Busines.Definitions.Enums.ESubscribeClient_Status.Updated:
+                        case Busines.Definitions.Enums.ESubscribeClient_Status.Upgrade:
                             statusText = "Подписка изменена";
                             break;
-                        case Busines.Definitions.Enums.ESubscribeClient_Status.Canceled:
+                        case Busines.Definitions.Enums.ESubscribeClient_Status.Cancel:
                             statusText = "Подписка отменена";
                             break;
                         default:
