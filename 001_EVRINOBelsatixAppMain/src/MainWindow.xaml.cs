@@ -3411,7 +3411,9 @@ namespace EVRINO.Belsatix.App.Main
 				Duration = TimeSpan.FromSeconds(0.2),
 				FillBehavior = FillBehavior.Stop,
 			};
-			// With FillBehavior.Stop the brush returns to its base color when the animation ends.
+			// With FillBehavior.Stop the brush returns to its base color when the animation ends,
+			// so the base color is set to the target first.
+			solidColorBrush.Color = colorTo;
 			solidColorBrush.BeginAnimation(SolidColorBrush.ColorProperty, Color_ThemeTemplate_BackgroundMain_Animation_1);
 		}
 
