@@ -95,6 +95,11 @@ namespace EVRINO.Belsatix.App.Main.Pages
             InitializeComponent();
             this.SmallLinearGraph_CPU.Prop_Val_Warning = warnAverageValue_CPU;
             this.SmallLinearGraph_RAM.Prop_Val_Warning = warnAverageValue_RAM;
+            this.Control_SysInfo.ListItem_CPU.Ev_ItemCopy_Click += ListItem_ItemCopy_Click;
+            this.Control_SysInfo.ListItem_RAM.Ev_ItemCopy_Click += ListItem_ItemCopy_Click;
+            this.Control_SysInfo.ListItem_GPU.Ev_ItemCopy_Click += ListItem_ItemCopy_Click;
+            this.Control_SysInfo.ListItem_OS.Ev_ItemCopy_Click += ListItem_ItemCopy_Click;
+            this.Control_SysInfo.ListItem_OSDepth.Ev_ItemCopy_Click += ListItem_ItemCopy_Click;
         }
 
         /// <summary>
@@ -173,7 +178,7 @@ namespace EVRINO.Belsatix.App.Main.Pages
                     Prop_ButtonText = "Закрыть"
                 };
                 modal.Ev_Click += (a, f) => { _mainWindow.Dialog_Close(); };
-                _mainWindow.ModalDialog_Open(modal, inforamtion: false);
+                _mainWindow.ModalDialog_Open(modal, false);
                 return;
             }
             // Fresh parameters are created on every start so no flags from an earlier run carry

@@ -14,7 +14,6 @@ using EVRINO.Belsatix.App.Main.Components.Components_Table;
 using EVRINO.Belsatix.App.Main.Models.Models_Enums;
 using EVRINO.Belsatix.App.Main.Models.Program_Autorun;
 using EVRINO.Belsatix.App.Main.Pages.Modals;
-using EVRINO.Belsatix.App.Main.Utils;
 using EVRINO.BelsaTix.Infos.Corrections;
 using EVRINO.BelsaTix.Infos.OsParams.Definitions;
 
@@ -67,6 +66,38 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Programm
         }
         private int SelectedID { get; set; }
         private ESortColumn _esort { get; set; }
+
+        public Component_Programm_AutorunProgramm()
+        {
+            InitializeComponent();
+
+            _list_Data = new();
+            _list_Checked = new();
+
+            #region Animation
+            // Инициализация DoubleAnimation
+            Animation_OpacityIn = new()
+            {
+                From = 0,
+                To = 1,
+                Duration = TimeSpan.FromSeconds(0.6),
+                EasingFunction = new QuadraticEase()
+                {
+                    EasingMode = EasingMode.EaseInOut
+                }
+            };
+            Animation_OpacityOut = new()
+            {
+                From = 1,
+                To = 0,
+                Duration = TimeSpan.FromSeconds(0.4),
+                EasingFunction = new QuadraticEase()
+                {
+                    EasingMode = EasingMode.EaseInOut
+                }
+            };
+            #endregion
+        }
 
         public List<CProgramm_Autorun> Prop_List_Autoruns
         {
@@ -570,8 +601,6 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Programm
         private async void Button_Refresh_Click(Object sender, RoutedEventArgs e)
         {
             this.Border_ReloadAnimation.Visibility = Visibility.Visible;
-            // Animation_OpacityIn and Animation_OpacityOut are public fields that nothing in this
-            // file sets. They must be assigned before this handler runs.
             this.Border_ReloadAnimation.BeginAnimation(Grid.OpacityProperty, Animation_OpacityIn);
             MainWindow.Data_Timer_Programms_Autorun.Start_Once();
 

@@ -93,6 +93,41 @@ public partial class Component_Programm_BrowserExtensions : UserControl
     // Текущее состояние сортировки
     private ESortColumn _esort { get; set; }
 
+    public Component_Programm_BrowserExtensions()
+    {
+        InitializeComponent();
+
+        helper_BrowserChrome_Extentions = new();
+        helper_BrowserEdge_Extentions = new();
+        helper_BrowserFirefox_Extentions = new();
+        helper_BrowserOpera_Extentions = new();
+        helper_BrowserYandex_Extentions = new();
+
+        #region Animation
+        // Инициализация DoubleAnimation
+        Animation_OpacityIn = new()
+        {
+            From = 0,
+            To = 1,
+            Duration = TimeSpan.FromSeconds(0.6),
+            EasingFunction = new QuadraticEase()
+            {
+                EasingMode = EasingMode.EaseInOut
+            }
+        };
+        Animation_OpacityOut = new()
+        {
+            From = 1,
+            To = 0,
+            Duration = TimeSpan.FromSeconds(0.4),
+            EasingFunction = new QuadraticEase()
+            {
+                EasingMode = EasingMode.EaseInOut
+            }
+        };
+        #endregion
+    }
+
     // Перечисление возможных колонок для сортировки
     public enum ESortColumn
     {

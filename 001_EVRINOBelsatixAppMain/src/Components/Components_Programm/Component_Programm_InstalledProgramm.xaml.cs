@@ -23,6 +23,35 @@ public partial class Component_Programm_InstalledProgramm : UserControl
 
     public DoubleAnimation Animation_OpacityIn, Animation_OpacityOut;
 
+    public Component_Programm_InstalledProgramm()
+    {
+        InitializeComponent();
+
+        #region Animation
+        // Инициализация DoubleAnimation
+        Animation_OpacityIn = new()
+        {
+            From = 0,
+            To = 1,
+            Duration = TimeSpan.FromSeconds(0.6),
+            EasingFunction = new QuadraticEase()
+            {
+                EasingMode = EasingMode.EaseInOut
+            }
+        };
+        Animation_OpacityOut = new()
+        {
+            From = 1,
+            To = 0,
+            Duration = TimeSpan.FromSeconds(0.4),
+            EasingFunction = new QuadraticEase()
+            {
+                EasingMode = EasingMode.EaseInOut
+            }
+        };
+        #endregion
+    }
+
     #region Property
     /// <summary>
     /// The list is rebuilt from the grid's current items on every read, so only rows that are

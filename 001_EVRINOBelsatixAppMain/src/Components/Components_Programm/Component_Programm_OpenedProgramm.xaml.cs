@@ -14,7 +14,6 @@ using EVRINO.Belsatix.App.Main.Components.Components_Table;
 using EVRINO.Belsatix.App.Main.Models;
 using EVRINO.Belsatix.App.Main.Pages.Modals;
 using EVRINO.Belsatix.Common.Helpers;
-using EVRINO.Belsatix.Common.Static;
 using EVRINO.BelsaTix.Infos.OsParams.Definitions;
 using MessageBox = System.Windows.MessageBox;
 

@@ -36,6 +36,30 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Programm
 		public System.Windows.Media.Animation.DoubleAnimation Animation_OpacityIn;
 		public System.Windows.Media.Animation.DoubleAnimation Animation_OpacityOut;
 
+		public Component_Programm_ServicesProgramm()
+		{
+			InitializeComponent();
+
+			this._list_Data = new ObservableCollection<Model_Program_Services>();
+
+			#region Animation
+			this.Animation_OpacityIn = new System.Windows.Media.Animation.DoubleAnimation
+			{
+				From = 0,
+				To = 1,
+				Duration = TimeSpan.FromSeconds(0.6),
+				EasingFunction = new System.Windows.Media.Animation.QuadraticEase { EasingMode = System.Windows.Media.Animation.EasingMode.EaseInOut }
+			};
+			this.Animation_OpacityOut = new System.Windows.Media.Animation.DoubleAnimation
+			{
+				From = 1,
+				To = 0,
+				Duration = TimeSpan.FromSeconds(0.4),
+				EasingFunction = new System.Windows.Media.Animation.QuadraticEase { EasingMode = System.Windows.Media.Animation.EasingMode.EaseInOut }
+			};
+			#endregion
+		}
+
 		/// <summary>
 		/// Falls back to the first open MainWindow when this control is not yet attached to a
 		/// window.

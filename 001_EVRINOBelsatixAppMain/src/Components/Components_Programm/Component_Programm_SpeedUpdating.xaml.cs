@@ -7,8 +7,6 @@ using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
-using EVRINO.Belsatix.App.WinNativeFnc;
-using EVRINO.StaticPropives;
 
 namespace EVRINO.Belsatix.App.Main.Components.Components_Programm
 {

@@ -97,9 +97,6 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_System
         public Component_System_BigLinearGraph()
         {
             InitializeComponent();
-            // Must follow InitializeComponent and precede creating the axes and series, because
-            // the XAML bindings read these properties.
-            this.DataContext = this;
 
             _axis_X = new LiveChartsCore.SkiaSharpView.Axis
             {
@@ -141,6 +138,10 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_System
                 LineSmoothness = 0
             };
             Series = new ObservableCollection<ISeries> { lineSeries };
+
+            // Set once the axes and series exist: these properties raise no change notice, so the
+            // XAML bindings read them only when the DataContext is set.
+            this.DataContext = this;
         }
 
         /// <summary>

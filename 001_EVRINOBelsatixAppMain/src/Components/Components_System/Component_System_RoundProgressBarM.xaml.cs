@@ -13,8 +13,7 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_System
         private double _progress = 0.0;
 
         /// <summary>
-        /// Write-only. The value is shown as text immediately; the arc is drawn only from the value
-        /// present when Loaded fires.
+        /// Write-only. The value is shown as text and, when it is in range, as the arc.
         /// </summary>
         public double Prop_Value
         {
@@ -39,6 +38,7 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_System
                     {
                         Path_ProgressArc.Stroke = (SolidColorBrush)FindResource("BrandOrange_Brush");
                     }
+                    UpdateProgress(currentValue, maxValue);
                 }
                 else
                 {

@@ -60,7 +60,6 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_System
         public Component_System_SmallLinearGraph()
         {
             InitializeComponent();
-            this.DataContext = this;
             _axis_X = new Axis
             {
                 Name = "X Axis",
@@ -111,6 +110,8 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_System
                 LineSmoothness = 0
             }
         };
+            // Set once the axes and series exist: these properties raise no change notice.
+            this.DataContext = this;
         }//конструктор
 
         public void ChangeGeometryFill(string hexColor)
