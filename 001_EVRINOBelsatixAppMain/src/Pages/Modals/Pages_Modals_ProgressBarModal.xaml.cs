@@ -36,10 +36,10 @@ namespace EVRINO.Belsatix.App.Main.Pages.Modals
                 EasingFunction = new QuadraticEase { EasingMode = EasingMode.EaseInOut }
             };
             this.ProgressBar_Main.BeginAnimation(ProgressBar.ValueProperty, Animation_Progress_EaseInOut_500ms);
-            // Wait matches the animation duration so the maximum check reads the final value; a
-            // later call may start a new animation in between.
+            // Wait matches the animation duration; the check reads the requested value, since the
+            // animated one is only brought up to date at the next render tick.
             await Task.Delay(500);
-            if (this.ProgressBar_Main.Value == this.ProgressBar_Main.Maximum)
+            if ((double)value == this.ProgressBar_Main.Maximum)
             {
                 // Ev_Done is raised with null arguments, so handlers must not use the event args.
                 this.Ev_Done?.Invoke(this, null);
