@@ -19,7 +19,7 @@ public class ApiAccountTests
         var status = status_api.CheckStatus("device-1", "PC-1", "3.26.9.9").Value!;
         var list = status_api.GetActiveDevicesList();
         var devices = new Devices();
-        Assert.True(devices.RefreshData(list.Value));
+        Assert.True(devices.RefreshData(list.Value!));
 
         var device = Assert.Single(devices.GetList());
         Assert.Equal((status.DeviceID_ID, "device-1", "PC-1", "Windows"), (device.ID, device.DeviceID, device.Name, device.Client_Device_Type));
