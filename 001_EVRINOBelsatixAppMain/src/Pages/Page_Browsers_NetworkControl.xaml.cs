@@ -11,6 +11,7 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using EVRINO.Belsatix.App.Main.Components._Components_Common;
 using EVRINO.Belsatix.App.Main.Components.Components_Table;
+using EVRINO.Belsatix.Common.Helpers;
 
 namespace EVRINO.Belsatix.App.Main.Pages
 {
@@ -148,11 +149,11 @@ namespace EVRINO.Belsatix.App.Main.Pages
                             {
                                 ID = elem.ID,
                                 ProcessName = elem.Name,
-                                ProcessTraphic = Common.Helpers.H_Size.Get_Size(elem.Speed_Total),
+                                ProcessTraphic = H_Size.Get_Size(elem.Speed_Total),
                                 ProcessTraphic_Sort = elem.Speed_Total,
-                                ProcessDownloadTraphic = Common.Helpers.H_Size.Get_Size(elem.Speed_Download),
+                                ProcessDownloadTraphic = H_Size.Get_Size(elem.Speed_Download),
                                 ProcessDownloadTraphic_Sort = elem.Speed_Download,
-                                ProcessUploadTraphic = Common.Helpers.H_Size.Get_Size(elem.Speed_Upload),
+                                ProcessUploadTraphic = H_Size.Get_Size(elem.Speed_Upload),
                                 ProcessUploadTraphic_Sort = elem.Speed_Upload,
                                 Flag_IsSelected = checkBoxFlag,
                                 RowColor = selectedColor
@@ -186,7 +187,7 @@ namespace EVRINO.Belsatix.App.Main.Pages
                     this.ListItem_Processes.Prop_Spec = value.Count.ToString();
                     // The total sums Speed_Total over every process in the input, including ones
                     // filtered out of the grid, and shows it per second.
-                    this.ListItem_Traphic.Prop_Spec = Common.Helpers.H_Size.Get_Size(value.Select(x => x.Speed_Total).DefaultIfEmpty(0).Sum()) + "/сек";
+                    this.ListItem_Traphic.Prop_Spec = H_Size.Get_Size(value.Select(x => x.Speed_Total).DefaultIfEmpty(0).Sum()) + "/сек";
                 }
                 else
                 {
@@ -198,6 +199,34 @@ namespace EVRINO.Belsatix.App.Main.Pages
         public double Prop_Height
         {
             set { this.DataGrid_Main.Height = value; }
+        }
+
+        public Page_Browsers_NetworkControl()
+        {
+            InitializeComponent();
+
+            #region Animation
+            Animation_OpacityIn = new()
+            {
+                From = 0,
+                To = 1,
+                Duration = TimeSpan.FromSeconds(0.6),
+                EasingFunction = new QuadraticEase()
+                {
+                    EasingMode = EasingMode.EaseInOut
+                }
+            };
+            Animation_OpacityOut = new()
+            {
+                From = 1,
+                To = 0,
+                Duration = TimeSpan.FromSeconds(0.4),
+                EasingFunction = new QuadraticEase()
+                {
+                    EasingMode = EasingMode.EaseInOut
+                }
+            };
+            #endregion
         }
 
         public event RoutedEventHandler Ev_GoBack_Button_Click;
@@ -300,7 +329,7 @@ namespace EVRINO.Belsatix.App.Main.Pages
                     {
                         // Runs on the UI thread inside the OK handler, so the window waits until
                         // the kill call returns.
-                        bool flag_processIsDeleted = Common.Helpers.H_Processes.KillProcessesByID_CloseFirst(programToRemove.ID);
+                        bool flag_processIsDeleted = H_Processes.KillProcessesByID_CloseFirst(programToRemove.ID);
                         if (flag_processIsDeleted)
                         {
                             _mainWindow.Dialog_Close();
@@ -441,7 +470,7 @@ namespace EVRINO.Belsatix.App.Main.Pages
                                 {
                                     if (checkBox.Prop_State)
                                     {
-                                        bool flag_processIsDeleted = Common.Helpers.H_Processes.KillProcessesByID_CloseFirst(element.ID);
+                                        bool flag_processIsDeleted = H_Processes.KillProcessesByID_CloseFirst(element.ID);
                                         if (flag_processIsDeleted)
                                         {
                                             list_deleted.Add(element.ProcessName);
@@ -718,8 +747,8 @@ namespace EVRINO.Belsatix.App.Main.Pages
         private async void Button_Refresh_Click(object sender, RoutedEventArgs e)
         {
             this.Border_ReloadAnimation.Visibility = Visibility.Visible;
-            // Animation_OpacityIn and Animation_OpacityOut are public fields set from outside; if
-            // they are left null the overlay still appears without a fade.
+            // Animation_OpacityIn and Animation_OpacityOut are set by the constructor; if they are
+            // set to null the overlay still appears without a fade.
             Border_ReloadAnimation.BeginAnimation(UIElement.OpacityProperty, Animation_OpacityIn);
             // One immediate update is triggered whether or not paused; the overlay timings (1000
             // ms visible, 300 ms fade) are fixed and do not wait for the data to arrive.

@@ -219,18 +219,15 @@ public partial class Page_Browsers_WiFiDetaled : UserControl
                     {
                         if (this.TableHeader_Protocol.Prop_Sort == ESort.AtoZ)
                         {
-                            // Unlike the name and strength headers, this and the following columns
-                            // write the opposite arrow back to the header from the sort direction
-                            // chosen.
                             this.SetDefaultSort();
                             this._esort = ESortColumn.Protocol;
-                            con.Prop_Sort = ESort.ZtoA;
+                            con.Prop_Sort = ESort.AtoZ;
                         }
                         else if (this.TableHeader_Protocol.Prop_Sort == ESort.ZtoA)
                         {
                             this.SetDefaultSort();
                             this._esort = ESortColumn.Protocol_Desc;
-                            con.Prop_Sort = ESort.AtoZ;
+                            con.Prop_Sort = ESort.ZtoA;
                         }
                         else
                         {
@@ -245,13 +242,13 @@ public partial class Page_Browsers_WiFiDetaled : UserControl
                         {
                             this.SetDefaultSort();
                             this._esort = ESortColumn.Secure;
-                            con.Prop_Sort = ESort.ZtoA;
+                            con.Prop_Sort = ESort.AtoZ;
                         }
                         else if (this.TableHeader_Secure.Prop_Sort == ESort.ZtoA)
                         {
                             this.SetDefaultSort();
                             this._esort = ESortColumn.Secure_Desc;
-                            con.Prop_Sort = ESort.AtoZ;
+                            con.Prop_Sort = ESort.ZtoA;
                         }
                         else
                         {
@@ -266,13 +263,13 @@ public partial class Page_Browsers_WiFiDetaled : UserControl
                         {
                             this.SetDefaultSort();
                             this._esort = ESortColumn.Channel;
-                            con.Prop_Sort = ESort.ZtoA;
+                            con.Prop_Sort = ESort.AtoZ;
                         }
                         else if (this.TableHeader_Channel.Prop_Sort == ESort.ZtoA)
                         {
                             this.SetDefaultSort();
                             this._esort = ESortColumn.Channel_Desc;
-                            con.Prop_Sort = ESort.AtoZ;
+                            con.Prop_Sort = ESort.ZtoA;
                         }
                         else
                         {
@@ -287,13 +284,13 @@ public partial class Page_Browsers_WiFiDetaled : UserControl
                         {
                             this.SetDefaultSort();
                             this._esort = ESortColumn.Freq;
-                            con.Prop_Sort = ESort.ZtoA;
+                            con.Prop_Sort = ESort.AtoZ;
                         }
                         else if (this.TableHeader_Freq.Prop_Sort == ESort.ZtoA)
                         {
                             this.SetDefaultSort();
                             this._esort = ESortColumn.Freq_Desc;
-                            con.Prop_Sort = ESort.AtoZ;
+                            con.Prop_Sort = ESort.ZtoA;
                         }
                         else
                         {
@@ -308,13 +305,13 @@ public partial class Page_Browsers_WiFiDetaled : UserControl
                         {
                             this.SetDefaultSort();
                             this._esort = ESortColumn.MAC;
-                            con.Prop_Sort = ESort.ZtoA;
+                            con.Prop_Sort = ESort.AtoZ;
                         }
                         else if (this.TableHeader_MAC.Prop_Sort == ESort.ZtoA)
                         {
                             this.SetDefaultSort();
                             this._esort = ESortColumn.MAC_Desc;
-                            con.Prop_Sort = ESort.AtoZ;
+                            con.Prop_Sort = ESort.ZtoA;
                         }
                         else
                         {

@@ -180,9 +180,9 @@ namespace EVRINO.Belsatix.App.Main.Pages
                         WrapPanel_Checkboxes2gHz.Children.Clear();
                         foreach (var elem in value)
                         {
-                            // Entries at 4 and above belong to the 5 GHz setter and are skipped
-                            // here, so mixed lists are safe to pass.
-                            if (elem.CenterFrequency < 4)
+                            // CenterFrequency is in MHz: entries at 4000 and above belong to the
+                            // 5 GHz setter and are skipped here, so mixed lists are safe to pass.
+                            if (elem.CenterFrequency < 4000)
                             {
                                 // Reuse the slot already carrying this SSID so its colour stays
                                 // stable; only otherwise take the first free slot. A duplicate
@@ -273,8 +273,8 @@ new ObservablePoint(channel+0.9, yps/13.33),
                         WrapPanel_Checkboxes2gHz.Children.Clear();
                         foreach (var elem in value)
                         {
-                            // Takes only entries at or above 4; the inverse of the 2.4 GHz filter.
-                            if (elem.CenterFrequency >= 4)
+                            // Takes only entries at or above 4000 MHz; the inverse of the 2.4 GHz filter.
+                            if (elem.CenterFrequency >= 4000)
                             {
                                 LineSeries<ObservablePoint>? existingSeries = _Series.Where(p => p.Name == elem.SSID).FirstOrDefault() as LineSeries<ObservablePoint>;
                                 if (existingSeries == null)
@@ -337,6 +337,18 @@ new ObservablePoint(channel+0.225, yps/13.33),
         #region SECTION: GoBack Event
         public event RoutedEventHandler Ev_GoBack;
         #endregion
+
+        public Page_Browsers_WiFiEnvironment()
+        {
+            InitializeComponent();
+
+            // The pool and the axes are built before DataContext is set, because the XAML binds
+            // _Series, Axes_X and Axes_Y once and they do not notify changes.
+            InitSeries();
+            Axes_X = new Axis[] { _axis_X };
+            Axes_Y = new Axis[] { _axis_Y };
+            this.DataContext = this;
+        }
 
         /// <summary>
         /// Matches the checkbox to its curve by SSID text. Unticking hides the curve and remembers
