@@ -27,7 +27,7 @@ namespace EVRINO.Belsatix.App.Main.Pages
     /// Uses the window that hosts this control, or the first MainWindow among the application's
     /// open windows when the control is not in a window's tree.
     /// </summary>
-    private MainWindow _mainWindow => Window.GetWindow((DependencyObject) this) as MainWindow ?? ((IEnumerable<Window>) Application.Current.Windows).OfType<MainWindow>().FirstOrDefault<MainWindow>();
+    private MainWindow _mainWindow => Window.GetWindow((DependencyObject) this) as MainWindow ?? Application.Current.Windows.OfType<MainWindow>().FirstOrDefault<MainWindow>();
 
     // Animations
 

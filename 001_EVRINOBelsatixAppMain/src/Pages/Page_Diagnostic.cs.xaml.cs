@@ -392,67 +392,6 @@ namespace EVRINO.Belsatix.App.Main.Pages
             Ev_SettingFixes?.Invoke(this, e);
         }
 
-        private bool diagnosticStarted = false;
-        /// <summary>
-        /// Runs only once per load cycle: the flag blocks re-entry while the awaited sequence is
-        /// still running, and it is cleared at the end, so a later Loaded event (for example after
-        /// the control is re-attached to the visual tree) plays the sequence again.
-        /// </summary>
-        private async void UserControl_Loaded(object sender, RoutedEventArgs e)
-        {
-            if (!diagnosticStarted)
-            {
-                diagnosticStarted = true;
-
-                // Тестовые данные для отображения
-                await Task.Delay(700);
-                DiagnosticSection_Browser.Prop_Text = "Проверка отключена";
-                DiagnosticSection_Browser.Prop_State = EDiagnosticState.Disabled;
-
-                DiagnosticSection_Program.Prop_Text = "Проверка отключена";
-                DiagnosticSection_Program.Prop_State = EDiagnosticState.Disabled;
-
-                await Task.Delay(700);
-                DiagnosticSection_System.Prop_State = EDiagnosticState.Good;
-                DiagnosticSection_System.Prop_Footer = "10 Мб";
-                await Task.Delay(700);
-
-                DiagnosticSection_System.Prop_Text = "Prop_Text1";
-                DiagnosticSection_System.Prop_Footer = "20 Мб";
-                await Task.Delay(700);
-
-                DiagnosticSection_System.Prop_Text = "Prop_Text2";
-                DiagnosticSection_System.Prop_Footer = "30 Мб";
-                await Task.Delay(700);
-
-                DiagnosticSection_System.Prop_Text = "Prop_Text3";
-                DiagnosticSection_System.Prop_Footer = "40 Мб";
-                await Task.Delay(700);
-
-                DiagnosticSection_System.Prop_Text = "Prop_Text4";
-                DiagnosticSection_System.Prop_Footer = "50 Мб";
-                await Task.Delay(700);
-
-                DiagnosticSection_System.Prop_State = EDiagnosticState.Warn;
-                await Task.Delay(700);
-
-                DiagnosticSection_System.Prop_Text = "Prop_Text5";
-                DiagnosticSection_System.Prop_Footer = "60 Мб";
-                await Task.Delay(700);
-
-                DiagnosticSection_System.Prop_Text = "Prop_Text6";
-                DiagnosticSection_System.Prop_Footer = "70 Мб";
-                await Task.Delay(700);
-
-                DiagnosticSection_System.Prop_State = EDiagnosticState.Err;
-                await Task.Delay(700);
-
-                await Task.Delay(700);
-
-                diagnosticStarted = false;
-            }
-        }
-
         #endregion
 
     }

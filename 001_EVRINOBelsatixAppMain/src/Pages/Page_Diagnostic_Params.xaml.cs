@@ -7,7 +7,6 @@ using EVRINO.Belsatix.App.Main.Common;
 using EVRINO.Belsatix.App.Main.Models;
 using EVRINO.Belsatix.App.Main.Pages.Modals;
 using EVRINO.Belsatix.Busines.Definitions.Corrections;
-using EVRINO.Belsatix.Busines.Definitions.Definitions.Diagnostics;
 
 namespace EVRINO.Belsatix.App.Main.Pages
 {

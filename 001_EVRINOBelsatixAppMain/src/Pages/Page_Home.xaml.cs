@@ -5,6 +5,7 @@ using EVRINO.BelsaTix.Infos.OsParams;
 using EVRINO.Belsatix.Busines.Definitions.Corrections;
 using EVRINO.Belsatix.App.Main.Common;
 using EVRINO.Belsatix.App.Main.Components.Components_Browsers;
+using EVRINO.Belsatix.Common.Enums;
 
 
 namespace EVRINO.Belsatix.App.Main.Pages
@@ -114,6 +115,22 @@ namespace EVRINO.Belsatix.App.Main.Pages
 
 
         #region Control Events
+        /// <summary>
+        /// The block follows the last finished run kept in the local reports (a stopped run saves
+        /// none): none yet shows the start block, a finished clean-up the normal block, and a
+        /// diagnostic whose findings are not cleaned up yet the warning block.
+        /// </summary>
+        private void UserControl_Loaded(object sender, RoutedEventArgs e)
+        {
+            var lastRun = AppVars.List_LocalReports.Where(x => x.ReportTypeID == EReportType.Diagnostic || x.ReportTypeID == EReportType.Correction).MaxBy(x => x.ID);
+            if (lastRun == null)
+                Prop_Mode_DiagnosticBlock = EDiagnosticBlocks.Default;
+            else if (lastRun.ReportTypeID == EReportType.Correction)
+                Prop_Mode_DiagnosticBlock = EDiagnosticBlocks.Normal;
+            else
+                Prop_Mode_DiagnosticBlock = EDiagnosticBlocks.Warning;
+        }
+
         private void SecureNetwork_Button_SelectServer_Click(object sender, RoutedEventArgs e)
         {
             Ev_SecureNetwork_Button_Click?.Invoke(this, e);

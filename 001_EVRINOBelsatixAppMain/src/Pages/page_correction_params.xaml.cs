@@ -110,7 +110,7 @@ namespace EVRINO.Belsatix.App.Main.Pages {
 
                         // Добавляем директорию в список колекций [Выпадающего списка]
                         var checkbox = new Model_Diagnostic_DropDatagrid {
-                            ID = int_i,
+                            ID = int_i++,
                             ItemName = item
                         };
 
@@ -144,7 +144,7 @@ namespace EVRINO.Belsatix.App.Main.Pages {
 
                         // Добавляем директорию в список колекций [Выпадающего списка]
                         var checkbox = new Model_Diagnostic_DropDatagrid {
-                            ID = int_i,
+                            ID = int_i++,
                             ItemName = item
                         };
 
@@ -180,7 +180,7 @@ namespace EVRINO.Belsatix.App.Main.Pages {
 
                         // Добавляем директорию в список колекций [Выпадающего списка]
                         var checkbox = new Model_Diagnostic_DropDatagrid {
-                            ID = int_i,
+                            ID = int_i++,
                             ItemName = item.FilePath +"  # Размер: "+ H_Size.Get_Size(item.Size),
                         };
 
@@ -212,7 +212,7 @@ namespace EVRINO.Belsatix.App.Main.Pages {
 
                         // Добавляем директорию в список колекций [Выпадающего списка]
                         var checkbox = new Model_Diagnostic_DropDatagrid {
-                            ID = int_i,
+                            ID = int_i++,
                             ItemName = item
                         };
 
@@ -244,7 +244,7 @@ namespace EVRINO.Belsatix.App.Main.Pages {
 
                         // Добавляем директорию в список колекций [Выпадающего списка]
                         var checkbox = new Model_Diagnostic_DropDatagrid {
-                            ID = int_i,
+                            ID = int_i++,
                             ItemName = item.ServiceName
                         };
 

@@ -298,8 +298,8 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Diagnostic {
       }
       private void DropDown_Item_Click(object sender, RoutedEventArgs e) {
         if (_list_Items != null && sender is Component_Table_CheckBox TableCheckBox) {
-          if (TableCheckBox.DataContext is Model_Diagnostic_DropDatagrid item) {
-            item.Flag_IsSelected = !item.Flag_IsSelected;
+          if (TableCheckBox.DataContext is Model_Diagnostic_DropDatagrid clicked) {
+            clicked.Flag_IsSelected = !clicked.Flag_IsSelected;
           }
 
           // After one row toggles, the header is recomputed from all rows. It is False with none
