@@ -5,13 +5,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using EVRINO.Belsatix.App.Main.Common;
-using EVRINO.Belsatix.App.Main.Controller.SubClass;
-using EVRINO.Belsatix.App.Main.Models.Models_AppParams;
 using EVRINO.Belsatix.App.Main.Models.Models_Enums;
 using EVRINO.Belsatix.App.Main.Pages.Modals;
 using EVRINO.Belsatix.App.Main.Processes.Actions;
-using EVRINO.Belsatix.App.Main.Processes.Tools;
-using EVRINO.BelsaTix.Infos.BrowserExtensions;
 
 namespace EVRINO.Belsatix.App.Main.Pages
 {
@@ -161,7 +157,7 @@ namespace EVRINO.Belsatix.App.Main.Pages
                     _mainWindow.Dialog_Close();
                 };
 
-                _mainWindow.ModalDialog_Open(pages_Modal_Support, animationOn: false);
+                _mainWindow.ModalDialog_Open(pages_Modal_Support);
 
                 return;
             }
@@ -171,7 +167,7 @@ namespace EVRINO.Belsatix.App.Main.Pages
                 Prop_Text = "Идет проверка...",
             };
 
-            _mainWindow.ModalDialog_Open(page_Modal_Loading, animationOn: false);
+            _mainWindow.ModalDialog_Open(page_Modal_Loading);
 
 
             Action_Update action_Update = new();
@@ -220,10 +216,10 @@ namespace EVRINO.Belsatix.App.Main.Pages
                             Prop_Text = "Идет обновление..."
                         };
 
-                        _mainWindow.ModalDialog_Open(page_Modal_Loading, animationOn: false);
+                        _mainWindow.ModalDialog_Open(page_Modal_Loading);
                     };
 
-                    _mainWindow.ModalDialog_Open(pages_Modal_Update, animationOn: false);
+                    _mainWindow.ModalDialog_Open(pages_Modal_Update);
                 });
                 
             };
@@ -261,7 +257,7 @@ namespace EVRINO.Belsatix.App.Main.Pages
                             Prop_Text = "Идет обновление..."
                         };
 
-                        _mainWindow.ModalDialog_Open(page_Modal_Loading, animationOn: false);
+                        _mainWindow.ModalDialog_Open(page_Modal_Loading);
                     };
 
                     // Only the optional update can be dismissed, and dismissing it just closes the
@@ -271,7 +267,7 @@ namespace EVRINO.Belsatix.App.Main.Pages
                         _mainWindow.Dialog_Close();
                     };
 
-                    _mainWindow.ModalDialog_Open(pages_Modal_Update, animationOn: false);
+                    _mainWindow.ModalDialog_Open(pages_Modal_Update);
                 });
                 
             };
@@ -292,7 +288,7 @@ namespace EVRINO.Belsatix.App.Main.Pages
                         _mainWindow.Dialog_Close();
                     };
 
-                    _mainWindow.ModalDialog_Open(pages_Modal_StandartModal, animationOn: false);
+                    _mainWindow.ModalDialog_Open(pages_Modal_StandartModal);
                 });
                 
             };

@@ -15,7 +15,6 @@ using EVRINO.Belsatix.App.Main.Pages.Modals;
 using EVRINO.Belsatix.App.Main.Common;
 
 using EVRINO.Units_Core;
-using EVRINO.Units_Base;
 
 using Microsoft.Extensions.Logging;
 
@@ -247,7 +246,6 @@ public partial class Page_ServersVPN : UserControl
                 if (id != null)
                 {
                     var act = new Action_Vpn_Connect();
-                    act.Start_Once(id, false);
 
                     act.Ev_OK_Connection += (Sender, Ev) =>
                     {
@@ -310,6 +308,7 @@ public partial class Page_ServersVPN : UserControl
                             }
                         });
                     };
+                    act.Start_Once(id, false);
                 }
 
                 else

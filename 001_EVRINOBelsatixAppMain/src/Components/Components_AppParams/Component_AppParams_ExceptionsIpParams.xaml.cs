@@ -158,6 +158,7 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_AppParams
                 if (exceptions is not null)
                 {
                     Prop_Data = exceptions;
+                    Update_Data(this, new RoutedEventArgs());
                 }
             }
         } 
