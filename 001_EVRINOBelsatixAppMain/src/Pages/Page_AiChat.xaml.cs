@@ -8,6 +8,7 @@ using System.Windows.Media.Animation;
 using System.Windows.Markup;
 using EVRINO.Belsatix.App.Main.Common;
 using EVRINO.Belsatix.App.Main.Components.Components_AiChat;
+using EVRINO.Belsatix.App.Main.Helpers;
 using EVRINO.Belsatix.App.Main.Models;
 using EVRINO.Belsatix.App.Main.Pages.Modals;
 using EVRINO.Belsatix.Busines;
@@ -310,6 +311,7 @@ namespace EVRINO.Belsatix.App.Main.Pages
             _streamingManager.OnStreamStarted += StreamingManager_OnStreamStarted;
             _streamingManager.OnStreamCompleted += StreamingManager_OnStreamCompleted;
             _streamingManager.OnStreamValueChanged += _streamingManager_OnStreamValueChanged;
+            _streamingManager.OnStreamError += StreamingManager_OnStreamError;
 
             _currentMessageId = null;
             _currentTopicId = null;

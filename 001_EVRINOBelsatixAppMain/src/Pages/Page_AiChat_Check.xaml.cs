@@ -59,7 +59,7 @@ namespace EVRINO.Belsatix.App.Main.Pages
                     _mainWindow.Dialog_Close();
                 };
 
-                _mainWindow.ModalDialog_Open(modal_DeviceLimit, animationOn: false);
+                _mainWindow.ModalDialog_Open(modal_DeviceLimit);
 
                 return;
             }
@@ -87,7 +87,7 @@ namespace EVRINO.Belsatix.App.Main.Pages
                     _mainWindow.Page_Profile_Open();
                 };
 
-                _mainWindow.ModalDialog_Open(modal_DeviceLimit, animationOn: false);
+                _mainWindow.ModalDialog_Open(modal_DeviceLimit);
                 return;
             }
 
@@ -110,7 +110,7 @@ namespace EVRINO.Belsatix.App.Main.Pages
                     _mainWindow.Dialog_Close();
                 };
 
-                _mainWindow.ModalDialog_Open(pages_Modal_Support, animationOn: false);
+                _mainWindow.ModalDialog_Open(pages_Modal_Support);
 
                 return;
             }
@@ -145,7 +145,7 @@ namespace EVRINO.Belsatix.App.Main.Pages
                         _mainWindow.Page_WebBrowser_Open("Покупка подписки", "", "subscription.example");
                     };
 
-                    _mainWindow.ModalDialog_Open(pages_Modal_Close_Item, animationOn: false);
+                    _mainWindow.ModalDialog_Open(pages_Modal_Close_Item);
                 }
             }
             else

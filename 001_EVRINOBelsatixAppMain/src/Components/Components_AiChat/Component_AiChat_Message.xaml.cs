@@ -567,8 +567,8 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_AiChat
         }
 
         /// <summary>
-        /// Both branches show the notice grid (Grid_RF) and hide the normal text grid. The false
-        /// branch also switches Prop_Type to the sender layout.
+        /// True shows the notice grid (Grid_RF) and hides the normal text grid; false does the
+        /// reverse. The false branch also switches Prop_Type to the sender layout.
         /// </summary>
         private void UpdateFlagIsRFMessage(bool State)
         {
@@ -580,8 +580,8 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_AiChat
             else
             {
                 Prop_Type = Models_Enums.EMessageType.SenderMessage;
-                Grid_RF.Visibility = Visibility.Visible;
-                Grid_SenderMessage.Visibility = Visibility.Hidden;
+                Grid_RF.Visibility = Visibility.Collapsed;
+                Grid_SenderMessage.Visibility = Visibility.Visible;
             }
         }
 
