@@ -16,7 +16,6 @@ using System.Windows.Media.Imaging;
 using EVRINO.Belsatix.App.Main.Helpers;
 using EVRINO.Belsatix.App.Main.Models.Models_Enums;
 using EVRINO.Belsatix.App.Main.Res.Animations;
-using EVRINO.Belsatix.App.Main.Settings;
 using EVRINO.Belsatix.Busines;
 using EVRINO.Belsatix.Busines.Definitions;
 using MessageBox = System.Windows.MessageBox;
