@@ -983,6 +983,19 @@ namespace EVRINO.Belsatix.App.Main.Pages
             }
         }
 
+        /// <summary>
+        /// Hooks the events of a message made by the ListView template. Loaded comes again when an
+        /// item is re-attached, so each handler is removed before it is added.
+        /// </summary>
+        private void Message_Loaded(object sender, RoutedEventArgs e)
+        {
+            var message = (Component_AiChat_Message)((Grid)sender).Children[0];
+            message.Ev_Delete -= Component_AiChat_Message_Ev_Delete;
+            message.Ev_Delete += Component_AiChat_Message_Ev_Delete;
+            message.Ev_Copied -= Message_Ev_Copied;
+            message.Ev_Copied += Message_Ev_Copied;
+        }
+
         private void Component_AiChat_Copied_Ev_Close(object sender, RoutedEventArgs e)
         {
             Block_Copied.Visibility = Visibility.Hidden;
