@@ -2190,8 +2190,6 @@ namespace EVRINO.Belsatix.App.Main
 				ModalDialog_Open(modal_Uknown_error_api);
 				return;
 			}
-			// A new Timer_Status instance replaces the static one each time the profile opens.
-			Data_Timer_Status = new Timer_Status();
 			StopTimers_Os();
 			if (!AppConfigWPF.Flag_PageAnimations)
 			{

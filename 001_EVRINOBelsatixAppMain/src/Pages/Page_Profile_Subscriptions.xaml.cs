@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using EVRINO.Belsatix.App.Main.Components._Components_Common;
 using EVRINO.Belsatix.App.Main.Helpers;
 using EVRINO.Belsatix.App.Main.Models;
-using EVRINO.Belsatix.App.Main.Models.Modals;
 using EVRINO.Belsatix.Busines.Definitions.Enums;
 
 namespace EVRINO.Belsatix.App.Main.Pages

@@ -4,19 +4,12 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using EVRINO.BelsaTix.Infos.BrowserExtensions.Language;
 using EVRINO.Belsatix.Busines;
 using EVRINO.Belsatix.Busines.Definitions;
-using EVRINO.Belsatix.Busines.Subscribe;
-using EVRINO.Belsatix.App.Main.Api.Api_WpfPipe;
 using EVRINO.Belsatix.App.Main.Common;
 using EVRINO.Belsatix.App.Main.Pages.Modals;
 using EVRINO.Belsatix.App.Main.Models;
 using EVRINO.Belsatix.App.Main.Models.Models_Enums;
-using EVRINO.Belsatix.App.Main.Tools;
-using EVRINO.BelsaTix.Infos.BrowserExtensions.Common;
-using EVRINO.BelsaTix.Infos.BrowserExtensions.Email;
-using EVRINO.BelsaTix.Infos.BrowserExtensions.Email.Common;
 
 
 namespace EVRINO.Belsatix.App.Main.Pages
@@ -409,7 +402,7 @@ namespace EVRINO.Belsatix.App.Main.Pages
                         Content_RU = notification.Content_RU,
                         Date_Act_String = notification.Date_Act.ToString() ?? "-",
                         IsUnread = !notification.Flag_Read,
-                        LineColor = IsEven ? EColor.Gray : EColor.Colorless,
+                        LineColor = IsEven ? EColor.Gray : EColor.Transparent,
                         NotificationObject = notification
                     };
 

@@ -29,6 +29,41 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Accounts
 		public DoubleAnimation Animation_OpacityIn;
 		public DoubleAnimation Animation_OpacityOut;
 
+		#region First Load:
+
+		/// <summary>
+		/// Перегрузка компоновщика
+		/// </summary>
+		public Component_Accounts_TemporaryMail()
+		{
+			InitializeComponent();
+
+			_bl_TempMail = new TempMail();
+			list_data = new ObservableCollection<Model_TempMail_Message>();
+			// The first generation needs no confirmation, as after Act_GoDefault.
+			first_Run = true;
+
+			// The fade-out fits the 300 ms that ReloadAnimation_Off waits before hiding the border.
+			Animation_OpacityIn = new()
+			{
+				From = 0,
+				To = 1,
+				Duration = TimeSpan.FromSeconds(0.3),
+				EasingFunction = new QuadraticEase() { EasingMode = EasingMode.EaseInOut }
+			};
+			Animation_OpacityOut = new()
+			{
+				From = 1,
+				To = 0,
+				Duration = TimeSpan.FromSeconds(0.3),
+				EasingFunction = new QuadraticEase() { EasingMode = EasingMode.EaseInOut }
+			};
+
+			GoToDefault();
+		}
+
+		#endregion
+
 		#region public - methods
 
 		/// <summary>

@@ -36,6 +36,11 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Profile
         /// not removed here; the handler is responsible for the logout.
         /// </summary>
         public event RoutedEventHandler Ev_LogOut;
+        /// <summary>
+        /// Raised after the table has asked the server to remove another device; the host reloads
+        /// the devices and limits.
+        /// </summary>
+        public event RoutedEventHandler? Ev_DevicesChanged;
 
         #region PublicProperties
         /// <summary>
@@ -356,7 +361,7 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Profile
 
 
                             // Runs after success or failure, before the result is checked.
-                            MainWindow.Data_Timer_Status.Start_Once();
+                            Ev_DevicesChanged?.Invoke(this, e);
 
                             // When the removal fails, only the error dialog is shown. A collapsed
                             // row is not restored.
