@@ -48,14 +48,13 @@ namespace EVRINO.Belsatix.App.Main.Pages
 
                     foreach (var item in value)
                     {
-                        // Trial counts as active alongside Active; Expired, Canceled and any other
-                        // status count as inactive.
+                        // Only Active counts as active; Ended, Cancel and any other status count
+                        // as inactive.
                         Models_Enums.EStatus statusLocal = item.Subscribe_Client_StatusID switch
                         {
                             ESubscribeClient_Status.Active => Models_Enums.EStatus.Active,
-                            ESubscribeClient_Status.Expired => Models_Enums.EStatus.NoActive,
-                            ESubscribeClient_Status.Trial => Models_Enums.EStatus.Active,
-                            ESubscribeClient_Status.Canceled => Models_Enums.EStatus.NoActive,
+                            ESubscribeClient_Status.Ended => Models_Enums.EStatus.NoActive,
+                            ESubscribeClient_Status.Cancel => Models_Enums.EStatus.NoActive,
                             _ => Models_Enums.EStatus.NoActive,
                         };
 

@@ -7,7 +7,6 @@ using EVRINO.Belsatix.App.Main.Models;
 using EVRINO.Belsatix.App.Main.Models.Models_Enums;
 using EVRINO.Belsatix.App.Main.Pages.Modals;
 using EVRINO.Belsatix.Busines;
-using OsExtInterface;
 using System;
 using System.Threading.Tasks;
 

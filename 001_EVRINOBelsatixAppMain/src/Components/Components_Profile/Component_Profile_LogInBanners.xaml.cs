@@ -1,6 +1,5 @@
 using EVRINO.Belsatix.App.Main.Models;
 using EVRINO.Belsatix.App.Main.Models.Models_Enums;
-using EVRINO.Belsatix.App.Main.Resources.Images;
 using System.Numerics;
 using System.Windows;
 using System.Windows.Controls;

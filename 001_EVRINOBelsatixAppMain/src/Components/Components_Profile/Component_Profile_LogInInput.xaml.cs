@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using EVRINO.Belsatix.App.Main.Resources.Fonts;
 
 namespace EVRINO.Belsatix.App.Main.Components.Components_Profile
 {
