@@ -8,6 +8,7 @@ using System.Windows.Media.Animation;
 using System.Windows.Markup;
 using EVRINO.Belsatix.App.Main.Common;
 using EVRINO.Belsatix.App.Main.Components.Components_AiChat;
+using EVRINO.Belsatix.App.Main.Helpers;
 using EVRINO.Belsatix.App.Main.Models;
 using EVRINO.Belsatix.App.Main.Pages.Modals;
 using EVRINO.Belsatix.Busines;
@@ -310,6 +311,7 @@ namespace EVRINO.Belsatix.App.Main.Pages
             _streamingManager.OnStreamStarted += StreamingManager_OnStreamStarted;
             _streamingManager.OnStreamCompleted += StreamingManager_OnStreamCompleted;
             _streamingManager.OnStreamValueChanged += _streamingManager_OnStreamValueChanged;
+            _streamingManager.OnStreamError += StreamingManager_OnStreamError;
 
             _currentMessageId = null;
             _currentTopicId = null;
@@ -979,6 +981,19 @@ namespace EVRINO.Belsatix.App.Main.Pages
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Hooks the events of a message made by the ListView template. Loaded comes again when an
+        /// item is re-attached, so each handler is removed before it is added.
+        /// </summary>
+        private void Message_Loaded(object sender, RoutedEventArgs e)
+        {
+            var message = (Component_AiChat_Message)((Grid)sender).Children[0];
+            message.Ev_Delete -= Component_AiChat_Message_Ev_Delete;
+            message.Ev_Delete += Component_AiChat_Message_Ev_Delete;
+            message.Ev_Copied -= Message_Ev_Copied;
+            message.Ev_Copied += Message_Ev_Copied;
         }
 
         private void Component_AiChat_Copied_Ev_Close(object sender, RoutedEventArgs e)
