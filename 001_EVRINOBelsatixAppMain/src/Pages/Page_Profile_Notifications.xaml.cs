@@ -126,6 +126,16 @@ namespace EVRINO.Belsatix.App.Main.Pages
             }
 
         }
+        /// <summary>
+        /// Hooks the read button of a row made by the table's template. Loaded comes again when a
+        /// row is re-attached, so the handler is removed before it is added.
+        /// </summary>
+        private void Row_ReadButton_Loaded(object sender, RoutedEventArgs e)
+        {
+            var button = (Component_Common_ButtonM)((Grid)sender).Children[0];
+            button.Ev_Button_Click -= ReadNotify_Button_Click;
+            button.Ev_Button_Click += ReadNotify_Button_Click;
+        }
         private void ReadNotify_Button_Click(object sender, RoutedEventArgs e)
         {
             if (sender is Component_Common_ButtonM button)

@@ -303,6 +303,17 @@ namespace EVRINO.Belsatix.App.Main.Pages
             Ev_Logout?.Invoke(this, e);
         }
 
+        /// <summary>
+        /// Hooks the close event of a notification line made by the list's template. Loaded comes
+        /// again when a line is re-attached, so the handler is removed before it is added.
+        /// </summary>
+        private void NotificationsLine_Loaded(object sender, RoutedEventArgs e)
+        {
+            var line = (Components.Components_Profile.Component_Profile_NotificationsLine)((Grid)sender).Children[0];
+            line.Ev_Close -= ConnectedDevicesLine_Ev_Close;
+            line.Ev_Close += ConnectedDevicesLine_Ev_Close;
+        }
+
         private void ConnectedDevicesLine_Ev_Close(object sender, RoutedEventArgs e)
         {
             // Only close events from notification lines are handled. The matching row is found by

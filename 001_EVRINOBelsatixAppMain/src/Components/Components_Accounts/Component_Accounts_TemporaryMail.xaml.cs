@@ -227,6 +227,17 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Accounts
 			_mainWindow.ModalDialog_Open(pages_Modal_Close_Item, false);
 		}
 
+		/// <summary>
+		/// Hooks the read button of a row made by the grid's template. Loaded comes again when a row
+		/// is re-attached, so the handler is removed before it is added.
+		/// </summary>
+		private void Row_ReadButton_Loaded(object sender, RoutedEventArgs e)
+		{
+			var button = (Component_Common_ButtonM)((Grid)sender).Children[0];
+			button.Ev_Button_Click -= Read_Button_Click;
+			button.Ev_Button_Click += Read_Button_Click;
+		}
+
 		private void Read_Button_Click(object sender, RoutedEventArgs e)
 		{
 			if(sender is Component_Common_ButtonM sender_by_this && sender_by_this.DataContext is Model_TempMail_Message mess)

@@ -269,6 +269,16 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Profile
 
             return null;
         }
+        /// <summary>
+        /// Hooks the log-out button of a row made by the grid's template. Loaded comes again when a
+        /// row is re-attached, so the handler is removed before it is added.
+        /// </summary>
+        private void Row_DeleteButton_Loaded(object sender, RoutedEventArgs e)
+        {
+            var button = (Component_Common_ButtonM)((Grid)sender).Children[0];
+            button.Ev_Button_Click -= Delete_Button_Click;
+            button.Ev_Button_Click += Delete_Button_Click;
+        }
         private void Delete_Button_Click(object sender, RoutedEventArgs e)
         {
             if (sender is Component_Common_ButtonM senderButton)
