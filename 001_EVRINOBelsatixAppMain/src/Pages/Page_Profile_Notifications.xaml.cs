@@ -4,12 +4,10 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
-using EVRINO.Belsatix.App.Main.API;
 using EVRINO.Belsatix.App.Main.Common;
 using EVRINO.Belsatix.App.Main.Components._Components_Common;
 using EVRINO.Belsatix.App.Main.Helpers;
 using EVRINO.Belsatix.App.Main.Models;
-using EVRINO.Belsatix.App.Main.Models.Modals;
 using EVRINO.Belsatix.App.Main.Pages.Modals;
 using EVRINO.Belsatix.Busines;
 
@@ -127,6 +125,16 @@ namespace EVRINO.Belsatix.App.Main.Pages
                 item.State_Point = Models_Enums.EState.Disactive;
             }
 
+        }
+        /// <summary>
+        /// Hooks the read button of a row made by the table's template. Loaded comes again when a
+        /// row is re-attached, so the handler is removed before it is added.
+        /// </summary>
+        private void Row_ReadButton_Loaded(object sender, RoutedEventArgs e)
+        {
+            var button = (Component_Common_ButtonM)((Grid)sender).Children[0];
+            button.Ev_Button_Click -= ReadNotify_Button_Click;
+            button.Ev_Button_Click += ReadNotify_Button_Click;
         }
         private void ReadNotify_Button_Click(object sender, RoutedEventArgs e)
         {

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using EVRINO.Belsatix.App.Main.Components._Components_Common;
 using EVRINO.Belsatix.App.Main.Helpers;
 using EVRINO.Belsatix.App.Main.Models;
-using EVRINO.Belsatix.App.Main.Models.Modals;
 using EVRINO.Belsatix.Busines.Definitions.Enums;
 
 namespace EVRINO.Belsatix.App.Main.Pages
@@ -49,14 +48,13 @@ namespace EVRINO.Belsatix.App.Main.Pages
 
                     foreach (var item in value)
                     {
-                        // Trial counts as active alongside Active; Expired, Canceled and any other
-                        // status count as inactive.
+                        // Only Active counts as active; Ended, Cancel and any other status count
+                        // as inactive.
                         Models_Enums.EStatus statusLocal = item.Subscribe_Client_StatusID switch
                         {
                             ESubscribeClient_Status.Active => Models_Enums.EStatus.Active,
-                            ESubscribeClient_Status.Expired => Models_Enums.EStatus.NoActive,
-                            ESubscribeClient_Status.Trial => Models_Enums.EStatus.Active,
-                            ESubscribeClient_Status.Canceled => Models_Enums.EStatus.NoActive,
+                            ESubscribeClient_Status.Ended => Models_Enums.EStatus.NoActive,
+                            ESubscribeClient_Status.Cancel => Models_Enums.EStatus.NoActive,
                             _ => Models_Enums.EStatus.NoActive,
                         };
 

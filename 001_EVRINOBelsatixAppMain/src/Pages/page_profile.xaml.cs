@@ -4,19 +4,12 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using EVRINO.BelsaTix.Infos.BrowserExtensions.Language;
 using EVRINO.Belsatix.Busines;
 using EVRINO.Belsatix.Busines.Definitions;
-using EVRINO.Belsatix.Busines.Subscribe;
-using EVRINO.Belsatix.App.Main.Api.Api_WpfPipe;
 using EVRINO.Belsatix.App.Main.Common;
 using EVRINO.Belsatix.App.Main.Pages.Modals;
 using EVRINO.Belsatix.App.Main.Models;
 using EVRINO.Belsatix.App.Main.Models.Models_Enums;
-using EVRINO.Belsatix.App.Main.Tools;
-using EVRINO.BelsaTix.Infos.BrowserExtensions.Common;
-using EVRINO.BelsaTix.Infos.BrowserExtensions.Email;
-using EVRINO.BelsaTix.Infos.BrowserExtensions.Email.Common;
 
 
 namespace EVRINO.Belsatix.App.Main.Pages
@@ -310,6 +303,17 @@ namespace EVRINO.Belsatix.App.Main.Pages
             Ev_Logout?.Invoke(this, e);
         }
 
+        /// <summary>
+        /// Hooks the close event of a notification line made by the list's template. Loaded comes
+        /// again when a line is re-attached, so the handler is removed before it is added.
+        /// </summary>
+        private void NotificationsLine_Loaded(object sender, RoutedEventArgs e)
+        {
+            var line = (Components.Components_Profile.Component_Profile_NotificationsLine)((Grid)sender).Children[0];
+            line.Ev_Close -= ConnectedDevicesLine_Ev_Close;
+            line.Ev_Close += ConnectedDevicesLine_Ev_Close;
+        }
+
         private void ConnectedDevicesLine_Ev_Close(object sender, RoutedEventArgs e)
         {
             // Only close events from notification lines are handled. The matching row is found by
@@ -409,7 +413,7 @@ namespace EVRINO.Belsatix.App.Main.Pages
                         Content_RU = notification.Content_RU,
                         Date_Act_String = notification.Date_Act.ToString() ?? "-",
                         IsUnread = !notification.Flag_Read,
-                        LineColor = IsEven ? EColor.Gray : EColor.Colorless,
+                        LineColor = IsEven ? EColor.Gray : EColor.Transparent,
                         NotificationObject = notification
                     };
 

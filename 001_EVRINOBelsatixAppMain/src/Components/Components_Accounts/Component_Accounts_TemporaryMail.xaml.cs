@@ -29,6 +29,41 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Accounts
 		public DoubleAnimation Animation_OpacityIn;
 		public DoubleAnimation Animation_OpacityOut;
 
+		#region First Load:
+
+		/// <summary>
+		/// Перегрузка компоновщика
+		/// </summary>
+		public Component_Accounts_TemporaryMail()
+		{
+			InitializeComponent();
+
+			_bl_TempMail = new TempMail();
+			list_data = new ObservableCollection<Model_TempMail_Message>();
+			// The first generation needs no confirmation, as after Act_GoDefault.
+			first_Run = true;
+
+			// The fade-out fits the 300 ms that ReloadAnimation_Off waits before hiding the border.
+			Animation_OpacityIn = new()
+			{
+				From = 0,
+				To = 1,
+				Duration = TimeSpan.FromSeconds(0.3),
+				EasingFunction = new QuadraticEase() { EasingMode = EasingMode.EaseInOut }
+			};
+			Animation_OpacityOut = new()
+			{
+				From = 1,
+				To = 0,
+				Duration = TimeSpan.FromSeconds(0.3),
+				EasingFunction = new QuadraticEase() { EasingMode = EasingMode.EaseInOut }
+			};
+
+			GoToDefault();
+		}
+
+		#endregion
+
 		#region public - methods
 
 		/// <summary>
@@ -190,6 +225,17 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Accounts
 				_mainWindow.Page_WebBrowser_Open("Покупка подписки", "", "subscription.example");
 			};
 			_mainWindow.ModalDialog_Open(pages_Modal_Close_Item, false);
+		}
+
+		/// <summary>
+		/// Hooks the read button of a row made by the grid's template. Loaded comes again when a row
+		/// is re-attached, so the handler is removed before it is added.
+		/// </summary>
+		private void Row_ReadButton_Loaded(object sender, RoutedEventArgs e)
+		{
+			var button = (Component_Common_ButtonM)((Grid)sender).Children[0];
+			button.Ev_Button_Click -= Read_Button_Click;
+			button.Ev_Button_Click += Read_Button_Click;
 		}
 
 		private void Read_Button_Click(object sender, RoutedEventArgs e)

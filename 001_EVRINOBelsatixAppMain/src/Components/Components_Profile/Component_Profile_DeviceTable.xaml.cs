@@ -36,6 +36,11 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Profile
         /// not removed here; the handler is responsible for the logout.
         /// </summary>
         public event RoutedEventHandler Ev_LogOut;
+        /// <summary>
+        /// Raised after the table has asked the server to remove another device; the host reloads
+        /// the devices and limits.
+        /// </summary>
+        public event RoutedEventHandler? Ev_DevicesChanged;
 
         #region PublicProperties
         /// <summary>
@@ -264,6 +269,16 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Profile
 
             return null;
         }
+        /// <summary>
+        /// Hooks the log-out button of a row made by the grid's template. Loaded comes again when a
+        /// row is re-attached, so the handler is removed before it is added.
+        /// </summary>
+        private void Row_DeleteButton_Loaded(object sender, RoutedEventArgs e)
+        {
+            var button = (Component_Common_ButtonM)((Grid)sender).Children[0];
+            button.Ev_Button_Click -= Delete_Button_Click;
+            button.Ev_Button_Click += Delete_Button_Click;
+        }
         private void Delete_Button_Click(object sender, RoutedEventArgs e)
         {
             if (sender is Component_Common_ButtonM senderButton)
@@ -356,7 +371,7 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Profile
 
 
                             // Runs after success or failure, before the result is checked.
-                            MainWindow.Data_Timer_Status.Start_Once();
+                            Ev_DevicesChanged?.Invoke(this, e);
 
                             // When the removal fails, only the error dialog is shown. A collapsed
                             // row is not restored.
