@@ -68,6 +68,8 @@ namespace EVRINO.Belsatix.App.Main.Processes.Timer
                 {
                     AppProps.ApiUrl = _bl_Apis.GetApiUrl(null, AppConfigWPF.DeviceID_NoAuth_Hash);
                 }
+                // A refilled list means an address answered.
+                if (AppProps.List_ApiUrls.Count > 0) Ev_Enabled?.Invoke(this, EventArgs.Empty);
             }
         }
     }
