@@ -26,7 +26,7 @@ public class SignInTests
     /// issued code and the verifier whose S256 hash was the link's code_challenge; the user-info
     /// call must carry the issued token.
     /// </summary>
-    private sealed class ProviderStandIn(string tokenUrl, string userUrl, string scheme, string userJson, string challenge) : HttpMessageHandler
+    internal sealed class ProviderStandIn(string tokenUrl, string userUrl, string scheme, string userJson, string challenge) : HttpMessageHandler
     {
         public const string Code = "code-1";
         private const string Token = "token-1";
@@ -84,7 +84,7 @@ public class SignInTests
         Convert.ToBase64String(Encoding.UTF8.GetBytes(s)).Replace('+', '-').Replace('/', '_').TrimEnd('=');
 
     /// <summary>Starts a sign-in and returns the redirect address for the given state, with the stand-in in place.</summary>
-    private static (IAuthentificator auth, ProviderStandIn? standIn, string redirect) Start(string name, string? state = null)
+    internal static (IAuthentificator auth, ProviderStandIn? standIn, string redirect) Start(string name, string? state = null)
     {
         Provider p = Providers[name];
         IAuthentificator auth = p.Make();
