@@ -150,8 +150,8 @@ namespace EVRINO.Belsatix.App.Main
             builder.ConfigureLogging(builder =>
             {
                 builder.SetMinimumLevel(LogLevel.Debug);
-                // Relative file name: the provider looks it up in the program's folder, where the
-                // build copies it.
+                // Relative file name, so the log4net configuration is looked up by path relative
+                // to the current working directory.
                 builder.AddLog4Net("log4net.config");
             });
 

@@ -1523,11 +1523,7 @@ namespace EVRINO.Belsatix.App.Main
 		{
 			Dispatcher.Invoke(() =>
 			{
-				// The ?? chain takes the count of the first list that is not null; it is not a
-				// sum. For example, with no large-files list and 3 duplicates, the result is 3
-				// whatever the garbage and registry lists hold. An empty list still counts as 0
-				// and stops the chain.
-				int? val1 = AppVars.Correction_Params.List_FilesLarge_ToDel?.Count ?? AppVars.Correction_Params.List_FilesDublicates_ToDel?.Count ?? AppVars.Correction_Params.List_FilesGarbage_ToDel?.Count ?? AppVars.Correction_Params.List_Registry_ToDel?.Count ?? 0;
+				int? val1 = (AppVars.Correction_Params.List_FilesLarge_ToDel?.Count ?? 0) + (AppVars.Correction_Params.List_FilesDublicates_ToDel?.Count ?? 0) + (AppVars.Correction_Params.List_FilesGarbage_ToDel?.Count ?? 0) + (AppVars.Correction_Params.List_Registry_ToDel?.Count ?? 0);
 				// Each browser that has cleaning parameters adds one. For example, Chrome and Edge
 				// give 2.
 				int? val2 = 0;
@@ -1541,9 +1537,7 @@ namespace EVRINO.Belsatix.App.Main
 					val2 += 1;
 				if (AppVars.Correction_Params.Browser_Yandex != null)
 					val2 += 1;
-				// Same first-non-null rule: the autorun count hides the services count whenever
-				// the autorun list exists.
-				int? val3 = AppVars.Correction_Params.List_ProgrammsAutoruns_ToStop?.Count ?? AppVars.Correction_Params.List_ProgrammsServices_ToStop?.Count ?? 0;
+				int? val3 = (AppVars.Correction_Params.List_ProgrammsAutoruns_ToStop?.Count ?? 0) + (AppVars.Correction_Params.List_ProgrammsServices_ToStop?.Count ?? 0);
 				Page_Diagnostic_Result_Open($"{val1.ToString()} шт.", $"{val2.ToString()} шт.", $"{val3.ToString()} шт.");
 			});
 		}

@@ -18,6 +18,9 @@ namespace EVRINO.Belsatix.Business_Deinstaller
         ///<summary>Путь к BelsaTix</summary>
         public static string? BelsaTixInstallPath = null;
 
+        ///<summary>Путь к кешу установщика</summary>
+        private static string? BelsaTixBundleCachePath = null;
+
 
         #region Events
         /// <summary>
@@ -111,6 +114,8 @@ namespace EVRINO.Belsatix.Business_Deinstaller
             }
             else
                 ActionDone?.Invoke(null, new ActionDoneEventArgs(ActionName, $"Проверка пути в реестре {BelsaTixInstallPath}!"));
+            // The cache path is read here, before DeleteMsies removes the uninstall entry that holds it.
+            BelsaTixBundleCachePath = H_Regestry.GetBelsaTixBundleCachePathString();
 
 
         }
@@ -156,9 +161,6 @@ namespace EVRINO.Belsatix.Business_Deinstaller
                 ActionDone?.Invoke(null, new ActionDoneEventArgs(ActionName, $"Автоматическое отключение прокси остановлено!"));
             }
 
-            // The cache path must be read before DeleteRegestry, which deletes the uninstall entry
-            // that holds it.
-            var BelsaTixBundleCachePath = H_Regestry.GetBelsaTixBundleCachePathString();
             if(!string.IsNullOrEmpty(BelsaTixBundleCachePath) && H_Files.DeleteUninstallerCache(BelsaTixBundleCachePath))
             {
                 ActionDone?.Invoke(null, new ActionDoneEventArgs(ActionName, $"Кеш установщика удален!"));

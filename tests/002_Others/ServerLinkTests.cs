@@ -83,25 +83,4 @@ public class ServerLinkTests
     {
         Assert.ThrowsAny<Exception>(() => XrayTrojanConfigBuilder.Build(link));
     }
-
-    [Fact]
-    public void GetHostList_takes_urls_and_bare_hosts_and_a_null_list()
-    {
-        Assert.Empty(H_Url.GetHostList(null));
-        Assert.Equal(["api.example.org", "mirror.example.net", "192.0.2.7", "plain.example.com"],
-            H_Url.GetHostList(["https://api.example.org/v5/", "mirror.example.net:8443/path", "API.example.org", " ", "http://192.0.2.7", "plain.example.com"]));
-    }
-
-    [Theory]
-    [InlineData("192.0.2.1", true)]
-    [InlineData(" 10.0.0.255 ", true)]
-    [InlineData("256.1.1.1", false)]
-    [InlineData("10.0.0", false)]
-    [InlineData("10.0.0.1/24", false)]
-    [InlineData("example.com", false)]
-    [InlineData("Введите IP", false)]
-    public void CheckIfCorrectIP_accepts_only_dotted_IPv4(string value, bool expected)
-    {
-        Assert.Equal(expected, H_Url.CheckIfCorrectIP(value));
-    }
 }

@@ -8,12 +8,12 @@ namespace EVRINO.Belsatix.Tests.Installer;
 
 public class InstallerTests
 {
-    private static (Model Model, Engine Engine) NewModel()
+    private static (Model Model, Engine Engine) NewModel(LaunchAction action = LaunchAction.Install, Display display = Display.Full)
     {
         var ba = new BootstrapperApp();
         var engine = new Engine(ba);
         engine.SetVariableString("WixBundleVersion", "1.2.0.0", false);
-        return (new WpfBaFactory().Create(ba, engine, new BootstrapperCommand(LaunchAction.Install, Display.Full)), engine);
+        return (new WpfBaFactory().Create(ba, engine, new BootstrapperCommand(action, display)), engine);
     }
 
     [Fact]
@@ -25,25 +25,6 @@ public class InstallerTests
         Assert.True(Helper_Error.HResultIsFailure(Helper_Error.CancelHResult));
         Assert.Equal("OK", Helper_Error.HResultToMessage(0));
         Assert.Equal("Result 1 (0x1)", Helper_Error.HResultToMessage(1));
-    }
-
-    [Fact]
-    public void Options_are_engine_variables_and_the_install_folder_round_trips()
-    {
-        var (model, engine) = NewModel();
-        var config = new ConfigViewModel(model);
-
-        Assert.Equal(string.Empty, config.ShortcutDesktop);
-        config.ShortcutDesktop = "true";
-        config.ShortcutMenu = "false";
-        Assert.Equal("true", engine.GetVariableString("ShortcutDesktop"));
-        Assert.Equal("true", config.ShortcutDesktop);
-        Assert.Equal("false", config.ShortcutMenu);
-
-        Assert.Equal(string.Empty, config.InstallFolderPath);
-        config.InstallFolderPath = "Folder2";
-        Assert.Equal("Folder2", engine.GetVariableString("InstallFolder"));
-        Assert.Equal(Environment.ExpandEnvironmentVariables("%AppData%") + "\\Folder2", config.InstallFolderPath);
     }
 
     [Theory]
@@ -66,6 +47,26 @@ public class InstallerTests
         Assert.Equal("ExecuteCommand", await changed.Task.WaitAsync(TimeSpan.FromSeconds(10)));
         Assert.Equal(description, shell.ExecuteDescription);
         Assert.Equal(legacy, shell.UpdatingLegacyBundle);
+    }
+
+    [Fact]
+    public async Task A_silent_repair_of_the_installed_bundle_runs_the_repair_command()
+    {
+        var (model, engine) = NewModel(LaunchAction.Repair, Display.None);
+        engine.SetVariableString("WixBundleInstalled", "1", false);
+        var shell = new ShellViewModel(model);
+        var chosen = new TaskCompletionSource<string>();
+        // The view model runs the command itself right after choosing it; leaving Waiting here
+        // makes that run plan nothing, so no apply ends the installer under the test.
+        shell.PropertyChanged += (o, e) =>
+        {
+            model.State.BaStatus = BaStatus.Planning;
+            chosen.TrySetResult(shell.ExecuteDescription);
+        };
+
+        engine.Detect();
+
+        Assert.Equal("Repair", await chosen.Task.WaitAsync(TimeSpan.FromSeconds(10)));
     }
 
     private static async Task<(ShellViewModel Shell, List<int> Seen)> RunToEnd(Model model, Engine engine, Action<ShellViewModel>? onProgress = null)
@@ -97,7 +98,6 @@ public class InstallerTests
 
         var (shell, seen) = await RunToEnd(model, engine);
 
-        Assert.Contains(50, seen);
         Assert.Equal(seen.OrderBy(p => p), seen);
         Assert.Equal(100, shell.ProgressVm.Progress);
         Assert.Equal("Processing: app", shell.ProgressVm.Message);

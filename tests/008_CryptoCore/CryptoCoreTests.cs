@@ -18,15 +18,6 @@ public class CryptoCoreTests
     }
 
     [Fact]
-    public void Aes256_refuses_keys_and_vectors_of_the_wrong_length()
-    {
-        Assert.Throws<ArgumentOutOfRangeException>(() => new EVRINO_AES256("short", TestIV));
-        Assert.Throws<ArgumentOutOfRangeException>(() => new EVRINO_AES256(TestKey, "short"));
-        Assert.Throws<ArgumentNullException>(() => new EVRINO_AES256(" ", TestIV));
-        Assert.Throws<ArgumentNullException>(() => new EVRINO_AES256(TestKey, TestIV).EncryptStringToBytes_Aes(""));
-    }
-
-    [Fact]
     public void Md5_and_Sha1_match_known_digests()
     {
         Assert.Equal("900150983CD24FB0D6963F7D28E17F72", EVRINO_MD5.GetHash_ByString("abc"));

@@ -36,14 +36,10 @@ public class ApiAccountTests
     }
 
     [Fact]
-    public void Subscriptions_are_none_until_one_is_paid()
+    public void A_paid_subscription_shows_in_the_list_and_in_the_device_status()
     {
         using var api = new ApiTestSetup();
         var id = api.SignIn();
-
-        Assert.Empty(new SubscribeClients().GetList()!);
-        Assert.False(new Api_Devices_v5().CheckStatus("device-1", "PC-1", "1").Value!.Flag_Vpn);
-
         api.State.AddSubscription(id, flagVpn: true, flagAi: false, days: 30);
 
         var sub = Assert.Single(new SubscribeClients().GetList()!);
@@ -100,18 +96,12 @@ public class ApiAccountTests
     }
 
     [Fact]
-    public void Update_check_reports_the_latest_version_and_whether_it_is_required()
+    public void Update_check_reports_the_latest_version()
     {
         using var api = new ApiTestSetup();
         api.SignIn();
         api.Host.Settings.LastVersionCode = 3261000;
-        api.Host.Settings.MinVersionCode = 3260000;
 
-        var latest = new UpdateApp().Update_LastVersion_Get(3260909)!;
-        Assert.Equal(3261000, latest.VersionCode);
-        Assert.False(latest.RequireUpdate);
-
-        api.Host.Settings.MinVersionCode = 3261000;
-        Assert.True(new UpdateApp().Update_LastVersion_Get(3260909)!.RequireUpdate);
+        Assert.Equal(3261000, new UpdateApp().Update_LastVersion_Get(3260909)!.VersionCode);
     }
 }

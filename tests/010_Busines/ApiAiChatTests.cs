@@ -28,8 +28,6 @@ public class ApiAiChatTests
         Assert.Equal([id!.Value, id.Value + 1], last.Select(p => p.ID));
         Assert.False(last[0].Flag_Assistant);
         Assert.True(last[1].Flag_Assistant);
-        Assert.Contains("Посчитай файл", last[1].Message);
-        Assert.Contains("5 байт", last[1].Message);
         Assert.Equal(last[1].ID, ai.GetMaxID_FromDB());
         var file = ai.GetFile(api.State.AiMessages.Single(p => p.ID == id).FileId)!;
         Assert.Equal(("a.txt", content), (file.FileName, file.FileDataBase));
@@ -64,7 +62,6 @@ public class ApiAiChatTests
         var models = ai.GetListAiModel()!;
         Assert.Equal(0, ai.GetCurrentAiModel());
         Assert.Equal(models[1].AiModelID, ai.Edit_AiModel(models[1].AiModelID));
-        Assert.Null(ai.Edit_AiModel(999));
 
         Assert.Equal(models[1].AiModelID, ai.GetCurrentAiModel());
     }

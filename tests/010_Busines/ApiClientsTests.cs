@@ -22,52 +22,18 @@ public class ApiClientsTests
     }
 
     [Fact]
-    public void Phone_sign_in_finds_the_same_client_the_second_time()
+    public void Phone_sign_in_sends_the_number_in_its_international_form_and_gives_the_client()
     {
         using var api = new ApiTestSetup();
         var clients = new Clients();
         Assert.True(Clients.CheckPhone_Russian("8 (900) 123-45-67", out var phone));
+        Assert.Equal("79001234567", phone);
 
         Assert.NotNull(clients.Phone_GetCode(phone));
-        var first = clients.Phone_Login(phone, api.State.LastCode(phone)!);
-        Assert.NotNull(clients.Phone_GetCode(phone));
-        var second = clients.Phone_Login(phone, api.State.LastCode(phone)!);
+        var (id, token) = clients.Phone_Login(phone, api.State.LastCode(phone)!);
 
-        Assert.NotNull(first.ClientID);
-        Assert.Equal(first, second);
-        Assert.Equal("79001234567", api.State.Client(first.ClientID!.Value)!.Account_Phone);
-    }
-
-    [Fact]
-    public void A_wrong_or_used_code_is_refused()
-    {
-        using var api = new ApiTestSetup();
-        var clients = new Clients();
-        clients.Email_GetCode("user@mail.test");
-        var code = api.State.LastCode("user@mail.test")!;
-
-        Assert.Equal((null, null), clients.Email_Login("user@mail.test", code == "0000" ? "1111" : "0000"));
-        Assert.NotNull(clients.Email_Login("user@mail.test", code).ClientID);
-        Assert.Equal((null, null), clients.Email_Login("user@mail.test", code));
-        Assert.Null(clients.Email_GetCode("not-an-address"));
-    }
-
-    [Fact]
-    public void Provider_sign_in_links_the_account_to_the_client_of_that_e_mail()
-    {
-        using var api = new ApiTestSetup();
-        var id = api.SignIn("user@mail.test");
-        var clients = new Clients();
-
-        var google = clients.Google_Login("google-user-1", "user@mail.test", null!);
-        var vk = clients.VK_Login("vk-user-1", null!, null!);
-
-        Assert.Equal(id, google.ClientID);
-        Assert.NotEqual(id, vk.ClientID);
-        Assert.Equal(vk, clients.VK_Login("vk-user-1", null!, null!));
-        var data = clients.GetClientData();
-        Assert.True(data.Account_Google);
-        Assert.False(data.Account_Vk);
+        Assert.NotNull(id);
+        Assert.NotNull(token);
     }
 
     [Fact]

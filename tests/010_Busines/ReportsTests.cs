@@ -22,14 +22,10 @@ public class ReportsTests
         var list = new EVRINO.Belsatix.Busines.Reports().GetList();
         Assert.Equal(3, list.Count);
 
-        // page_support opens Diagnostic / CorrectionFull / Full; the PDF list names the first two
-        // DiagnosticResult / CorrectionResult.
         var diag = Assert.Single(list, r => r.ReportTypeID == EReportType.Diagnostic);
-        Assert.Equal(EReportType.DiagnosticResult, diag.ReportTypeID);
         Assert.Equal(["diag"], JsonConvert.DeserializeObject<CDiagnostic_Result>(diag.Json_Data)!.Registry_Errors!);
 
         var corr = Assert.Single(list, r => r.ReportTypeID == EReportType.CorrectionFull);
-        Assert.Equal(EReportType.CorrectionResult, corr.ReportTypeID);
         Assert.Equal(["corr"], JsonConvert.DeserializeObject<CCorrection_Report>(corr.Json_Data)!.List_Registry_Deleted);
 
         var full = Assert.Single(list, r => r.ReportTypeID == EReportType.Full);

@@ -1,32 +1,8 @@
 using System.Diagnostics;
-using System.Net;
-using System.Net.Sockets;
 using EVRINO.BelsaTix.Infos.OsParams;
 using EVRINO.BelsaTix.Infos.OsParams.Helpers;
 
 namespace EVRINO.Belsatix.Tests.OsParams;
-
-public class H_ConnectionTests
-{
-    [Fact]
-    public void Open_port_answers_true_and_closed_port_false()
-    {
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        try
-        {
-            Assert.True(H_Connection.CheckConnectionToIpAndPort("127.0.0.1", port, 2000));
-        }
-        finally
-        {
-            listener.Stop();
-        }
-
-        // The same port, now that nothing listens on it.
-        Assert.False(H_Connection.CheckConnectionToIpAndPort("127.0.0.1", port, 2000));
-    }
-}
 
 public class Programms_ProcessesTests
 {

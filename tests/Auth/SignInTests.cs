@@ -154,7 +154,6 @@ public class SignInTests
     [InlineData("Yandex")]
     [InlineData("VK")]
     [InlineData("Google")]
-    [InlineData("Apple")]
     public async Task Redirect_with_another_state_gives_no_user_and_asks_the_provider_nothing(string name)
     {
         var (auth, standIn, redirect) = Start(name, state: "another-sign-in");

@@ -161,6 +161,9 @@ namespace EVRINO.Belsatix.App.Main.Pages {
             }
         }
         
+        // Строка большого файла показывает размер после пути; на удаление уходит только путь
+        private const string _filesLarge_SizeSeparator = "  # Размер: ";
+
         /// <summary>
         /// `Prop_listFilesLarge` - список больших файлов
         /// </summary>
@@ -181,7 +184,7 @@ namespace EVRINO.Belsatix.App.Main.Pages {
                         // Добавляем директорию в список колекций [Выпадающего списка]
                         var checkbox = new Model_Diagnostic_DropDatagrid {
                             ID = int_i++,
-                            ItemName = item.FilePath +"  # Размер: "+ H_Size.Get_Size(item.Size),
+                            ItemName = item.FilePath + _filesLarge_SizeSeparator + H_Size.Get_Size(item.Size),
                         };
 
                         listData.Add(checkbox);
@@ -552,7 +555,7 @@ namespace EVRINO.Belsatix.App.Main.Pages {
             CCorrection_Params par = new() {
                 List_FilesDublicates_ToDel = this.DropDatagrid_FilesDublicate.Prop_GetChecked_Str,
                 List_FilesGarbage_ToDel = DropDatagrid_FilesGarbage.Prop_GetChecked_Str,
-                List_FilesLarge_ToDel = DropDatagrid_FilesLarge.Prop_GetChecked_Str,
+                List_FilesLarge_ToDel = DropDatagrid_FilesLarge.Prop_GetChecked_Str.Select(x => x.Split(_filesLarge_SizeSeparator)[0]).ToList(),
                 List_Registry_ToDel = DropDatagrid_RegistryErrors.Prop_GetChecked_Str,
                 List_ProgrammsAutoruns_ToStop = DropDatagrid_SoftAutorun.Prop_GetChecked_Str,
                 List_ProgrammsServices_ToStop = DropDatagrid_SoftServices.Prop_GetChecked_Str,

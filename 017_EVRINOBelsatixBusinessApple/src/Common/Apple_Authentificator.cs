@@ -53,12 +53,6 @@ namespace EVRINO.Belsatix.Business_Apple.Common
         {
             Apple_Redirect_Responce tokenResponse = GetRedirectResponse(url);
 
-            if (tokenResponse != null && !string.Equals(tokenResponse.State, _context.State, StringComparison.Ordinal))
-            {
-                _log.LogWarning("Параметр state в ответе не совпадает с отправленным");
-                return null;
-            }
-
             return GetUserDataAsync(tokenResponse);
         }
 

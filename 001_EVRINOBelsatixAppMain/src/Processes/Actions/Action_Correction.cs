@@ -488,7 +488,7 @@ namespace EVRINO.Belsatix.App.Main.Processes.Actions
                 foreach (string _item in Params.List_ProgrammsAutoruns_ToStop)
                 {
                     _i++;
-                    bool _flag_result = false;
+                    bool _flag_result = Corr_Programms_Autorun.Disable(_item);
                     if (_flag_result)
                         AppVars.Correction_Report.List_ProgrammsAutoruns_Stoped.Add(_item);
                     else
@@ -514,7 +514,7 @@ namespace EVRINO.Belsatix.App.Main.Processes.Actions
                 foreach (string _item in Params.List_ProgrammsServices_ToStop)
                 {
                     _i++;
-                    bool _flag_result = false;
+                    bool _flag_result = Corr_Programms_Services.Stop(_item);
                     if (_flag_result)
                         AppVars.Correction_Report.List_ProgrammsServices_Stopped.Add(_item);
                     else

@@ -94,9 +94,6 @@ namespace EVRINO.Belsatix.App.Main.Processes.Actions
             // This id ties together the log lines from one run. It appears only in the start, stop
             // and end messages.
             string id = Guid.NewGuid().ToString();
-            const int val_system = 4;
-            const int val_programm = 10;
-            const int val_programm_services = 11;
 
 
             Ev_Process_Started?.Invoke(this, new EventArgs());
@@ -280,9 +277,7 @@ namespace EVRINO.Belsatix.App.Main.Processes.Actions
                     Ev_SubProcess_Started?.Invoke(EActionDiagnostic_CurrentCheck.Registry_Errors, EDiagnosticState.Warn, null, null, "Поиск ошибок в реестре Step1");
                     Thread.Sleep(1000);
                     AppVars.Diagnostic_Result.Registry_Errors = Diag_Registry_Errors.GetRegistryErrors_Step1();
-                    // The value passed here is the constant val_system, not a count taken from the
-                    // registry result.
-                    Ev_SubProcess_Ended?.Invoke(EActionDiagnostic_CurrentCheck.Registry_Errors, EDiagnosticState.Good, val_system, null, "Реестр проанализирован Step1");
+                    Ev_SubProcess_Ended?.Invoke(EActionDiagnostic_CurrentCheck.Registry_Errors, EDiagnosticState.Good, null, AppVars.Diagnostic_Result.Registry_Errors.Count, "Реестр проанализирован Step1");
                     _log.LogDebug("Окончание проверки реестра - шаг 1");
 
                     Thread.Sleep(1000);    
@@ -291,8 +286,9 @@ namespace EVRINO.Belsatix.App.Main.Processes.Actions
                     Thread.Sleep(1000);
                     // Step 2 is appended to the Step 1 list, so Step 1 must run first or there is
                     // no list to add to.
-                    AppVars.Diagnostic_Result.Registry_Errors.AddRange(Diag_Registry_Errors.GetRegistryErrors_Step2());
-                    Ev_SubProcess_Ended?.Invoke(EActionDiagnostic_CurrentCheck.Registry_Errors, EDiagnosticState.Good, val_system, null, "Реестр проанализирован Step2");
+                    var registry_errors_step2 = Diag_Registry_Errors.GetRegistryErrors_Step2();
+                    AppVars.Diagnostic_Result.Registry_Errors.AddRange(registry_errors_step2);
+                    Ev_SubProcess_Ended?.Invoke(EActionDiagnostic_CurrentCheck.Registry_Errors, EDiagnosticState.Good, null, registry_errors_step2.Count, "Реестр проанализирован Step2");
 
                     Thread.Sleep(1000);
                     _log.LogDebug("Окончание проверки реестра - шаг 2");
@@ -652,9 +648,7 @@ namespace EVRINO.Belsatix.App.Main.Processes.Actions
                     // GetAutoruns_All is called a second time just for the count, so the added
                     // count comes from a fresh read, not from the stored list.
                     val += Diag_Programms_Autorun.GetAutoruns_All().Count;
-                    // The value reported is the constant val_programm, not the number of autorun
-                    // entries.
-                    Ev_SubProcess_Ended?.Invoke(EActionDiagnostic_CurrentCheck.Soft_Autorun, EDiagnosticState.Good, val_programm, null, "Автозагрузка проверена");
+                    Ev_SubProcess_Ended?.Invoke(EActionDiagnostic_CurrentCheck.Soft_Autorun, EDiagnosticState.Good, AppVars.Diagnostic_Result.Soft_Autorun.Count, null, "Автозагрузка проверена");
                     Thread.Sleep(1000);
                     _log.LogDebug("Окончание проверки списка автозагрузки");
                 }
@@ -678,7 +672,7 @@ namespace EVRINO.Belsatix.App.Main.Processes.Actions
                     // As with autoruns, the count added here comes from a second call to
                     // GetNotNeeded.
                     val += Diag_Programms_Services.GetNotNeeded().Count;
-                    Ev_SubProcess_Ended?.Invoke(EActionDiagnostic_CurrentCheck.Soft_Services, EDiagnosticState.Good, val_programm_services, null, "Службы проверены");
+                    Ev_SubProcess_Ended?.Invoke(EActionDiagnostic_CurrentCheck.Soft_Services, EDiagnosticState.Good, AppVars.Diagnostic_Result.Soft_Services.Count, null, "Службы проверены");
                     Thread.Sleep(1000);
                     _log.LogDebug("Начало проверки служб");
                 }

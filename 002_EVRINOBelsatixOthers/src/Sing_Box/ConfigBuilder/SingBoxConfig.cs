@@ -15,7 +15,7 @@ namespace EVRINO.Belsatix.Others.Sing_Box.ConfigBuilder
         /// <summary>
         /// Port of the local HTTP/SOCKS inbound; the kernel points the system proxy at it.
         /// </summary>
-        public const int MixedPort = 2080;
+        private const int MixedPort = 2080;
 
         [JsonProperty(PropertyName = "log")]
         public Log Log { get; set; }

@@ -14,7 +14,7 @@ namespace belsaTixWPF_Installer.ViewModels
     /// The window's view model. After detect it sets the command the pages run (install, update or
     /// remove; the window picks its page from ExecuteDescription), plans the action a command
     /// stands for, and itself starts the runs no page starts: an uninstall from the command line
-    /// with administrator rights and every run without UI (the silent update).
+    /// with administrator rights and every run without UI (the silent update or repair).
     /// Engine events arrive on the engine's thread; what they change for the window is handed to
     /// the thread the view model was made on.
     /// </summary>
@@ -46,8 +46,8 @@ namespace belsaTixWPF_Installer.ViewModels
         public ConfigViewModel ConfigVm { get; }
         public ProgressViewModel ProgressVm { get; }
 
-        public IDelegateCommand InstallCommand { get; }
-        public IDelegateCommand UpdateCommand { get; }
+        private IDelegateCommand InstallCommand { get; }
+        private IDelegateCommand UpdateCommand { get; }
         public IDelegateCommand UninstallCommand { get; }
         public IDelegateCommand RepairCommand { get; }
         public IDelegateCommand CancelCommand { get; }
@@ -133,7 +133,9 @@ namespace belsaTixWPF_Installer.ViewModels
                 LaunchAction action = Model.CommandInfo.Action;
                 bool autoRun = !Model.UiFacade.IsUiShown || (action == LaunchAction.Uninstall && H_Process.IsElevated);
 
-                if (action == LaunchAction.Uninstall || (Model.State.BundleStatus == BundleStatus.Current && !autoRun))
+                if (action == LaunchAction.Repair && autoRun)
+                    ExecuteCommand = RepairCommand;
+                else if (action == LaunchAction.Uninstall || (Model.State.BundleStatus == BundleStatus.Current && !autoRun))
                     ExecuteCommand = UninstallCommand;
                 else if (Model.State.BundleStatus == BundleStatus.OlderInstalled)
                     ExecuteCommand = UpdateCommand;
