@@ -235,6 +235,17 @@ namespace EVRINO.Belsatix.App.Main.Pages
             Ev_GoBack_Button_Click?.Invoke(this, e);
         }
 
+        /// <summary>
+        /// Hooks the check box of a row made by the grid's template. Loaded comes again when a row
+        /// is re-attached, so the handler is removed before it is added.
+        /// </summary>
+        private void Row_CheckBox_Loaded(object sender, RoutedEventArgs e)
+        {
+            var checkBox = (Component_Table_CheckBox)((Grid)sender).Children[0];
+            checkBox.Ev_Click -= CheckBox_Row_Click;
+            checkBox.Ev_Click += CheckBox_Row_Click;
+        }
+
         private void CheckBox_Row_Click(object sender, RoutedEventArgs e)
         {
             if (sender is Component_Table_CheckBox checkBox)
@@ -301,6 +312,17 @@ namespace EVRINO.Belsatix.App.Main.Pages
             }
 
             return children;
+        }
+
+        /// <summary>
+        /// Hooks the end-process button of a row made by the grid's template. Loaded comes again
+        /// when a row is re-attached, so the handler is removed before it is added.
+        /// </summary>
+        private void Row_DeleteButton_Loaded(object sender, RoutedEventArgs e)
+        {
+            var button = (Component_Common_ButtonM)((Grid)sender).Children[0];
+            button.Ev_Button_Click -= Row_Delete_Click;
+            button.Ev_Button_Click += Row_Delete_Click;
         }
 
         private void Row_Delete_Click(object sender, RoutedEventArgs e)

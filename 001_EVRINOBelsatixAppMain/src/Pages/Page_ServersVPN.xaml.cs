@@ -116,6 +116,16 @@ public partial class Page_ServersVPN : UserControl
             }
         DataGrid_Main.ItemsSource = _list_Countries;
     }
+    /// <summary>
+    /// Hooks the connect button of a row made by the grid's template. Loaded comes again when a row
+    /// is re-attached, so the handler is removed before it is added.
+    /// </summary>
+    private void Row_ConnectButton_Loaded(object sender, RoutedEventArgs e)
+    {
+        var button = (Component_Table_ButtonVPN)((Grid)sender).Children[0];
+        button.Ev_Click -= Component_Common_ButtonM_Ev_Button_Click;
+        button.Ev_Click += Component_Common_ButtonM_Ev_Button_Click;
+    }
     private void Component_Common_ButtonM_Ev_Button_Click(object sender, RoutedEventArgs e)
     {
         // Событие нажатия кнопки

@@ -296,6 +296,15 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Diagnostic {
         // goes.
         flag_isOpened = !flag_isOpened;
       }
+      /// <summary>
+      /// Hooks the check box of a line made by the list's template. Loaded comes again when a line
+      /// is re-attached, so the handler is removed before it is added.
+      /// </summary>
+      private void Row_CheckBox_Loaded(object sender, RoutedEventArgs e) {
+        var checkBox = (Component_Table_CheckBox)((StackPanel)sender).Children[0];
+        checkBox.Ev_Click -= DropDown_Item_Click;
+        checkBox.Ev_Click += DropDown_Item_Click;
+      }
       private void DropDown_Item_Click(object sender, RoutedEventArgs e) {
         if (_list_Items != null && sender is Component_Table_CheckBox TableCheckBox) {
           if (TableCheckBox.DataContext is Model_Diagnostic_DropDatagrid clicked) {
@@ -458,6 +467,15 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Diagnostic {
           Button_Open_Items.Prop_Text = "Скрыть";
         }
         flag_isOpened = !flag_isOpened;
+      }
+      /// <summary>
+      /// Hooks the nested list of a group made by the grid's template. Loaded comes again when a
+      /// group is re-attached, so the handler is removed before it is added.
+      /// </summary>
+      private void Row_DropDatagrid_Loaded(object sender, RoutedEventArgs e) {
+        var dropDatagrid = (Component_Diagnostic_DropDatagrid)((Grid)sender).Children[0];
+        dropDatagrid.Ev_Click -= DropDown_Item_Click;
+        dropDatagrid.Ev_Click += DropDown_Item_Click;
       }
       private void DropDown_Item_Click(object sender, RoutedEventArgs e) {
         if (_list_Items != null && sender is Component_Diagnostic_DropDatagrid DropDatagrid) {

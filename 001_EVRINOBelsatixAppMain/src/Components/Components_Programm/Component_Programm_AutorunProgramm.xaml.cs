@@ -196,6 +196,17 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Programm
             }
         }
 
+        /// <summary>
+        /// Hooks the check box of a row made by the grid's template. Loaded comes again when a row
+        /// is re-attached, so the handler is removed before it is added.
+        /// </summary>
+        private void Row_CheckBox_Loaded(object sender, RoutedEventArgs e)
+        {
+            var checkBox = (Component_Table_CheckBox)((Grid)sender).Children[0];
+            checkBox.Ev_Click -= CheckBox_Row_Click;
+            checkBox.Ev_Click += CheckBox_Row_Click;
+        }
+
         private void CheckBox_Row_Click(Object sender, RoutedEventArgs e)
         {
             if (_list_Data != null && sender is Component_Table_CheckBox checkBox)
@@ -495,6 +506,16 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Programm
                     selectedObject.RowColor = (SolidColorBrush)FindResource("BrandGreen05_Brush");
                 }
             }
+        }
+        /// <summary>
+        /// Hooks the on/off switch of a row made by the grid's template. Loaded comes again when a
+        /// row is re-attached, so the handler is removed before it is added.
+        /// </summary>
+        private void Row_SwitchButton_Loaded(object sender, RoutedEventArgs e)
+        {
+            var button = (Component_Table_ButtonSwitch)((Grid)sender).Children[0];
+            button.Ev_Button_Click -= ButtonSwitch_Click;
+            button.Ev_Button_Click += ButtonSwitch_Click;
         }
         private void ButtonSwitch_Click(Object sender, RoutedEventArgs e)
         {

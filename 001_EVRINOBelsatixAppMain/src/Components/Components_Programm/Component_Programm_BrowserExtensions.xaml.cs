@@ -318,6 +318,17 @@ public partial class Component_Programm_BrowserExtensions : UserControl
 
     #region Операции с таблицей
 
+    /// <summary>
+    /// Hooks the check box of a row made by the grid's template. Loaded comes again when a row is
+    /// re-attached, so the handler is removed before it is added.
+    /// </summary>
+    private void Row_CheckBox_Loaded(object sender, RoutedEventArgs e)
+    {
+        var checkBox = (Component_Table_CheckBox)((Grid)sender).Children[0];
+        checkBox.Ev_Click -= CheckBox_Row_Click;
+        checkBox.Ev_Click += CheckBox_Row_Click;
+    }
+
     // Обработчик нажатия чекбокса в строке таблицы
     private void CheckBox_Row_Click(object sender, RoutedEventArgs e)
     {
@@ -413,6 +424,17 @@ public partial class Component_Programm_BrowserExtensions : UserControl
     #endregion
 
     #region Действия в таблице
+
+    /// <summary>
+    /// Hooks the on/off switch of a row made by the grid's template. Loaded comes again when a row
+    /// is re-attached, so the handler is removed before it is added.
+    /// </summary>
+    private void Row_SwitchButton_Loaded(object sender, RoutedEventArgs e)
+    {
+        var button = (Component_Table_ButtonSwitch)((Grid)sender).Children[0];
+        button.Ev_Button_Click -= Row_Delete_Click;
+        button.Ev_Button_Click += Row_Delete_Click;
+    }
 
     // Переключение активности расширения в строке
     private void Row_Delete_Click(object sender, RoutedEventArgs e)

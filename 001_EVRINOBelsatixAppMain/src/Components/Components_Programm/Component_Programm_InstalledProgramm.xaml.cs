@@ -248,6 +248,16 @@ public partial class Component_Programm_InstalledProgramm : UserControl
     }
     #endregion
     #region Обработка клика на кастомные чекбоксы программ
+    /// <summary>
+    /// Hooks the check box of a row made by the grid's template. Loaded comes again when a row is
+    /// re-attached, so the handler is removed before it is added.
+    /// </summary>
+    private void Row_CheckBox_Loaded(object sender, RoutedEventArgs e)
+    {
+        var checkBox = (Component_Table_CheckBox)((Grid)sender).Children[0];
+        checkBox.Ev_Click -= CheckBox_Row_Click;
+        checkBox.Ev_Click += CheckBox_Row_Click;
+    }
     private void CheckBox_Row_Click(object sender, RoutedEventArgs e)
     {
         if (sender is Component_Table_CheckBox component_Programm_CheckBox)
@@ -323,6 +333,16 @@ public partial class Component_Programm_InstalledProgramm : UserControl
             }
         }
         return null;
+    }
+    /// <summary>
+    /// Hooks the delete button of a row made by the grid's template. Loaded comes again when a row
+    /// is re-attached, so the handler is removed before it is added.
+    /// </summary>
+    private void Row_DeleteButton_Loaded(object sender, RoutedEventArgs e)
+    {
+        var button = (Component_Common_ButtonM)((Grid)sender).Children[0];
+        button.Ev_Button_Click -= Row_Delete_Click;
+        button.Ev_Button_Click += Row_Delete_Click;
     }
     private void Row_Delete_Click(object sender, RoutedEventArgs e)
     {

@@ -190,6 +190,17 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Programm
         public double Prop_Height { set { DataGrid_Main.Height = value; } }
 
         /// <summary>
+        /// Hooks the check box of a row made by the grid's template. Loaded comes again when a row
+        /// is re-attached, so the handler is removed before it is added.
+        /// </summary>
+        private void Row_CheckBox_Loaded(object sender, RoutedEventArgs e)
+        {
+            var checkBox = (Component_Table_CheckBox)((Grid)sender).Children[0];
+            checkBox.Ev_Click -= CheckBox_Row_Click;
+            checkBox.Ev_Click += CheckBox_Row_Click;
+        }
+
+        /// <summary>
         /// Выбор строки
         /// </summary>
         private void CheckBox_Row_Click(object sender, RoutedEventArgs e)
@@ -543,6 +554,17 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Programm
         #endregion
 
         #region Дейтсвия
+
+        /// <summary>
+        /// Hooks the close button of a row made by the grid's template. Loaded comes again when a
+        /// row is re-attached, so the handler is removed before it is added.
+        /// </summary>
+        private void Row_CloseButton_Loaded(object sender, RoutedEventArgs e)
+        {
+            var button = (Component_Common_ButtonM)((Grid)sender).Children[0];
+            button.Ev_Button_Click -= Row_Button_Click;
+            button.Ev_Button_Click += Row_Button_Click;
+        }
 
         /// <summary>
         /// Удаление элемента

@@ -190,6 +190,17 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Programm
 		}
 
 		/// <summary>
+		/// Hooks the check box of a row made by the grid's template. Loaded comes again when a row
+		/// is re-attached, so the handler is removed before it is added.
+		/// </summary>
+		private void Row_CheckBox_Loaded(object sender, RoutedEventArgs e)
+		{
+			var checkBox = (Component_Table_CheckBox)((Grid)sender).Children[0];
+			checkBox.Ev_Click -= CheckBox_Row_Click;
+			checkBox.Ev_Click += CheckBox_Row_Click;
+		}
+
+		/// <summary>
 		/// Нажатие чекбокса в строке
 		/// </summary>
 		private void CheckBox_Row_Click(object sender, RoutedEventArgs e)
@@ -524,6 +535,17 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Programm
 					selected.RowColor = (SolidColorBrush)FindResource("BrandGreen05_Brush");
 				}
 			}
+		}
+
+		/// <summary>
+		/// Hooks the start/stop switch of a row made by the grid's template. Loaded comes again
+		/// when a row is re-attached, so the handler is removed before it is added.
+		/// </summary>
+		private void Row_SwitchButton_Loaded(object sender, RoutedEventArgs e)
+		{
+			var button = (Component_Table_ButtonSwitch)((Grid)sender).Children[0];
+			button.Ev_Button_Click -= ButtonSwitch_Click;
+			button.Ev_Button_Click += ButtonSwitch_Click;
 		}
 
 		private void ButtonSwitch_Click(object sender, RoutedEventArgs e)

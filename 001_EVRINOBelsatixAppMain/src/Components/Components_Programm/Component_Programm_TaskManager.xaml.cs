@@ -186,6 +186,16 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Programm
 
         #region CheckBox
         /// <summary>
+        /// Hooks the check box of a row made by the grid's template. Loaded comes again when a row
+        /// is re-attached, so the handler is removed before it is added.
+        /// </summary>
+        private void Row_CheckBox_Loaded(object sender, RoutedEventArgs e)
+        {
+            var checkBox = (Component_Table_CheckBox)((Grid)sender).Children[0];
+            checkBox.Ev_Click -= CheckBox_Row_Click;
+            checkBox.Ev_Click += CheckBox_Row_Click;
+        }
+        /// <summary>
         /// Toggles the model flag for the clicked row, then sets the header checkbox from how many
         /// visible rows are checked: none gives False, all gives True, anything else gives
         /// Indeterminate.
@@ -284,6 +294,17 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Programm
                 }
             }
             return null;
+        }
+
+        /// <summary>
+        /// Hooks the close button of a row made by the grid's template. Loaded comes again when a
+        /// row is re-attached, so the handler is removed before it is added.
+        /// </summary>
+        private void Row_CloseButton_Loaded(object sender, RoutedEventArgs e)
+        {
+            var button = (Component_Common_ButtonM)((Grid)sender).Children[0];
+            button.Ev_Button_Click -= Row_Delete_Click;
+            button.Ev_Button_Click += Row_Delete_Click;
         }
 
         /// <summary>
