@@ -455,7 +455,7 @@ namespace EVRINO.Belsatix.App.Main
             AppProps.Flag_Initial = false;
 
             // - проверка доступности - 
-            AppProps.ApiTempMailUrl = "http://tempmail.api.example/v1";
+            AppProps.ApiTempMailUrl = AppConfig.ApiTempMailUrl;
 
             // The API URL is fetched only when a connection is available. Logged-in clients use
             // ClientID; otherwise the device hash is used. Offline, ApiUrl is not set here.

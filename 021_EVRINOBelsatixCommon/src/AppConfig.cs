@@ -46,6 +46,12 @@ namespace EVRINO.Belsatix.Common
         public static string? FB_ApiListUrl { get; set; } = Environment.GetEnvironmentVariable("EVRINO_API_LIST_URL");
 
         /// <summary>
+        /// Address of the temporary e-mail service (ending in /v1) that 001 gives the client at start;
+        /// a deployment sets it (environment variable EVRINO_TEMPMAIL_URL).
+        /// </summary>
+        public static string ApiTempMailUrl { get; set; } = Environment.GetEnvironmentVariable("EVRINO_TEMPMAIL_URL") ?? "http://tempmail.api.example/v1";
+
+        /// <summary>
         /// AES-256 key (32 characters) of the VPN server data that the web API sends.
         /// </summary>
         public static string VpnAes_Key { get; set; } = Environment.GetEnvironmentVariable("EVRINO_VPN_AES_KEY") ?? "AES_KEY_PLACEHOLDER";

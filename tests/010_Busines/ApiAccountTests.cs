@@ -1,6 +1,7 @@
 using EVRINO.Belsatix.Busines;
 using EVRINO.Belsatix.Busines.Api.v5;
 using EVRINO.Belsatix.Busines.Api.v5.Models.Talks;
+using EVRINO.Belsatix.Busines.Common;
 using EVRINO.Belsatix.Busines.Definitions.Enums;
 
 namespace EVRINO.Belsatix.Tests.Busines;
@@ -54,7 +55,7 @@ public class ApiAccountTests
     }
 
     [Fact]
-    public void Notifications_come_newest_first_and_are_marked_read_by_their_id()
+    public void Notifications_come_newest_first_and_are_marked_read_by_their_id_and_a_wrong_id_is_refused()
     {
         using var api = new ApiTestSetup();
         var id = api.SignIn();
@@ -66,6 +67,8 @@ public class ApiAccountTests
         Assert.Equal(["Второе", "Первое"], notifications.GetList()!.Select(p => p.Name_RU));
         Assert.True(notifications.MarkAs_Read(first.ID));
         Assert.False(notifications.MarkAs_Read(first.ID + 100));
+        // A refusal, not a failed request: the client stays on its API address
+        Assert.Equal(api.Host.ApiUrl, AppProps.ApiUrl);
         Assert.Equal([false, true], notifications.GetList()!.Select(p => p.Flag_Read));
     }
 

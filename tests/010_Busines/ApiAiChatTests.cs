@@ -47,7 +47,7 @@ public class ApiAiChatTests
 
         Assert.Equal([first, first + 1], ai.GetPrevous(second)!.Select(p => p.ID));
         Assert.Equal(first, ai.DeleteMessage(first));
-        Assert.Null(ai.DeleteMessage(first));
+        Assert.Equal(0, ai.DeleteMessage(first));
         Assert.Equal([first], ai.GetListDelMessagesByDateTime(before));
 
         Assert.Equal(3, ai.DeleteMessagesByTopicID(0));
@@ -64,7 +64,7 @@ public class ApiAiChatTests
         var models = ai.GetListAiModel()!;
         Assert.Equal(0, ai.GetCurrentAiModel());
         Assert.Equal(models[1].AiModelID, ai.Edit_AiModel(models[1].AiModelID));
-        Assert.Null(ai.Edit_AiModel(999));
+        Assert.Equal(0, ai.Edit_AiModel(999));
 
         Assert.Equal(models[1].AiModelID, ai.GetCurrentAiModel());
     }

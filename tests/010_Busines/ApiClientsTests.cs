@@ -49,7 +49,7 @@ public class ApiClientsTests
         Assert.Equal((null, null), clients.Email_Login("user@mail.test", code == "0000" ? "1111" : "0000"));
         Assert.NotNull(clients.Email_Login("user@mail.test", code).ClientID);
         Assert.Equal((null, null), clients.Email_Login("user@mail.test", code));
-        Assert.Null(clients.Email_GetCode("not-an-address"));
+        Assert.Equal(0, clients.Email_GetCode("not-an-address"));
     }
 
     [Fact]

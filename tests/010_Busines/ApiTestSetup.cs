@@ -21,8 +21,7 @@ public sealed class ApiTestSetup : IDisposable
 
     public ApiTestSetup()
     {
-        // The temporary e-mail credentials as the client sends them
-        Host = ApiServerProgram.Start(s => { s.Port = 0; s.TempMail_User = "TEMPMAIL_USERNAME"; s.TempMail_Password = "TEMPMAIL_PASSWORD"; });
+        Host = ApiServerProgram.Start(s => s.Port = 0);
         AppConfig.FB_ApiListUrl = Host.ApiListUrl;
         AppConfig.VpnAes_Key = Host.Settings.VpnAes_Key;
         AppConfig.VpnAes_IV = Host.Settings.VpnAes_IV;

@@ -1,3 +1,4 @@
+// Stand-in for the program's web API server (see Program.cs).
 using System.Text.Json;
 
 namespace ApiServer.Routes;
@@ -13,8 +14,8 @@ internal static class Env
     /// <summary>200 = OK, as the client's result codes have it (the login routes put the ClientID here)</summary>
     public static IResult Ok(object? data, int code = 200) => Results.Json(new { status = "OK", code, data }, Json);
 
-    /// <summary>A refusal: any status but "OK" makes the client take no data</summary>
-    public static IResult Err(int code = -200) => Results.Json(new { status = "ERR", code, data = (object?)null }, Json);
+    /// <summary>A refusal, without "data": any status but "OK" makes the client take no data (a null one breaks a number result)</summary>
+    public static IResult Err(int code = -200) => Results.Json(new { status = "ERR", code }, Json);
 
     /// <summary>The signed-in client of the request (set by <see cref="RequireClient"/>)</summary>
     public static ClientRecord Client(this HttpContext ctx) => (ClientRecord)ctx.Items[nameof(ClientRecord)]!;

@@ -1,3 +1,4 @@
+// Stand-in for the program's web API server (see Program.cs).
 using System.Text.RegularExpressions;
 
 namespace ApiServer.Routes;

@@ -1,3 +1,4 @@
+// Stand-in for the program's web API server (see Program.cs).
 namespace ApiServer.Routes;
 
 /// <summary>Clients/*: sign-in by a code sent to an e-mail or phone, by a provider's account, the profile</summary>

@@ -1,3 +1,4 @@
+// Stand-in for the program's web API server (see Program.cs).
 namespace ApiServer.Routes;
 
 /// <summary>
