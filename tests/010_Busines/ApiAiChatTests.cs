@@ -45,7 +45,7 @@ public class ApiAiChatTests
 
         Assert.Equal([first, first + 1], ai.GetPrevous(second)!.Select(p => p.ID));
         Assert.Equal(first, ai.DeleteMessage(first));
-        Assert.Null(ai.DeleteMessage(first));
+        Assert.Equal(0, ai.DeleteMessage(first));
         Assert.Equal([first], ai.GetListDelMessagesByDateTime(before));
 
         Assert.Equal(3, ai.DeleteMessagesByTopicID(0));
