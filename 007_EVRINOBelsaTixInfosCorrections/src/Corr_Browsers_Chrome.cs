@@ -270,7 +270,7 @@ namespace EVRINO.BelsaTix.Infos.Corrections
         /// if the file is absent or any statement throws. No transaction wraps the statements, so
         /// the first failure ends the run for this database and earlier deletions stay.
         /// </summary>
-        private static bool Browser_DB_ExecuteCommands(string db_path, List<string> list_CommandText)
+        internal static bool Browser_DB_ExecuteCommands(string db_path, List<string> list_CommandText)
         {
             // A missing file is a normal case, since most installs have the profile under only one
             // of the two base folders. This check keeps SQLite from creating a new empty database
@@ -313,7 +313,7 @@ namespace EVRINO.BelsaTix.Infos.Corrections
         /// A locked file makes Directory.Delete throw, which returns false and may leave the folder
         /// partly deleted.
         /// </summary>
-        private static bool Browser_Folder_Del(string path)
+        internal static bool Browser_Folder_Del(string path)
         {
             if (Directory.Exists(path))
                 try { Directory.Delete(path, true); }

@@ -1,21 +1,16 @@
-using Microsoft.Data.Sqlite;
-using Microsoft.Extensions.Logging;
 using System;
 using System.Collections.Generic;
-using System.IO;
-using EVRINO.Belsatix.Common;
 using EVRINO.Belsatix.Common.Helpers;
 
 namespace EVRINO.BelsaTix.Infos.Corrections
 {
     /// <summary>
     /// Cleanup routines for the Default profile of the Yandex browser, in the same steps as
-    /// Corr_Browsers_Chrome: each public method closes the browser first and returns false only
-    /// when it could not be closed.
+    /// Corr_Browsers_Chrome and through its database and folder helpers: each public method closes
+    /// the browser first and returns false only when it could not be closed.
     /// </summary>
     public static class Corr_Browsers_Yandex
     {
-        private static readonly ILogger _log = AppLog.CreateLogger(typeof(Corr_Browsers_Yandex));
         private const string const_browser_processname = "browser";
         public static bool Yandex_History_Del()
         {
@@ -38,7 +33,7 @@ namespace EVRINO.BelsaTix.Infos.Corrections
                     "DELETE FROM downloads_url_chains",
                     "DELETE FROM downloads"
                 };
-                Browser_DB_ExecuteCommands(path, list_CommandText);
+                Corr_Browsers_Chrome.Browser_DB_ExecuteCommands(path, list_CommandText);
             }
             static void Del_MediaHistory(string folder, string database)
             {
@@ -51,7 +46,7 @@ namespace EVRINO.BelsaTix.Infos.Corrections
                     "DELETE FROM playbackSession",
                     "DELETE FROM sessionImage"
                 };
-                Browser_DB_ExecuteCommands(path, list_CommandText);
+                Corr_Browsers_Chrome.Browser_DB_ExecuteCommands(path, list_CommandText);
             }
             static void Del_Favicons(string folder, string database)
             {
@@ -62,7 +57,7 @@ namespace EVRINO.BelsaTix.Infos.Corrections
                     "DELETE FROM favicon_bitmaps",
                     "DELETE FROM icon_mapping"
                 };
-                Browser_DB_ExecuteCommands(path, list_CommandText);
+                Corr_Browsers_Chrome.Browser_DB_ExecuteCommands(path, list_CommandText);
             }
             static void Del_NetWorkPredictor(string folder, string database)
             {
@@ -71,7 +66,7 @@ namespace EVRINO.BelsaTix.Infos.Corrections
                 {
                     "DELETE FROM network_action_predictor"
                 };
-                Browser_DB_ExecuteCommands(path, list_CommandText);
+                Corr_Browsers_Chrome.Browser_DB_ExecuteCommands(path, list_CommandText);
             }
             static void Del_Shortcuts(string folder, string database)
             {
@@ -80,7 +75,7 @@ namespace EVRINO.BelsaTix.Infos.Corrections
                 {
                     "DELETE FROM omni_box_shortcuts"
                 };
-                Browser_DB_ExecuteCommands(path, list_CommandText);
+                Corr_Browsers_Chrome.Browser_DB_ExecuteCommands(path, list_CommandText);
             }
 
             Del_History(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "History");
@@ -98,8 +93,8 @@ namespace EVRINO.BelsaTix.Infos.Corrections
             Del_Shortcuts(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "Shortcuts");
             Del_Shortcuts(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), "Shortcuts");
 
-            Browser_Folder_Del(Yandex_Get_DbPath(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "Sessions"));
-            Browser_Folder_Del(Yandex_Get_DbPath(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), "Sessions"));
+            Corr_Browsers_Chrome.Browser_Folder_Del(Yandex_Get_DbPath(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "Sessions"));
+            Corr_Browsers_Chrome.Browser_Folder_Del(Yandex_Get_DbPath(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), "Sessions"));
 
             return true;
         }
@@ -114,7 +109,7 @@ namespace EVRINO.BelsaTix.Infos.Corrections
                 {
                     "DELETE FROM cookies"
                 };
-                Browser_DB_ExecuteCommands(path, list_CommandText);
+                Corr_Browsers_Chrome.Browser_DB_ExecuteCommands(path, list_CommandText);
             }
             static void Del_QuotaManager(string folder, string database)
             {
@@ -123,7 +118,7 @@ namespace EVRINO.BelsaTix.Infos.Corrections
                 {
                     "DELETE FROM OriginInfoTable"
                 };
-                Browser_DB_ExecuteCommands(path, list_CommandText);
+                Corr_Browsers_Chrome.Browser_DB_ExecuteCommands(path, list_CommandText);
             }
 
             Del_Cookies(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "Cookies");
@@ -135,20 +130,20 @@ namespace EVRINO.BelsaTix.Infos.Corrections
             Del_QuotaManager(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "QuotaManager");
             Del_QuotaManager(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), "QuotaManager");
 
-            Browser_Folder_Del(Yandex_Get_DbPath(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "File System"));
-            Browser_Folder_Del(Yandex_Get_DbPath(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), "File System"));
+            Corr_Browsers_Chrome.Browser_Folder_Del(Yandex_Get_DbPath(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "File System"));
+            Corr_Browsers_Chrome.Browser_Folder_Del(Yandex_Get_DbPath(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), "File System"));
 
-            Browser_Folder_Del(Yandex_Get_DbPath(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "IndexedDB"));
-            Browser_Folder_Del(Yandex_Get_DbPath(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), "IndexedDB"));
+            Corr_Browsers_Chrome.Browser_Folder_Del(Yandex_Get_DbPath(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "IndexedDB"));
+            Corr_Browsers_Chrome.Browser_Folder_Del(Yandex_Get_DbPath(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), "IndexedDB"));
 
-            Browser_Folder_Del(Yandex_Get_DbPath(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "Local Storage"));
-            Browser_Folder_Del(Yandex_Get_DbPath(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), "Local Storage"));
+            Corr_Browsers_Chrome.Browser_Folder_Del(Yandex_Get_DbPath(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "Local Storage"));
+            Corr_Browsers_Chrome.Browser_Folder_Del(Yandex_Get_DbPath(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), "Local Storage"));
 
-            Browser_Folder_Del(Yandex_Get_DbPath(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "Service Worker"));
-            Browser_Folder_Del(Yandex_Get_DbPath(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), "Service Worker"));
+            Corr_Browsers_Chrome.Browser_Folder_Del(Yandex_Get_DbPath(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "Service Worker"));
+            Corr_Browsers_Chrome.Browser_Folder_Del(Yandex_Get_DbPath(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), "Service Worker"));
 
-            Browser_Folder_Del(Yandex_Get_DbPath(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "Session Storage"));
-            Browser_Folder_Del(Yandex_Get_DbPath(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), "Session Storage"));
+            Corr_Browsers_Chrome.Browser_Folder_Del(Yandex_Get_DbPath(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "Session Storage"));
+            Corr_Browsers_Chrome.Browser_Folder_Del(Yandex_Get_DbPath(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), "Session Storage"));
 
             return true;
         }
@@ -165,7 +160,7 @@ namespace EVRINO.BelsaTix.Infos.Corrections
                     "DELETE FROM favicon_bitmaps",
                     "DELETE FROM icon_mapping"
                 };
-                Browser_DB_ExecuteCommands(path, list_CommandText);
+                Corr_Browsers_Chrome.Browser_DB_ExecuteCommands(path, list_CommandText);
             }
             static void Del_LoginData(string folder, string database)
             {
@@ -174,7 +169,7 @@ namespace EVRINO.BelsaTix.Infos.Corrections
                 {
                     "DELETE FROM logins"
                 };
-                Browser_DB_ExecuteCommands(path, list_CommandText);
+                Corr_Browsers_Chrome.Browser_DB_ExecuteCommands(path, list_CommandText);
             }
             static void Del_Shortcuts(string folder, string database)
             {
@@ -183,7 +178,7 @@ namespace EVRINO.BelsaTix.Infos.Corrections
                 {
                     "DELETE FROM omni_box_shortcuts"
                 };
-                Browser_DB_ExecuteCommands(path, list_CommandText);
+                Corr_Browsers_Chrome.Browser_DB_ExecuteCommands(path, list_CommandText);
             }
             static void Del_ReportingAndNEL(string folder, string database)
             {
@@ -194,11 +189,11 @@ namespace EVRINO.BelsaTix.Infos.Corrections
                     "DELETE FROM reporting_endpoints",
                     "DELETE FROM reporting_endpoint_groups"
                 };
-                Browser_DB_ExecuteCommands(path, list_CommandText);
+                Corr_Browsers_Chrome.Browser_DB_ExecuteCommands(path, list_CommandText);
             }
 
-            Browser_Folder_Del(Yandex_Get_DbPath(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "Cache"));
-            Browser_Folder_Del(Yandex_Get_DbPath(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), "Cache"));
+            Corr_Browsers_Chrome.Browser_Folder_Del(Yandex_Get_DbPath(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "Cache"));
+            Corr_Browsers_Chrome.Browser_Folder_Del(Yandex_Get_DbPath(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), "Cache"));
 
             Del_Favicons(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "Favicons");
             Del_Favicons(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), "Favicons");
@@ -232,7 +227,7 @@ namespace EVRINO.BelsaTix.Infos.Corrections
                     "DELETE FROM autofill_profile_phones",
                     "DELETE FROM autofill_sync_metadata"
                 };
-                Browser_DB_ExecuteCommands(path, list_CommandText);
+                Corr_Browsers_Chrome.Browser_DB_ExecuteCommands(path, list_CommandText);
             }
 
             Del_WebData(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "Web Data");
@@ -241,44 +236,6 @@ namespace EVRINO.BelsaTix.Infos.Corrections
             return true;
         }
 
-        private static bool Browser_DB_ExecuteCommands(string db_path, List<string> list_CommandText)
-        {
-            if (File.Exists(db_path) == false) return false;
-
-            try
-            {
-                using var connection = new SqliteConnection("Data Source=" + db_path);
-                connection.Open();
-                foreach (string text in list_CommandText)
-                {
-                    var command = new SqliteCommand()
-                    {
-                        Connection = connection,
-                        CommandText = text
-                    };
-                    command.ExecuteReader();
-                }
-                connection.Close();
-                SqliteConnection.ClearPool(connection);
-            }
-            catch (Exception ex)
-            {
-                _log.LogDebug(ex, ex.Message);
-                return false;
-            }
-            return true;
-        }
-        private static bool Browser_Folder_Del(string path)
-        {
-            if (Directory.Exists(path))
-                try { Directory.Delete(path, true); }
-                catch (Exception ex)
-                {
-                    _log.LogDebug(ex, ex.Message);
-                    return false;
-                }
-            return true;
-        }
         private static string Yandex_Get_DbPath(string folder, string database_or_folder) => folder + "\\Yandex\\YandexBrowser\\User Data\\Default\\" + database_or_folder;
     }
 }
