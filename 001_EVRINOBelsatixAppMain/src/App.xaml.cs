@@ -296,10 +296,18 @@ namespace EVRINO.Belsatix.App.Main
         /// <summary>
         /// Runs on the UI thread. Reading parameters into the pages has to happen here because they
         /// touch UI properties that the worker thread cannot access. An exception thrown in DoWork
-        /// still reaches this handler and still sets the flag.
+        /// still reaches this handler; the application is then shut down and the flag is not set.
         /// </summary>
         private void BackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                _log.LogCritical(e.Error, "Ошибка при загрузке приложения");
+                MessageBox.Show("Приложение не работает на вашей конфигурации ПК, обратитесь в поддержку за помощью");
+                Shutdown();
+                return;
+            }
+
             _backgroundWorker_done = true;
 
             // - вычитываем параметры из БД - (в фоновом потоке не работают, так как идет обращение к css-свойствам и т.п.)
@@ -342,7 +350,7 @@ namespace EVRINO.Belsatix.App.Main
                     _log.LogWarning("базы данных не существует даже после вызова RestoreDatabase()");
                     MessageBox.Show("Приложение не работает на вашей конфигурации ПК, обратитесь в поддержку за помощью");
                     // This is called from the worker thread, not the UI thread.
-                    Shutdown();
+                    Dispatcher.Invoke(new Action(() => Shutdown()));
                 }
             }
 
@@ -359,7 +367,7 @@ namespace EVRINO.Belsatix.App.Main
                 {
                     _log.LogWarning("Приложение не работает на вашей конфигурации ПК, обратитесь в поддержку за помощью");
                     MessageBox.Show("Приложение не работает на вашей конфигурации ПК, обратитесь в поддержку за помощью");
-                    Shutdown();
+                    Dispatcher.Invoke(new Action(() => Shutdown()));
                 }
 
                 // копируем дефолтную базу
@@ -368,7 +376,7 @@ namespace EVRINO.Belsatix.App.Main
                 {
                     _log.LogWarning("Приложение не работает на вашей конфигурации ПК, обратитесь в поддержку за помощью - 2");
                     MessageBox.Show("Приложение не работает на вашей конфигурации ПК, обратитесь в поддержку за помощью");
-                    Shutdown();
+                    Dispatcher.Invoke(new Action(() => Shutdown()));
                 }
             }
         }
