@@ -282,15 +282,32 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_AiChat
                     // files_Size is a running total kept across pastes and reset only when the
                     // attachment count drops to zero. A file is added only while the total stays
                     // under 5 MB, so with 3 MB already pasted, a 2.5 MB file makes 5.5 MB and is
-                    // rejected, but its size still stays in the total.
+                    // rejected, and its size is taken back out of the total.
                     foreach (string file in files)
                     {
-                        var file_Size = new FileInfo(file).Length;
+                        long file_Size;
+                        try
+                        {
+                            file_Size = new FileInfo(file).Length;
+                        }
+                        catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+                        {
+                            continue;
+                        }
                         files_Size += file_Size;
 
                         if (files_Size < (5 * 1024 * 1024))
                         {
-                            byte[] fileBytes = File.ReadAllBytes(file);
+                            byte[] fileBytes;
+                            try
+                            {
+                                fileBytes = File.ReadAllBytes(file);
+                            }
+                            catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+                            {
+                                files_Size -= file_Size;
+                                continue;
+                            }
                             Model_Ai_Attachment attach = new Model_Ai_Attachment()
                             {
                                 FileContent = Convert.ToBase64String(fileBytes),
@@ -301,6 +318,7 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_AiChat
                         }
                         else
                         {
+                            files_Size -= file_Size;
                             Pages.Modals.Pages_Modal_StandartModal modal = new Pages.Modals.Pages_Modal_StandartModal()
                             {
                                 Prop_Title = "Вы превысили максимальный суммарный размер вложений.",
