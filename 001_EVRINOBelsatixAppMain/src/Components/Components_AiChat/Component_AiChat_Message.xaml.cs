@@ -28,14 +28,19 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_AiChat
     public partial class Component_AiChat_Message : System.Windows.Controls.UserControl
     {
         /// <summary>
-        /// Subscribes to the per-frame render event so the popup can follow the mouse. Then one
+        /// Subscribes to the per-frame render event while loaded so the popup can follow the mouse. Then one
         /// hide check runs through StartControlTimer.
         /// </summary>
         public Component_AiChat_Message()
         {
             this.InitializeComponent();
 
-            CompositionTarget.Rendering += CompositionTarget_Rendering;
+            Loaded += (s, e) =>
+            {
+                CompositionTarget.Rendering -= CompositionTarget_Rendering;
+                CompositionTarget.Rendering += CompositionTarget_Rendering;
+            };
+            Unloaded += (s, e) => CompositionTarget.Rendering -= CompositionTarget_Rendering;
 
             StartControlTimer();
         }
