@@ -53,9 +53,10 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_AiChat
         public Component_AiChat_WaitMessage()
         {
             InitializeComponent();
-            // Not awaited: the loop runs for the control's whole lifetime on the UI thread and is
-            // never stopped.
-            RunAnimationLoop();
+            // Not awaited: the loop runs on the UI thread while the control is loaded; it starts
+            // on Loaded and stops on Unloaded.
+            Loaded += (s, e) => { _ = RunAnimationLoop(); };
+            Unloaded += (s, e) => _animationRun++;
         }
 
         #endregion
@@ -64,14 +65,16 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_AiChat
 
         private bool _isStreaming = false;
 
+        private int _animationRun = 0;
+
         /// <summary>
         /// Метод для ПОСИМВОЛЬНОГО вывода текста
         /// </summary>
         /// <param name="text">Текст сообщения</param>
         public async Task StartStreamingAsync(string text)
         {
-            // Setting this flag pauses the dots loop after its current four-step pass, so for up
-            // to about 1.2 s both may write the same TextBlock.
+            // Setting this flag pauses the dots loop; the remaining frames of its current pass are
+            // skipped, so they do not overwrite the streamed text.
             _isStreaming = true;
             // Tabs become four spaces before the length is taken, so the character count and delay
             // use the expanded text.
@@ -101,18 +104,19 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_AiChat
         /// </summary>
         private async Task RunAnimationLoop()
         {
-            while (true) // Бесконечный цикл анимации
+            int run = ++_animationRun;
+            while (run == _animationRun) // Цикл анимации, пока контрол загружен
             {
                 // Each pass shows four frames 300 ms apart, so one dot cycle is 1.2 s.
-                while (_isStreaming == false)
+                while (_isStreaming == false && run == _animationRun)
                 {
-                    TextBlock_RecipientMessage.Text = "Ai чат печатает ...";
+                    if (_isStreaming == false) TextBlock_RecipientMessage.Text = "Ai чат печатает ...";
                     await Task.Delay(300);
-                    TextBlock_RecipientMessage.Text = "Ai чат печатает ";
+                    if (_isStreaming == false) TextBlock_RecipientMessage.Text = "Ai чат печатает ";
                     await Task.Delay(300);
-                    TextBlock_RecipientMessage.Text = "Ai чат печатает .";
+                    if (_isStreaming == false) TextBlock_RecipientMessage.Text = "Ai чат печатает .";
                     await Task.Delay(300);
-                    TextBlock_RecipientMessage.Text = "Ai чат печатает ..";
+                    if (_isStreaming == false) TextBlock_RecipientMessage.Text = "Ai чат печатает ..";
                     await Task.Delay(300);
                 }
 
