@@ -118,6 +118,7 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Browsers
         /// </summary>
         public void Act_Animation_Start()
         {
+            _prop_Wait = true;
             ToggleButton_Network.StartLoading();
             Button_Mask.IsEnabled = false;
         }
