@@ -337,6 +337,7 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Diagnostic {
         } else {
           Prop_IsChecked = true;
         }
+        UpdateIsCheckedProperty(Prop_IsChecked);
 
 
         // The event fires after the selection has been applied, so listeners read the updated
@@ -424,6 +425,7 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Diagnostic {
           }
 
           DataGrid_Main.ItemsSource = _list_Items;
+          DataGrid_Main.Items.Refresh();
         }
       }
 
