@@ -45,6 +45,7 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Diagnostic
         private decimal cycleIterationUnit = 0.5M;
         private bool isRunning = false;
         private bool isCompleted = false;
+        private int drawGeneration = 0;
         private readonly System.Windows.Media.Animation.DoubleAnimation fadeOutAnimation = new System.Windows.Media.Animation.DoubleAnimation
         {
             From = 1,
@@ -88,6 +89,9 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Diagnostic
             // = 40 ms per tick over 20 ticks.
             int iterationTime = Convert.ToInt32((decimal)this.cycleTime / (currentValue - prev_currentValue) / cycleIterationUnit);
 
+            // A newer sweep supersedes this one; only the latest keeps drawing.
+            int generation = ++drawGeneration;
+
             // Stops before currentValue itself, so the arc trails the value by up to one 0.5 unit
             // step until the next update.
             for (decimal i = prev_currentValue; i < currentValue; i += cycleIterationUnit)
@@ -99,6 +103,7 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Diagnostic
 
                 DrawArc(actualProgress);
                 await System.Threading.Tasks.Task.Delay(iterationTime);
+                if (generation != drawGeneration) return;
             }
 
             // isCompleted makes the done transition run once until Act_Reload clears it.
