@@ -199,9 +199,10 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Profile
                 e.Handled = true;
             }
 
-            // Sorts the current _list_Data and binds the result. SortList always returns a new
-            // collection.
-            DataGrid_Main.ItemsSource = SortList(_list_Data);
+            // Sorts the current _list_Data, keeps the result in it and binds it. SortList always
+            // returns a new collection.
+            _list_Data = SortList(_list_Data);
+            DataGrid_Main.ItemsSource = _list_Data;
         }
         /// <summary>
         /// Always returns a new collection. For _NotSet the result is a copy of
@@ -353,6 +354,7 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Profile
                                 heightAnimation.Completed += (s, a) =>
                                 {
                                     _list_Data.Remove(deviceToRemove);
+                                    _list_Data_NotSorted.Remove(deviceToRemove);
                                     DataGrid_Main.ItemsSource = null;
                                     DataGrid_Main.ItemsSource = _list_Data;
                                 };
