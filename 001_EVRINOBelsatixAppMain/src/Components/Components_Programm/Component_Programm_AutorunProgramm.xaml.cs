@@ -443,13 +443,13 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Programm
                 case ESortColumn._NotSet:
                     {
                         ObservableCollection<Model_Program_Autorun> result = new ObservableCollection<Model_Program_Autorun>();
-                        // With no sort selected, this returns a copy of _list_Data_NotSorted and
-                        // ignores SourceList. Rows that were removed from _list_Data since the
-                        // last load can reappear, and null here throws.
-                        foreach (Model_Program_Autorun add in this._list_Data_NotSorted)
+                        // With no sort selected, this returns the rows of SourceList in the order
+                        // of _list_Data_NotSorted, or SourceList itself before the first load.
+                        foreach (Model_Program_Autorun add in this._list_Data_NotSorted ?? SourceList)
                         {
                             Model_Program_Autorun p = add;
-                            result.Add(p);
+                            if (SourceList.Contains(p))
+                                result.Add(p);
                         }
                         return result;
                     }
@@ -652,23 +652,26 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Programm
                 modal.Ev_Ok += (o, e) =>
                 {
                     _mainWindow.Dialog_Close();
-                    // Disable is called for each selected visible item, but its result is ignored.
-                    // ProgramState is set to false and success is reported whether or not the
-                    // change actually happened.
+                    // Disable is called for each selected visible item. ProgramState is set to
+                    // false only where the change succeeded; the others are listed in the result.
+                    List<string> list_failed = new List<string>();
                     foreach (Model_Program_Autorun item in DataGrid_Main.Items)
                     {
                         if (item.Flag_IsSelected)
                         {
-                            Corr_Programms_Autorun.Disable(item.ProgramName);
-                            item.ProgramState = false;
+                            bool? res = Corr_Programms_Autorun.Disable(item.ProgramName);
+                            if (res.GetValueOrDefault())
+                                item.ProgramState = false;
+                            else
+                                list_failed.Add(item.ProgramName);
                         }
 
                     }
                     this.CheckBox_Main.Prop_ChechBoxState = EBoolState.False;
                     var modal = new Pages_Modal_StandartModal()
                     {
-                        Prop_Title = "Автозапуск программ отключен",
-                        Prop_Content = "",
+                        Prop_Title = list_failed.Count == 0 ? "Автозапуск программ отключен" : "Возникла ошибка при изменении параметра",
+                        Prop_Content = list_failed.Count == 0 ? "" : String.Join(", ", list_failed),
                         Prop_ButtonText = "Закрыть",
                     };
                     modal.Ev_Click += (o, e) =>
@@ -715,22 +718,26 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Programm
                 modal.Ev_Ok += (o, e) =>
                 {
                     _mainWindow.Dialog_Close();
-                    // Enable's result is ignored in the same way as in the bulk disable: the state
-                    // is set to true and success is reported regardless.
+                    // As in the bulk disable, the state is set to true only where Enable
+                    // succeeded; the others are listed in the result.
+                    List<string> list_failed = new List<string>();
                     foreach (Model_Program_Autorun item in DataGrid_Main.Items)
                     {
                         if (item.Flag_IsSelected)
                         {
-                            Corr_Programms_Autorun.Enable(item.ProgramName);
-                            item.ProgramState = true;
+                            bool? res = Corr_Programms_Autorun.Enable(item.ProgramName);
+                            if (res.GetValueOrDefault())
+                                item.ProgramState = true;
+                            else
+                                list_failed.Add(item.ProgramName);
                         }
 
                     }
                     this.CheckBox_Main.Prop_ChechBoxState = EBoolState.False;
                     var modal = new Pages_Modal_StandartModal()
                     {
-                        Prop_Title = "Автозапуск программ включен",
-                        Prop_Content = "",
+                        Prop_Title = list_failed.Count == 0 ? "Автозапуск программ включен" : "Возникла ошибка при изменении параметра",
+                        Prop_Content = list_failed.Count == 0 ? "" : String.Join(", ", list_failed),
                         Prop_ButtonText = "Закрыть",
                     };
                     modal.Ev_Click += (o, e) =>
@@ -779,12 +786,26 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Programm
                 modal.Ev_Ok += (o, e) =>
                 {
 
+                    List<Model_Program_Autorun> list_offscreen = new List<Model_Program_Autorun>();
                     foreach (Model_Program_Autorun item in DataGrid_Main.Items)
                     {
-                        // Only rows that currently have a generated container are processed.
-                        // Checked items that are virtualized off-screen are neither deleted nor
-                        // listed in either result.
+                        // Rows that have a generated container are read from their cell control.
+                        // Checked items that are virtualized off-screen are read from
+                        // Flag_IsSelected and removed after the loop without animation.
                         DataGridRow row = (DataGridRow)DataGrid_Main.ItemContainerGenerator.ContainerFromItem(item);
+                        if (row == null && item.Flag_IsSelected)
+                        {
+                            var res = Corr_Programms_Autorun.DelFromAutoRun(item.ProgramName, item.ProgrammPath, item.IsLocalMachine, item.IsRegistry);
+                            if (res)
+                            {
+                                list_deleted.Add(item.ProgramName);
+                                list_offscreen.Add(item);
+                            }
+                            else
+                            {
+                                list_non_deleted.Add(item.ProgramName);
+                            }
+                        }
                         if (row != null)
                         {
                             List<Component_Table_CheckBox> checkboxes = FindVisualChildren<Component_Table_CheckBox>(row);
@@ -832,6 +853,17 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Programm
 
                             }
                         }
+                    }
+                    foreach (Model_Program_Autorun removed in list_offscreen)
+                    {
+                        _list_Data.Remove(removed);
+                    }
+                    // When no visible row is collapsing, no animation rebuilds the grid, so it is
+                    // rebuilt here.
+                    if (list_offscreen.Count > 0 && list_deleted.Count == list_offscreen.Count)
+                    {
+                        DataGrid_Main.ItemsSource = null;
+                        DataGrid_Main.ItemsSource = _list_Data;
                     }
                     if (list_deleted != null && list_deleted.Count > 0)
                     {
