@@ -580,11 +580,12 @@ public partial class Component_Programm_BrowserExtensions : UserControl
     // Кнопка для изменения активности выбранных расширений
     private void Button_Delele_Selected_Click(object sender, RoutedEventArgs e)
     {
-        // Each read of Prop_GetChecked rebuilds the shared list, so the count here and the names
-        // below come from two separate scans of the visible rows.
-        if (Prop_GetChecked.Count > 0)
+        // The checked rows are taken once from _list_Data, so the count, the names and the
+        // toggled rows all come from the same set, including rows hidden by the search.
+        var p_checked = _list_Data.Where(x => x.Flag_IsSelected).ToList();
+        if (p_checked.Count > 0)
         {
-            var names = Prop_GetChecked.Select(a => a.Name).ToList();
+            var names = p_checked.Select(a => a.Name).ToList();
 
             Pages_Modal_ExtendedModal pages_Modal_ExtendedModal = new()
             {
@@ -605,10 +606,10 @@ public partial class Component_Programm_BrowserExtensions : UserControl
             {
                 _mainWindow.Dialog_Close();
 
-                // Iterates _list_Data and not the filtered view, so checked rows hidden by the
-                // current search are toggled too. Each selected row is flipped on its own: enabled
+                // Iterates the checked rows listed in the dialog, including those hidden by the
+                // current search. Each selected row is flipped on its own: enabled
                 // ones are disabled and disabled ones are enabled.
-                foreach (var item in _list_Data)
+                foreach (var item in p_checked)
                 {
                     if (item.Flag_IsSelected)
                     {
@@ -991,6 +992,7 @@ public partial class Component_Programm_BrowserExtensions : UserControl
         {
             // Any exception from the scan or the list rebuild is shown to the user rather than
             // propagated out of the async void handler.
+            Border_ReloadAnimation.Visibility = Visibility.Hidden;
             MessageBox.Show("Ошибка при обновлении: " + ex.Message);
         }
     }
