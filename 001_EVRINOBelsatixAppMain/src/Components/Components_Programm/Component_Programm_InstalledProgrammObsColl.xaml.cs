@@ -68,7 +68,7 @@ public partial class Component_Programm_InstalledProgrammObsColl : UserControl
 					_list_Data_NotSorted.Add(item2);
 				}
 			}
-			foreach (Model_Program_Installed item3 in _list_Data_NotSorted)
+			foreach (Model_Program_Installed item3 in _list_Data_NotSorted.ToList())
 			{
 				bool flag = false;
 				foreach (CProgramm item4 in value)
@@ -84,7 +84,7 @@ public partial class Component_Programm_InstalledProgrammObsColl : UserControl
 					model_Program_Installed2.ProgramSize_Sort = item4.DiskSize;
 					model_Program_Installed2.UninstallString = item4.UninstallString;
 					Model_Program_Installed model_Program_Installed3 = model_Program_Installed2;
-					if ((object)item3 == model_Program_Installed3)
+					if (item3.ID == model_Program_Installed3.ID)
 					{
 						flag = true;
 						break;
