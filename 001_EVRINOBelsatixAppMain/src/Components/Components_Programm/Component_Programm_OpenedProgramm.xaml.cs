@@ -31,6 +31,7 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Programm
         {
             this.InitializeComponent();
             _list_Checked = new List<Model_Program_TaskManager>();
+            _list_Data = new ObservableCollection<Model_Program_TaskManager>();
         }
 
         public DoubleAnimation Animation_OpacityIn;
