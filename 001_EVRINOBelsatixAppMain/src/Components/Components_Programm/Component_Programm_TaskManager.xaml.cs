@@ -446,13 +446,14 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Programm
                     {
                         CheckBox_Main.Prop_ChechBoxState = EBoolState.False;
 
-                        // Which rows get closed is decided by the visual checkbox's Prop_State,
-                        // not by the model's Flag_IsSelected. Because of this, only rows whose
-                        // containers exist can be closed.
+                        // For rows whose containers exist, which rows get closed is decided by the
+                        // visual checkbox's Prop_State. Rows without containers fall back to the
+                        // model's Flag_IsSelected and are removed without animation.
+                        List<Model_Program_Opened> _list_NoRow = new();
                         foreach (Model_Program_Opened program in DataGrid_Main.Items)
                         {
                             // ContainerFromItem returns null for rows that have not been
-                            // generated, and those rows are skipped.
+                            // generated; those rows are handled after the loop.
                             DataGridRow? row = (DataGridRow)DataGrid_Main.ItemContainerGenerator.ContainerFromItem(program);
 
                             if (row != null)
@@ -502,6 +503,17 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Programm
                                     }
                                 }
                             }
+                            else if (program.Flag_IsSelected && H_Processes.KillProcessesByID(program.ID))
+                            {
+                                _list_NoRow.Add(program);
+                            }
+                        }
+
+                        foreach (Model_Program_Opened program in _list_NoRow) _list_Data.Remove(program);
+                        if (_list_NoRow.Count > 0)
+                        {
+                            DataGrid_Main.ItemsSource = null;
+                            DataGrid_Main.ItemsSource = _list_Data;
                         }
                     };
                     _mainWindow.ModalDialog_Open(pages_Modal_Progress_Delete);
