@@ -129,12 +129,15 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_System
         }
 
         /// <summary>
-        /// Replaces Points with zero values and widens the X axis to match. Example: 8 points give
+        /// Fills Points with zero values and widens the X axis to match. Example: 8 points give
         /// a MaxLimit of 7.2.
         /// </summary>
         public void InitializePoints()
         {
-            this.Points = new ObservableCollection<ObservableValue>();
+            if (this.Points == null)
+                this.Points = new ObservableCollection<ObservableValue>();
+            else
+                this.Points.Clear();
             for (int i = 1; i <= this.Prop_PointNumber; i++)
             {
                 this.Points.Add(new ObservableValue { Value = 0 });
