@@ -1010,10 +1010,11 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Table
                     TextBlock_Main.Text = "Зимбабве";
                     Image_Main.Source = (System.Windows.Media.ImageSource)FindResource("SVG_Icons_Countryes_zwDrawingImage");
                     break;
-                // Unknown, empty or null codes change nothing. The previous country's name and
-                // flag stay on screen, so reusing a cell for a row with an unlisted code shows
-                // stale data.
+                // Unknown, empty or null codes clear the name and the flag, so a reused cell
+                // does not keep showing the previous country.
                 default:
+                    TextBlock_Main.Text = string.Empty;
+                    Image_Main.Source = null;
                     break;
             }
         }
