@@ -12,7 +12,7 @@ namespace EVRINO.Belsatix.App.Main.Components._Components_Common
         public Component_Common_LoadAnimation()
         {
             InitializeComponent();
-            StartAnimation();
+            Loaded += (s, e) => StartAnimation();
         }
 
         /// <summary>
