@@ -83,6 +83,7 @@ namespace EVRINO.Belsatix.App.Main.Components._Components_Common
         /// </summary>
         private double maxValue = 100.00001;
         private double _prev_currentValue = 0;
+        private int _animationVersion = 0;
 
         private int cycleTime = 200;
         private double cycleIterationUnit = 0.5;
@@ -114,17 +115,20 @@ namespace EVRINO.Belsatix.App.Main.Components._Components_Common
             }
         }
         /// <summary>
-        /// async void, so callers are not held up; two overlapping calls each draw their own frames
-        /// onto the same Path.
+        /// async void, so callers are not held up; a newer call stops an older running animation
+        /// so only the latest one draws onto the Path.
         /// </summary>
         private async void UpdateProgress(double currentValue, double prev_currentValue, double maxValue)
         {
             //Если прогресс неправильный
             if (currentValue < 0 || prev_currentValue < 0 || maxValue <= 0) return;
 
+            int version = ++_animationVersion;
+
             // Избегаем двойного обновления
             if (currentValue == prev_currentValue)
             {
+                DrawArc(currentValue / maxValue);
                 return;
             }
 
@@ -156,6 +160,7 @@ namespace EVRINO.Belsatix.App.Main.Components._Components_Common
 
                     // Задержка для анимации
                     await Task.Delay(iterationTime);
+                    if (version != _animationVersion) return;
                 }
             }
             else//В случае результат меньше
@@ -174,6 +179,7 @@ namespace EVRINO.Belsatix.App.Main.Components._Components_Common
 
                     // Задержка для анимации
                     await Task.Delay(-iterationTime);
+                    if (version != _animationVersion) return;
                 }
             }
             // Recorded only after the animation ends, so a value set while an animation runs is
