@@ -55,7 +55,7 @@ namespace EVRINO.Belsatix.App.Main.Components._Components_Common
         {
             get
             {
-                return _prop_IsChecked;
+                return ToggleButton_Main.IsChecked == true;
             }
             set
             {
@@ -123,6 +123,7 @@ namespace EVRINO.Belsatix.App.Main.Components._Components_Common
             // would jump back to full opacity.
             await Task.Delay(500);
             Rectangle_Overlay.BeginAnimation(OpacityProperty, null);
+            Rectangle_Overlay.Fill = null;
 
 
             Image_LoadingBar.Visibility = Visibility.Collapsed;
