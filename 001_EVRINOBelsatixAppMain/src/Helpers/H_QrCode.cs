@@ -14,13 +14,18 @@ namespace EVRINO.Belsatix.App.Main.Helpers
             return GetImage(QrCodeByte_Base64);
         }
 
+        private static string EscapeWifiValue(string Value)
+        {
+            return Value.Replace("\\", "\\\\").Replace(";", "\\;").Replace(",", "\\,").Replace(":", "\\:").Replace("\"", "\\\"");
+        }
+
         private static string? WIFI_QR_BySsidPassword_AsBase64(string Ssid, string Password, string? SecurityType = null)
         {
             string Data;
             if (SecurityType == null)
-                Data = $"WIFI:S:{Ssid};P:{Password};";
+                Data = $"WIFI:S:{EscapeWifiValue(Ssid)};P:{EscapeWifiValue(Password)};";
             else
-                Data = $"WIFI:S:{Ssid};T:{SecurityType};P:{Password};";
+                Data = $"WIFI:S:{EscapeWifiValue(Ssid)};T:{SecurityType};P:{EscapeWifiValue(Password)};";
 
             using (QRCodeGenerator qrGenerator = new QRCodeGenerator())
             {
