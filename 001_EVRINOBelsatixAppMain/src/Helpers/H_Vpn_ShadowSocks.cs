@@ -48,7 +48,7 @@ namespace EVRINO.Belsatix.App.Main.Helpers
             // A local id that shadows the static one, so every connect attempt gets its own
             // correlation id.
             string guid_logs = Guid.NewGuid().ToString();
-            string xinfo = $"VpnServerID='{ConnectionString}'";
+            string xinfo = $"ConnectionStringLength={ConnectionString?.Length ?? 0}";
             _log.LogDebug($"{guid_logs} - Вызвана функция запуска VPN # {xinfo}");
 
             // Any running instance is stopped before starting, so only one ShadowSocks tunnel
