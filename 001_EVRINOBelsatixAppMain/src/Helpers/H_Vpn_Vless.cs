@@ -225,10 +225,10 @@ namespace EVRINO.Belsatix.App.Main.Helpers
 
 
         /// <summary>
-        /// async void: callers cannot await it, so Connect may go on while DisableProxy is still
-        /// running, and its exceptions do not reach them.
+        /// Blocks until DisableProxy has finished, so Connect goes on only after it; exceptions are
+        /// logged here and do not reach callers.
         /// </summary>
-        public async static void Disconnect()
+        public static void Disconnect()
         {
             // Инициализация guid при сбросе
             if (String.IsNullOrWhiteSpace(guid_logs) == true)
@@ -240,10 +240,18 @@ namespace EVRINO.Belsatix.App.Main.Helpers
             _log.LogDebug(guid_logs + " - запуск фукнции отключения Vvpn");
 
             // Выполнение
-            await kernel.DisableProxy();
+            try
+            {
+                Task.Run(() => kernel.DisableProxy()).GetAwaiter().GetResult();
 
-            // Отладка
-            _log.LogDebug(guid_logs + " - VPN отключен");
+                // Отладка
+                _log.LogDebug(guid_logs + " - VPN отключен");
+            }
+            catch (Exception ex)
+            {
+                // Исключение
+                _log.LogCritical(ex, guid_logs + " - Возникло исключение при отключении Vvpn");
+            }
         }
     }
 }
