@@ -95,7 +95,7 @@ public partial class Pages_Modal_CheckListModal : UserControl
     {
         // The local heights are reset first, so interrupted or repeated calls do not leave a panel
         // stuck at a partial height.
-        StackPanel_NowText.Height = 0;
+        StackPanel_NowText.Height = 24;
         StackPanel_PrevText.Height = 24;
 
         StackPanel_NowText.BeginAnimation(FrameworkElement.HeightProperty, Animation_StackPanel_Height_In);
