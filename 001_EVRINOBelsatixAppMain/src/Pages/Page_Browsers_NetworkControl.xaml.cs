@@ -474,13 +474,14 @@ namespace EVRINO.Belsatix.App.Main.Pages
                     };
 
                     // Processes are ended here rather than in the OK handler. Selection is read
-                    // from each visible row's checkbox Prop_State, not from Flag_IsSelected, so
-                    // rows without a generated container are skipped.
+                    // from each visible row's checkbox Prop_State; rows without a generated
+                    // container are read from Flag_IsSelected.
                     pages_Modal_Progress_Delete.Ev_Done += (object? m, RoutedEventArgs n) =>
                     {
                         // The header checkbox is cleared before the loop; the row flags of the
                         // ended processes are not reset here.
                         CheckBox_Main.Prop_ChechBoxState = Models.Models_Enums.EBoolState.False;
+                        List<Models.Model_ActiveProcess> list_offscreen = new();
 
                         foreach (Models.Model_ActiveProcess element in DataGrid_Main.Items)
                         {
@@ -531,6 +532,26 @@ namespace EVRINO.Belsatix.App.Main.Pages
 
                                 }
                             }
+                            else if (element.Flag_IsSelected == true)
+                            {
+                                bool flag_processIsDeleted = H_Processes.KillProcessesByID_CloseFirst(element.ID);
+                                if (flag_processIsDeleted)
+                                {
+                                    list_deleted.Add(element.ProcessName);
+                                }
+                                else
+                                {
+                                    list_non_deleted.Add(element.ProcessName);
+                                }
+                                list_offscreen.Add(element);
+                            }
+                        }
+
+                        if (list_offscreen.Count > 0)
+                        {
+                            foreach (var offscreen in list_offscreen) { _list_Data.Remove(offscreen); }
+                            DataGrid_Main.ItemsSource = null;
+                            DataGrid_Main.ItemsSource = _list_Data;
                         }
                     };
 
