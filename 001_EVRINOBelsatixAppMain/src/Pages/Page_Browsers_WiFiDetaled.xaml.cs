@@ -55,8 +55,10 @@ public partial class Page_Browsers_WiFiDetaled : UserControl
     private ESortColumn _esort { get; set; } = ESortColumn._NotSet;
     public System.Collections.Generic.List<CNetInfo_Wifi_SSID> Prop_Datas_Wifi { set {
         // The list is cleared before the null or empty check, so an empty scan empties the
-        // collection, but the grid keeps whatever ItemsSource it was last given.
+        // collection and the grid is rebound to it.
         this._list_Data_Wifi.Clear();
+        this._list_Data_WiFi_NotSorted = new();
+        this.DataGrid_Main.ItemsSource = this._list_Data_Wifi;
         if (value != null && value.Count > 0)
         {
             foreach (var item in value)
@@ -345,8 +347,8 @@ public partial class Page_Browsers_WiFiDetaled : UserControl
                 }
             case ESortColumn.ID:
                 {
-                    // ID, channel, frequency and other keys are compared as stored; channel and
-                    // frequency are strings, so for example "11" sorts before "6".
+                    // ID, frequency and other keys are compared as stored; frequency is a
+                    // string, so its values compare as text.
                     ReturnTasks = ReturnTasks.OrderBy(x => x.ID); break;
                 }
             case ESortColumn.ID_Desc:
@@ -389,11 +391,11 @@ public partial class Page_Browsers_WiFiDetaled : UserControl
                 }
             case ESortColumn.Channel:
                 {
-                    ReturnTasks = ReturnTasks.OrderBy(x => x.Channel); break;
+                    ReturnTasks = ReturnTasks.OrderBy(x => x.Channel.Length).ThenBy(x => x.Channel); break;
                 }
             case ESortColumn.Channel_Desc:
                 {
-                    ReturnTasks = ReturnTasks.OrderByDescending(x => x.Channel); break;
+                    ReturnTasks = ReturnTasks.OrderByDescending(x => x.Channel.Length).ThenByDescending(x => x.Channel); break;
                 }
             case ESortColumn.Freq:
                 {
