@@ -217,6 +217,7 @@ new ObservablePoint(channel+0.9, yps/13.33),
                                     // The name is set after the values, and the name is what marks
                                     // the slot as taken for later lookups.
                                     existingSeries.Name = elem.SSID;
+                                    existingSeries.IsVisible = !list_offCheckboxes.Contains(elem.SSID);
                                 }
 
                                 Components._Components_Common.Component_Common_CheckBoxText addcb = new()
@@ -303,12 +304,13 @@ new ObservablePoint(channel+0.225, yps/13.33),
                                         new ObservablePoint(xright, 0),
                                     };
                                     existingSeries.Name = elem.SSID;
+                                    existingSeries.IsVisible = !list_offCheckboxes.Contains(elem.SSID);
                                 }
 
                                 Components._Components_Common.Component_Common_CheckBoxText addcb = new()
                                 {
                                     Prop_CheckBoxColor = listLine_colors[i],
-                                    Prop_CheckBox_State = Models.Models_Enums.EBoolState.True,
+                                    Prop_CheckBox_State = list_offCheckboxes.Contains(elem.SSID) ? Models.Models_Enums.EBoolState.False : Models.Models_Enums.EBoolState.True,
                                     Prop_Text = elem.SSID,
                                     Margin = new Thickness(20, 20, 20, 20)
                                 };
