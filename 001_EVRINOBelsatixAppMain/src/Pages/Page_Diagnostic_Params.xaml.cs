@@ -156,18 +156,17 @@ namespace EVRINO.Belsatix.App.Main.Pages
             if (Browsers.CheckExist_Edge())
                 installedBrowsersCount++;
             
-            // The checked count reads every list, hidden ones included, while the total counts
-            // only installed browsers. A hidden list that is fully checked therefore raises the
-            // checked count without raising the total.
-            if (DiagnosticList_Firefox.Prop_AllState == Models_Enums.EBoolState.True)
+            // Both counts consider only installed browsers, so a hidden list that is fully
+            // checked does not raise the checked count.
+            if (Browsers.CheckExist_FireFox() && DiagnosticList_Firefox.Prop_AllState == Models_Enums.EBoolState.True)
                 installedBrowsersChecked++;
-            if (DiagnosticList_Yandex.Prop_AllState == Models_Enums.EBoolState.True)
+            if (Browsers.CheckExist_Yandex() && DiagnosticList_Yandex.Prop_AllState == Models_Enums.EBoolState.True)
                 installedBrowsersChecked++;
-            if (DiagnosticList_Chrome.Prop_AllState == Models_Enums.EBoolState.True)
+            if (Browsers.CheckExist_Chrome() && DiagnosticList_Chrome.Prop_AllState == Models_Enums.EBoolState.True)
                 installedBrowsersChecked++;
-            if (DiagnosticList_Opera.Prop_AllState == Models_Enums.EBoolState.True)
+            if (Browsers.CheckExist_Opera() && DiagnosticList_Opera.Prop_AllState == Models_Enums.EBoolState.True)
                 installedBrowsersChecked++;
-            if (DiagnosticList_Edge.Prop_AllState == Models_Enums.EBoolState.True)
+            if (Browsers.CheckExist_Edge() && DiagnosticList_Edge.Prop_AllState == Models_Enums.EBoolState.True)
                 installedBrowsersChecked++;
 
             // If no browser is installed, both counts are 0 and the header shows False.
