@@ -85,8 +85,8 @@ namespace EVRINO.Belsatix.App.Main.Pages
 
 
         /// <summary>
-        /// The success modal opens before the report is written, so the user sees the chosen path
-        /// even if saving later throws.
+        /// The success modal opens only after the report is written; if writing the PDF fails, an
+        /// error modal is shown instead.
         /// </summary>
         private void Button_Download_Ev_Button_Click(object sender, RoutedEventArgs e)
         {
@@ -100,6 +100,25 @@ namespace EVRINO.Belsatix.App.Main.Pages
             {
                 
                 string destinationFilepath = saveFileDialog.FileName;
+                // Сохранение отчета
+                Data_Action_ReportBuilder.Save_Report_Correction(AppVars.Correction_Report);
+                // The correction report is passed to Save_Report_Correction before the PDF is
+                // written to the chosen path, and both use the same AppVars.Correction_Report.
+                if (!Data_Action_ReportBuilder.ReportPDF_Correction(AppVars.Correction_Report, destinationFilepath))
+                {
+                    Pages_Modal_StandartModal standartModalError = new()
+                    {
+                        Prop_Title = "Ошибка при формировании отчета",
+                        Prop_Content = destinationFilepath,
+                        Prop_ButtonText = "Закрыть"
+                    };
+                    standartModalError.Ev_Click += (s, e) =>
+                    {
+                        _mainWindow.Dialog_Close();
+                    };
+                    _mainWindow.ModalDialog_Open(standartModalError, false);
+                    return;
+                }
                 Pages_Modal_StandartModal standartModalSuccess = new()
                 {
                     Prop_Title = "Отчет сформирован",
@@ -111,11 +130,6 @@ namespace EVRINO.Belsatix.App.Main.Pages
                     _mainWindow.Dialog_Close();
                 };
                 _mainWindow.ModalDialog_Open(standartModalSuccess, false);
-                // Сохранение отчета
-                Data_Action_ReportBuilder.Save_Report_Correction(AppVars.Correction_Report);
-                // The correction report is passed to Save_Report_Correction before the PDF is
-                // written to the chosen path, and both use the same AppVars.Correction_Report.
-                Data_Action_ReportBuilder.ReportPDF_Correction(AppVars.Correction_Report, destinationFilepath);
                 
             }
             else
