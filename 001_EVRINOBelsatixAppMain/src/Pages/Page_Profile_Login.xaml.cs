@@ -295,10 +295,10 @@ namespace EVRINO.Belsatix.App.Main.Pages
                 L_MainWindow.ModalDialog_Open(Pages_Modal_Warn, false);
                 return;
             }
-            // On this path the loading overlay stays on, because LoadingAnimation_Off is never
-            // called here.
+            // On this path the loading overlay is switched off and the code is marked invalid.
             if (res.ClientID < 0 || string.IsNullOrWhiteSpace(res.ClientGuid))
             {
+                LoadingAnimation_Off();
                 InvalidCode();
                 return;
             }
@@ -503,10 +503,11 @@ namespace EVRINO.Belsatix.App.Main.Pages
                 Pages_Modal_Warn.Ev_Click += (b, d) =>
                 {
                     L_MainWindow.Dialog_Close();
+                    LoadingAnimation_Off();
                 };
                 L_MainWindow.ModalDialog_Open(Pages_Modal_Warn, false);
-                // After this return the loading panel stays visible and Grid_Main stays collapsed,
-                // because the reset at the end of this method is skipped.
+                // After this return the loading panel is hidden and Grid_Main shown again when the
+                // modal is closed, because the reset at the end of this method is skipped.
                 return;
             }
             if (_authentificator is VK_Authentificator)
