@@ -43,9 +43,9 @@ namespace EVRINO.Belsatix.App.Main.Pages {
         /// </summary>
         public List<CDiagnostic_DublicateByHash>? Prop_listFilesDublicates {
             set {
-                // A null list replaces the items with an empty collection. Without this, the rows
+                // A null or empty list replaces the items with an empty collection. Without this, the rows
                 // from a previous diagnostic would stay in the dropdown.
-                if (value == null)
+                if (value == null || value.Count == 0)
                 {
                     this.DropDatagrid_FilesDublicate.Prop_List_Items = new System.Collections.ObjectModel.ObservableCollection<Model_Diagnostic_DropDatagrid>();
                 }
