@@ -1295,7 +1295,7 @@ public class Action_ReportBuilder
                 }
                 if (Wifi_Password != null)
                 {
-                    doc.AddParagraph("Wi-Fi Pass: " + Wifi_Password);
+                    doc.AddParagraph("Wi-Fi Pass: ********");
                     doc.AddParagraph("");
                 }
                 if (GateWayIps_str != null)
