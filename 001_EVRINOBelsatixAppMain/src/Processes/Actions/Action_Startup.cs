@@ -19,13 +19,20 @@ public class Action_Startup
 
     public async void Start_Once_Logined()
     {
-        await Task.Run(MainAction);
+        try
+        {
+            await Task.Run(MainAction);
+        }
+        catch (Exception ex)
+        {
+            _log.LogError(ex, "Start_Once_Logined failed");
+        }
+
+        Ev_Logined_Complete?.Invoke(this, new EventArgs());
     }
 
     private void MainAction()
     {
         H_Appdatas.GetAndSaveDatas_AfterLogin();
-
-        Ev_Logined_Complete?.Invoke(this, new EventArgs());
     }
 }
