@@ -85,7 +85,16 @@ namespace EVRINO.Belsatix.Others.Sing_Box
                 _singBoxProcess.ErrorDataReceived += (s, e) =>
                     CheckOutput((Process)s, e.Data);
 
-                _singBoxProcess.Start();
+                try
+                {
+                    _singBoxProcess.Start();
+                }
+                catch
+                {
+                    _singBoxProcess.Dispose();
+                    _singBoxProcess = null;
+                    throw;
+                }
 
                 _singBoxProcess.BeginOutputReadLine();
                 _singBoxProcess.BeginErrorReadLine();
