@@ -14,7 +14,7 @@ namespace EVRINO.Units_Core.Extensions
 		/// </summary>
 		/// <param name="str"></param>
 		/// <returns></returns>
-		public static string FirstUpper(this string str) => str.Substring(0, 1).ToUpper() + (str.Length > 1 ? str.Substring(1) : "");
+		public static string FirstUpper(this string str) => str.Length == 0 ? str : str.Substring(0, 1).ToUpper() + (str.Length > 1 ? str.Substring(1) : "");
 		/// <summary>
 		/// Each char becomes one byte. A char above 255 makes Convert.ToByte throw
 		/// OverflowException, so only Latin-1 text converts.
