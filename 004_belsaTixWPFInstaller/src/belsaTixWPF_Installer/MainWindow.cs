@@ -233,6 +233,7 @@ public partial class MainWindow
     //установка Компонентов
     private void InstallParams_startButton(object sender, RoutedEventArgs e)
     {
+        isInstalling = true;
         install_Process.IsUpdating = isUpdating;
         InstallBase.Content = install_Process;
     }
@@ -318,8 +319,9 @@ public partial class MainWindow
                 e.Cancel = true;
             }
         }
-        // This runs even when closing was cancelled above.
-        _model.Engine.Quit(0);
+        // The engine is told to quit only when closing goes ahead.
+        if (!e.Cancel)
+            _model.Engine.Quit(0);
     }
 
     private void OnDetectPhaseShutDown(object sender, EventArgs eventArgs)
