@@ -17,7 +17,7 @@ namespace EVRINO.Belsatix.Business_Yandex
 
         public Yandex_Context(string prompt = "1")
         {
-            Code_Verifier = Guid.NewGuid().ToString();
+            Code_Verifier = Convert.ToHexString(RandomNumberGenerator.GetBytes(32));
             State = Guid.NewGuid().ToString();
             Access_Date = new DateTime();
 
