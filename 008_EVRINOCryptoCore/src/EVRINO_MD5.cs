@@ -58,7 +58,7 @@ namespace EVRINO.Crypto_Core
       /// <returns> String с захэшированными данными </returns>
       public static string GetHash_ByString(string Input)
         {
-            byte[] HashData = MD5.HashData(ASCIIEncoding.ASCII.GetBytes(Input));
+            byte[] HashData = MD5.HashData(Encoding.UTF8.GetBytes(Input));
             return Convert.ToHexString(HashData);
         }
     }
