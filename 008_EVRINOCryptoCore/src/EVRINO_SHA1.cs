@@ -22,7 +22,7 @@ namespace EVRINO.Crypto_Core
             try
             {
                 SHA1 SHA1Obj = SHA1.Create();
-                ASCIIEncoding Enc = new ASCIIEncoding();
+                UTF8Encoding Enc = new UTF8Encoding();
                 byte[] Arr = Enc.GetBytes(InputString);
                 SHA1Obj.ComputeHash(Arr);
                 if (SHA1Obj != null && SHA1Obj.Hash != null) SHA1Str = Convert.ToBase64String(SHA1Obj.Hash);
