@@ -32,8 +32,9 @@ namespace BrowserExtensions.Models
                         // static, so every instance works on the same folders.
                         var Helper_Opera = new ExtensionsControl.Helpers.Helper_BrowserOpera_Extentions();
                         Helper_Opera.DisableExtension_One(Srx);
-                        // isEnabled is not reassigned here. These notifications only make bindings
-                        // re-read the current values of the three properties.
+                        isEnabled = false;
+                        // These notifications make bindings re-read the current values of the
+                        // three properties.
                         OnPropertyChanged(nameof(isEnabled));
                         OnPropertyChanged(nameof(Visibility_EnabledOrDisabled));
                         OnPropertyChanged(nameof(SelectedEnbled));
@@ -47,6 +48,7 @@ namespace BrowserExtensions.Models
                     {
                         var Helper_Opera = new ExtensionsControl.Helpers.Helper_BrowserOpera_Extentions();
                         Helper_Opera.EnableExtension_One(Srx);
+                        isEnabled = true;
                         OnPropertyChanged(nameof(isEnabled));
                         OnPropertyChanged(nameof(Visibility_EnabledOrDisabled));
                         OnPropertyChanged(nameof(SelectedEnbled));
