@@ -275,8 +275,6 @@ public class Helper_BrowserChrome_Extentions
                 rtt_List.Add(item.Name);
             }
 
-            Console.ReadLine();
-
             if (rtt_List.Count > 0)
                 return rtt_List;
         }
