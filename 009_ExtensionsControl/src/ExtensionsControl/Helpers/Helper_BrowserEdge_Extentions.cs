@@ -281,9 +281,6 @@ namespace ExtensionsControl.Helpers
           extensionsList.Add(dir.Name);
         }
 
-        // Blocks on console input on every call, including the nested per-version scans in the
-        // GetExtensions methods.
-        Console.ReadLine();
         // Проверяем, найдены ли расширения
         if (extensionsList.Count > 0)
         {
