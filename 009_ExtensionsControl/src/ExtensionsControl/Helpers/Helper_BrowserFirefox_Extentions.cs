@@ -247,7 +247,6 @@ namespace ExtensionsControl.Helpers
                 {
                     Files.Add(directory.Name);
                 }
-                Console.ReadLine();
 
                 if (Files.Count > 0)
                 {
