@@ -59,6 +59,7 @@ namespace ExtensionsControl.Helpers
         {
             // Exceptions from creating the folder or from moving are caught. The caller only ever
             // sees true or false.
+            bool moved = false;
             try
             {
                 // Создаем временную папку для хранения отключенных расширений, если она не существует
@@ -83,28 +84,27 @@ namespace ExtensionsControl.Helpers
                         // leaves both folders as they were.
                         Directory.Move(crxPath, disabledCrxPath);
                         Console.WriteLine("Расширение отключено: " + crxName);
-                        // The method returns as soon as the first entry of the list has been
-                        // handled, so the result reflects only that entry and later entries are
-                        // not moved. With an empty list the loop does not run and the method
-                        // returns false.
-                        return true;
+                        // Every entry of the list is handled. The result is true when at least
+                        // one entry was moved. With an empty list the loop does not run and the
+                        // method returns false.
+                        moved = true;
                     }
                     else
                     {
                         Console.WriteLine("Расширение не найдено: " + crxName);
-                        return false;
                     }
                 }
             }
             catch (Exception ex) { Console.WriteLine("Произошла ошибка: " + ex.Message); return false; }
 
-            return false;
+            return moved;
         }
         /// <summary>
         /// Включает список расширений(В рамках действия варианта: "Исключения")
         /// </summary>
         public bool EnableExtensionsList()
         {
+            bool restored = false;
             try
             {
                 // Проходим по каждому расширению из списка
@@ -121,10 +121,9 @@ namespace ExtensionsControl.Helpers
                         // already exists. The catch turns that into false.
                         Directory.Move(disabledCrxPath, crxPath);
                         Console.WriteLine("Расширение включено: " + crxName);
-                        // Like the disable loop, this returns after the first entry that is found
-                        // in the holding folder. Entries that are not found are skipped without
-                        // returning.
-                        return true;
+                        // Like the disable loop, every entry found in the holding folder is
+                        // restored. Entries that are not found are skipped.
+                        restored = true;
                     }
                 }
 
@@ -135,7 +134,7 @@ namespace ExtensionsControl.Helpers
                 return false;
             }
 
-            return false;
+            return restored;
         }
         /// <summary>
         /// Отключает одно расширение
@@ -275,10 +274,6 @@ namespace ExtensionsControl.Helpers
                     responze.Add(directory.Name);
 
                 }
-                // This blocks until a line is read from standard input, on every call to GetFiles.
-                // That includes every nested call made for each extension and version folder while
-                // listing.
-                Console.ReadLine();
                 if (responze.Count > 0)
                 {
                     return responze;
