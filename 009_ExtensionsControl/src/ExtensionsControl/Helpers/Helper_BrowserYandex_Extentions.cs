@@ -291,7 +291,6 @@ namespace ExtensionsControl.Helpers
                 {
                     info.Add(dir1.Name);
                 }
-                Console.ReadLine();
 
                 if (info.Count > 0)
                 {
