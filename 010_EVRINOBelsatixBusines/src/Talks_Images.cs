@@ -35,7 +35,7 @@ public class Talks_Images
         return new CTalk_Images()
         {
             ID = Elem.ID,
-            Json_Data = Elem.Json_Data,
+            Json_Data = Elem.Json_Data == null ? null : JsonConvert.DeserializeObject<string>(Elem.Json_Data),
         };
     }
 
