@@ -69,6 +69,7 @@ public class VpnServers
         else
         {
             _log.LogError("Ошибка, запрос GetList завершился неуспешно НЕ удалось получить данные с апи");
+            Fl = GetList_Local();
         }
         if (Fl == null || Fl.Length==0)
         {
