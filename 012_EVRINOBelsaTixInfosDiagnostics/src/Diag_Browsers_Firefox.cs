@@ -121,10 +121,9 @@ namespace EVRINO.BelsaTix.Infos.Diagnostics
                          //https://winitpro.ru/index.php/2022/04/20/ochistka-papki-cache-v-firefox/
                          Directory.GetDirectories(path: path, searchPattern: "*", searchOption: SearchOption.AllDirectories).OfType<string>().ToList().ForEach(dir =>
                          {
-                             // With AllDirectories on both levels, a file at depth d below the
-                             // profile is counted once per ancestor folder plus once here; for
-                             // example a file two folders deep is counted twice.
-                             count += Directory.GetFiles(path: dir, searchPattern: "*.*", searchOption: SearchOption.AllDirectories).Length;
+                             // The outer search visits every subfolder, so only the files
+                             // directly in each one are counted here.
+                             count += Directory.GetFiles(path: dir, searchPattern: "*.*", searchOption: SearchOption.TopDirectoryOnly).Length;
                          });
                          // Files directly in the profile folder are added separately because the
                          // loop above only visits subfolders.
@@ -189,9 +188,9 @@ namespace EVRINO.BelsaTix.Infos.Diagnostics
                          //https://winitpro.ru/index.php/2022/04/20/ochistka-papki-cache-v-firefox/
                          Directory.GetDirectories(path: path, searchPattern: "*", searchOption: SearchOption.AllDirectories).OfType<string>().ToList().ForEach(dir =>
                          {
-                             // As in the count, nested folders cause the same file size to be
-                             // summed once for each ancestor folder it lies under.
-                             Directory.GetFiles(path: dir, searchPattern: @"*.*", searchOption: SearchOption.AllDirectories).ToList().ForEach(
+                             // As in the count, only the files directly in each visited
+                             // subfolder are summed here.
+                             Directory.GetFiles(path: dir, searchPattern: @"*.*", searchOption: SearchOption.TopDirectoryOnly).ToList().ForEach(
                                 file =>
                                 {
                                     try
