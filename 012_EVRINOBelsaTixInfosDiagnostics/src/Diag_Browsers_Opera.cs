@@ -318,6 +318,8 @@ namespace EVRINO.BelsaTix.Infos.Diagnostics
             {
                 using (SqliteConnection conn = new("Data Source=" + db_path))
                 {
+                    try
+                    {
                     conn.Open();
                     foreach (string text_query in list_CommandText)
                     {
@@ -338,11 +340,15 @@ namespace EVRINO.BelsaTix.Infos.Diagnostics
                             count += count_temp.Value;
                         }
                     }
+                    }
+                    finally
+                    {
                     conn.Close();
                     // Closing a Microsoft.Data.Sqlite connection returns it to the pool with the
                     // file still open. Clearing the pool releases the database file so the cleanup
                     // step can delete or rewrite it afterwards.
                     SqliteConnection.ClearPool(conn);
+                    }
                 }
             }
             catch (Exception ex)
