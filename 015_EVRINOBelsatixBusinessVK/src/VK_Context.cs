@@ -16,7 +16,7 @@ namespace EVRINO.Belsatix.Business_VK
         public VK_Context(string prompt = "consent")
         {
             Prompt = prompt;
-            Code_Verifier = Guid.NewGuid().ToString();
+            Code_Verifier = Guid.NewGuid().ToString("N") + Guid.NewGuid().ToString("N");
             State = Guid.NewGuid().ToString();
             Access_Date = DateTime.Now;
         }
