@@ -62,10 +62,22 @@ namespace EVRINO.Belsatix.Business_Apple.Common
         /// <param name="url">Ссылка редиректа</param>
         private Apple_Redirect_Responce GetRedirectResponse(string url)
         {
-            var parsedUrl = url.Split('?')[1];
+            var urlParts = url.Split('?');
+            if (urlParts.Length < 2)
+            {
+                _log.LogWarning("Редирект не содержит параметров");
+                return null;
+            }
+            var parsedUrl = urlParts[1];
             if (!string.IsNullOrEmpty(HttpUtility.ParseQueryString(parsedUrl).Get("error")))
             {
                 _log.LogWarning("Редирект не был получен");
+                return null;
+            }
+
+            if (HttpUtility.ParseQueryString(parsedUrl).Get("state") != _context.State)
+            {
+                _log.LogWarning("Состояние редиректа не совпадает");
                 return null;
             }
 
