@@ -32,7 +32,7 @@ namespace EVRINO.Belsatix.Business_Deinstaller.Helpers
             Process CurrentProcess = Process.GetCurrentProcess();
             foreach(Process belsatixProcess in belsatixProceses)
             {
-                if (belsatixProcess != CurrentProcess)
+                if (belsatixProcess.Id != CurrentProcess.Id)
                     return true;
                
             }
