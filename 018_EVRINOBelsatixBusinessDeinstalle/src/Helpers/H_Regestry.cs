@@ -270,8 +270,8 @@ namespace EVRINO.Belsatix.Business_Deinstaller.Helpers
                                 if (UpgradeCodeNode.OpenSubKey(UpgradeCodeName) is RegistryKey UpgradeCodeKey)
                                 {
                                     // Upgrade-code members are stored as values, not subkeys, so
-                                    // GetSubKeyNames reads the wrong list here.
-                                    string[]? Upgradecodes = UpgradeCodeKey.GetSubKeyNames();
+                                    // their value names are read here.
+                                    string[]? Upgradecodes = UpgradeCodeKey.GetValueNames();
                                     if (Upgradecodes != null && Products.Intersect(Upgradecodes).Any())
                                         UpgradeCodeNode.DeleteSubKeyTree(UpgradeCodeName, false);
                                 }
