@@ -153,8 +153,9 @@ namespace EVRINO.Belsatix.Database.Opers
                 _log.LogError(ex, "Err # Error='" +
                     Tools.Errors.RS_ERR_202_ADD_RECORD_DB_MSG + "' ## " + debug_info);
 
-                // The failed entity stays in the Added state, so later saves in this instance fail
-                // again until it is detached.
+                // The failed entity is detached, so later saves in this instance do not retry it.
+                _db.Entry(obj).State = EntityState.Detached;
+
                 return Tools.Errors.RS_ERR_202_ADD_RECORD_DB;
             }
         }
