@@ -119,6 +119,8 @@ namespace EVRINO.Belsatix.Database.Opers
                 _log.LogError(ex, "Err # Error='" +
                     Tools.Errors.RS_ERR_202_ADD_RECORD_DB_MSG + "' ## " + debug_info);
 
+                _db.Entry(obj).State = EntityState.Detached;
+
                 return null;
             }
         }
