@@ -130,8 +130,8 @@ namespace EVRINO.Belsatix.Database.Opers
                 FileName = FileName, 
                 FileId = FileId                
             };
-            // The row stays tracked in this context even if SaveChanges throws. A later Commit or
-            // Add on the same instance will try to insert it again.
+            // If SaveChanges throws, the row is detached from this context, so a later Commit or
+            // Add on the same instance does not try to insert it again.
             _db.Talks_AI.Add(new_row);
             try
             {
@@ -143,6 +143,7 @@ namespace EVRINO.Belsatix.Database.Opers
             }
             catch (Exception ex)
             {
+                _db.Entry(new_row).State = EntityState.Detached;
                 _log.LogError(ex, $"Err # Error='{ErrorCodes.InsertError.GetDescription()}' ## " + lparams);
                 return null;
             }
