@@ -79,8 +79,8 @@ namespace EVRINO.Belsatix.Database.Opers
                 ID = ID,
                 Json_Data = Json_Data
             };            
-            // A row that fails to save stays tracked in this context and is retried by the next
-            // SaveChanges on this instance.
+            // A row that fails to save is detached from this context, so later SaveChanges calls
+            // on this instance do not retry it.
             _db.Talks_Images.Add(new_birka);            
             try
             {
@@ -93,6 +93,7 @@ namespace EVRINO.Belsatix.Database.Opers
             catch (Exception ex)
             {
                 _log.LogError(ex, $"Err # Error='{ErrorCodes.InsertError.GetDescription()}' ## " + lparams);
+                _db.Entry(new_birka).State = EntityState.Detached;
                 return (int)ErrorCodes.InsertError;
             }
         }
