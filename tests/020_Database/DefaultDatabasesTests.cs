@@ -1,4 +1,5 @@
 using EVRINO.Belsatix.Busines.Helpers;
+using EVRINO.Belsatix.Database.Opers;
 
 namespace EVRINO.Belsatix.Tests.Database;
 
@@ -20,5 +21,28 @@ public class DefaultDatabasesTests
             Assert.False(H_Setups_Check.CheckDbCorrect());
             Assert.False(H_Setups_Check.CheckDbCorrect_Logs());
         }
+    }
+
+    [Fact]
+    public void A_chat_message_add_that_fails_on_a_taken_ID_does_not_block_the_next_add()
+    {
+        using var db = new TempDatabases();
+
+        // The taken ID is stored through another instance, as another screen or pass would.
+        Assert.NotNull(new Talk_AI_oper().Add(1, DateTime.Now, null, "a", false, false, false, "", null, ""));
+        var talks = new Talk_AI_oper();
+        Assert.Null(talks.Add(1, DateTime.Now, null, "b", false, false, false, "", null, ""));
+        Assert.NotNull(talks.Add(2, DateTime.Now, null, "c", false, false, false, "", null, ""));
+    }
+
+    [Fact]
+    public void A_chat_image_add_that_fails_on_a_taken_ID_does_not_block_the_next_add()
+    {
+        using var db = new TempDatabases();
+
+        Assert.Equal(1, new Talk_Image_oper().Add(1, "{}"));
+        var images = new Talk_Image_oper();
+        Assert.NotEqual(1, images.Add(1, "{}"));
+        Assert.Equal(2, images.Add(2, "{}"));
     }
 }
