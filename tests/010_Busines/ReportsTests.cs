@@ -31,4 +31,13 @@ public class ReportsTests
         var full = Assert.Single(list, r => r.ReportTypeID == EReportType.Full);
         Assert.Equal("full", JsonConvert.DeserializeObject<CFull_Report>(full.Json_Data)!.Cpu_Name);
     }
+
+    [Fact]
+    public void A_talk_image_is_read_back_with_the_json_text_it_was_added_with()
+    {
+        using var db = new TempDatabases();
+        Assert.True(new Talks_Images().ImageAdd(new CTalk_Images { ID = 7, Json_Data = "{\"a\":1}" }));
+
+        Assert.Equal("{\"a\":1}", new Talks_Images().Get(7)!.Json_Data);
+    }
 }
