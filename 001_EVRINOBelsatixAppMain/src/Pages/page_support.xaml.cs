@@ -285,9 +285,10 @@ namespace EVRINO.Belsatix.App.Main.Pages
                                 if (saveFileDialog1.ShowDialog() == true)
                                 {
                                     var filePath = saveFileDialog1.FileName;
+                                    var saved = Data_Action_ReportBuilder.ReportPDF_Full(list_data_full, filePath);
                                     var pages_modal_NoMessage = new Pages_Modal_StandartModal()
                                     {
-                                        Prop_Title = "Отчет сформирован",
+                                        Prop_Title = saved ? "Отчет сформирован" : "Ошибка при формировании отчета",
                                         Prop_Content = filePath.ToString(),
                                         Prop_ButtonText = "Закрыть",
                                     };
@@ -295,10 +296,9 @@ namespace EVRINO.Belsatix.App.Main.Pages
                                     {
                                         _mainWindow.Dialog_Close();
                                     };
-                                    // The "report ready" dialog is opened before the PDF is
-                                    // written, and the build runs on the UI thread.
+                                    // The dialog opens after the PDF is written and tells whether
+                                    // that worked; the build runs on the UI thread.
                                     _mainWindow.ModalDialog_Open(pages_modal_NoMessage, false);
-                                    Data_Action_ReportBuilder.ReportPDF_Full(list_data_full, filePath);
                                 }
                             }
                             break;
@@ -312,9 +312,10 @@ namespace EVRINO.Belsatix.App.Main.Pages
                                 if (saveFileDialog1.ShowDialog() == true)
                                 {
                                     var filePath = saveFileDialog1.FileName;
+                                    var saved = Data_Action_ReportBuilder.ReportPDF_Diagnostic(list_data_diagnostic, filePath);
                                     var pages_modal_NoMessage = new Pages_Modal_StandartModal()
                                     {
-                                        Prop_Title = "Отчет сформирован",
+                                        Prop_Title = saved ? "Отчет сформирован" : "Ошибка при формировании отчета",
                                         Prop_Content = filePath.ToString(),
                                         Prop_ButtonText = "Закрыть",
                                     };
@@ -323,7 +324,6 @@ namespace EVRINO.Belsatix.App.Main.Pages
                                         _mainWindow.Dialog_Close();
                                     };
                                     _mainWindow.ModalDialog_Open(pages_modal_NoMessage, false);
-                                    Data_Action_ReportBuilder.ReportPDF_Diagnostic(list_data_diagnostic, filePath);
                                 }
                             }
                             break;
@@ -337,9 +337,10 @@ namespace EVRINO.Belsatix.App.Main.Pages
                                 if (saveFileDialog1.ShowDialog() == true)
                                 {
                                     var filePath = saveFileDialog1.FileName;
+                                    var saved = Data_Action_ReportBuilder.ReportPDF_Correction(list_correction, filePath);
                                     var pages_modal_NoMessage = new Pages_Modal_StandartModal()
                                     {
-                                        Prop_Title = "Отчет сформирован",
+                                        Prop_Title = saved ? "Отчет сформирован" : "Ошибка при формировании отчета",
                                         Prop_Content = filePath.ToString(),
                                         Prop_ButtonText = "Закрыть",
                                     };
@@ -348,7 +349,6 @@ namespace EVRINO.Belsatix.App.Main.Pages
                                         _mainWindow.Dialog_Close();
                                     };
                                     _mainWindow.ModalDialog_Open(pages_modal_NoMessage, false);
-                                    Data_Action_ReportBuilder.ReportPDF_Correction(list_correction, filePath);
                                 }
                             }
                             break;
