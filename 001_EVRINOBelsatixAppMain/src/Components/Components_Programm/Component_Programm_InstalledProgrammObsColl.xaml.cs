@@ -61,9 +61,8 @@ public partial class Component_Programm_InstalledProgrammObsColl : UserControl
 				model_Program_Installed.ProgramSize_Sort = item.DiskSize;
 				model_Program_Installed.UninstallString = item.UninstallString;
 				Model_Program_Installed item2 = model_Program_Installed;
-				// Whether a row is skipped as a duplicate depends on how Model_Program_Installed
-				// defines equality.
-				if (!_list_Data_NotSorted.Contains(item2))
+				// A program already shown (same ID) is skipped as a duplicate.
+				if (!_list_Data_NotSorted.Any(x => x.ID == item2.ID))
 				{
 					_list_Data_NotSorted.Add(item2);
 				}
