@@ -344,9 +344,6 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Programm
                                 // height.
                                 animation.Completed += (s, a) =>
                                 {
-                                    // Removal from _list_Data leaves _list_Data_NotSorted
-                                    // unchanged, so the ended program comes back when sorting
-                                    // returns to _NotSet.
                                     _list_Data.Remove(programToRemove);
                                     DataGrid_Main.ItemsSource = null;
                                     DataGrid_Main.ItemsSource = _list_Data;
@@ -429,7 +426,8 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Programm
                 e.Handled = true;
             }
             // Runs even if the sender is not a sort header, re-sorting with the last chosen order.
-            DataGrid_Main.ItemsSource = SortList(_list_Data);
+            _list_Data = SortList(_list_Data);
+            DataGrid_Main.ItemsSource = _list_Data;
         }
 
         /// <summary>
@@ -443,15 +441,16 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Programm
             ObservableCollection<Model_Program_TaskManager> Return;
             switch (_esort)
             {
-                // _NotSet ignores the source list and copies the unsorted snapshot, so rows
-                // removed from the source since the last update reappear.
+                // _NotSet returns the rows of the source list in the order of the unsorted
+                // snapshot, or the source list itself before the first update.
                 case ESortColumn._NotSet: //по умолчанию
                     ObservableCollection<Model_Program_TaskManager> _local_list_2 = new ObservableCollection<Model_Program_TaskManager>();
 
-                    foreach (var add in _list_Data_NotSorted)
+                    foreach (var add in _list_Data_NotSorted ?? SourceList)
                     {
                         Model_Program_TaskManager add_local = add;
-                        _local_list_2.Add(add_local);
+                        if (SourceList.Contains(add_local))
+                            _local_list_2.Add(add_local);
                     }
                     Return = _local_list_2;
                     return Return;
