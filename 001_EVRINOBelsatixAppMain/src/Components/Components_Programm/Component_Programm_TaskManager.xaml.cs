@@ -697,12 +697,13 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Programm
 
             // This runs even when the sender is not a sort header, so the grid is re-bound to a
             // freshly sorted copy either way.
-            DataGrid_Main.ItemsSource = SortList(_list_Data);
+            _list_Data = SortList(_list_Data);
+            DataGrid_Main.ItemsSource = _list_Data;
         }
         /// <summary>
-        /// Returns a new collection ordered by _esort. When no sort is set, it ignores SourceList
-        /// and returns _list_Data_NotSorted instead, which is null until the first non-empty
-        /// refresh.
+        /// Returns a new collection ordered by _esort. When no sort is set, it returns the rows of
+        /// SourceList in the order of _list_Data_NotSorted, which is null until the first
+        /// non-empty refresh; until then SourceList is copied as it is.
         /// </summary>
         private ObservableCollection<Model_Program_Opened> SortList(ObservableCollection<Model_Program_Opened> SourceList)
         {
@@ -711,8 +712,7 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Programm
             switch (_esort)
             {
                 case ESortColumn._NotSet:
-                    // Returns the stored collection itself, not a copy.
-                    return _list_Data_NotSorted;
+                    return new((_list_Data_NotSorted ?? SourceList).Where(SourceList.Contains));
 
                 case ESortColumn.ID:
                     SortedList = SortedList.OrderBy(x => x.ID).ToList();
