@@ -723,9 +723,10 @@ namespace EVRINO.Belsatix.App.Main.Pages
                 e.Handled = true;
             }
 
-            // This runs even when the sender is not a sort header, and assigns a new sorted
-            // collection without storing it back into _list_Data.
-            this.DataGrid_Main.ItemsSource = SortList(_list_Data);
+            // This runs even when the sender is not a sort header, and stores the new sorted
+            // collection back into _list_Data.
+            _list_Data = SortList(_list_Data);
+            this.DataGrid_Main.ItemsSource = _list_Data;
 
         }
 
@@ -735,10 +736,9 @@ namespace EVRINO.Belsatix.App.Main.Pages
             switch (this._esort)
             {
                 case ESortColumn._NotSet:
-                    // With no sort active the unsorted snapshot is returned instead of SourceList,
-                    // so rows removed from _list_Data after the last data update can reappear
-                    // until the next one.
-                    return new ObservableCollection<Models.Model_ActiveProcess>(this._list_Data_NotSorted);
+                    // With no sort active the rows of SourceList are returned in the order of the
+                    // unsorted snapshot.
+                    return new ObservableCollection<Models.Model_ActiveProcess>(this._list_Data_NotSorted.Where(SourceList.Contains));
 
                 case ESortColumn.ID: sorted = sorted.OrderBy(x => x.ID); break;
                 case ESortColumn.ID_Desc: sorted = sorted.OrderByDescending(x => x.ID); break;
