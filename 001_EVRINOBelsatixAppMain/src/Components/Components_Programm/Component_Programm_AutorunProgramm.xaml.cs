@@ -433,7 +433,8 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Programm
             }
             // This runs even when the sender is not a sort header. It reassigns ItemsSource, which
             // drops any search filter currently applied.
-            DataGrid_Main.ItemsSource = SortList(_list_Data);
+            _list_Data = SortList(_list_Data);
+            DataGrid_Main.ItemsSource = _list_Data;
         }
         private ObservableCollection<Model_Program_Autorun> SortList(ObservableCollection<Model_Program_Autorun> SourceList)
         {
