@@ -753,27 +753,28 @@ public partial class Component_Programm_InstalledProgramm : UserControl
         }
         // This also runs when the sender is not a sort header. In that case the current _esort is
         // simply reapplied.
-        DataGrid_Main.ItemsSource = SortList(_list_Data);
+        _list_Data = SortList(_list_Data);
+        DataGrid_Main.ItemsSource = _list_Data;
     }
 
     /// <summary>
     /// The result is always a new collection and SourceList is never reordered in place. With
-    /// _NotSet, SourceList is ignored and a copy of the original order is returned.
+    /// _NotSet, the rows of SourceList are returned in the original order.
     /// </summary>
     private ObservableCollection<Model_Program_Installed> SortList(ObservableCollection<Model_Program_Installed> SourceList)
     {
         IEnumerable<Model_Program_Installed> temp_list = SourceList;
         switch (_esort)
         {
-            // This branch reads _list_Data_NotSorted rather than SourceList. Rows removed from
-            // _list_Data after an uninstall therefore reappear here until the next refresh
-            // replaces the unsorted copy.
+            // This branch takes the order from _list_Data_NotSorted and the rows from SourceList, so
+            // rows removed from _list_Data after an uninstall stay out.
             case ESortColumn._NotSet:
                 ObservableCollection<Model_Program_Installed> list = new();
                 foreach (Model_Program_Installed item in _list_Data_NotSorted)
                 {
                     Model_Program_Installed _item = item;
-                    list.Add(_item);
+                    if (SourceList.Contains(_item))
+                        list.Add(_item);
                 }
                 return list;
             case ESortColumn.ID:
