@@ -86,6 +86,25 @@ public class KernelTests
     }
 
     [Fact]
+    public void Start_that_cannot_launch_the_kernel_leaves_no_process_that_blocks_the_next_start()
+    {
+        string exe = StandIn("sing-box", "sing-box.exe");
+        File.Move(exe, exe + ".away");
+        try
+        {
+            Assert.False(SingBox_Kernel.Start(TrojanLink));
+
+            Assert.False(SingBox_Kernel.CheckConnection());
+            Assert.True(SingBox_Kernel.Stop());
+        }
+        finally
+        {
+            File.Move(exe + ".away", exe);
+            SingBox_Kernel.Stop();
+        }
+    }
+
+    [Fact]
     public void ShadowSocks_kernel_starts_on_a_link_and_stops()
     {
         StandIn("sing-box", "sing-box.exe");
