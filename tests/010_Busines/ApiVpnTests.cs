@@ -1,4 +1,5 @@
 using EVRINO.Belsatix.Busines;
+using EVRINO.Belsatix.Busines.Common;
 
 namespace EVRINO.Belsatix.Tests.Busines;
 
@@ -24,6 +25,19 @@ public class ApiVpnTests
         Assert.Equal(Link(4), vpn.GetConfig_Trojan(Id(4)));
         Assert.StartsWith("ss://", Link(2));
         Assert.Null(vpn.GetConfig_Vless(Id(2)));
+    }
+
+    [Fact]
+    public void Server_list_comes_from_the_saved_copy_when_the_API_does_not_answer()
+    {
+        using var api = new ApiTestSetup();
+        api.SignIn();
+        var vpn = new VpnServers();
+        var list = vpn.GetList()!;
+        // A session the API no longer knows: the list request fails.
+        AppProps.ClientGuid = Guid.NewGuid().ToString();
+
+        Assert.Equal(list.Select(p => p.ID), vpn.GetList()?.Select(p => p.ID));
     }
 
     [Fact]
