@@ -134,6 +134,18 @@ public class SignInTests
     }
 
     [Theory]
+    [InlineData("Yandex")]
+    [InlineData("VK")]
+    public void Code_verifier_has_the_43_to_128_characters_PKCE_asks(string name)
+    {
+        IAuthentificator auth = Providers[name].Make();
+        object context = auth.GetType().GetField("_context", BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(auth)!;
+        string verifier = (string)context.GetType().GetProperty("Code_Verifier")!.GetValue(context)!;
+
+        Assert.Matches("^[A-Za-z0-9._~-]{43,128}$", verifier);
+    }
+
+    [Theory]
     [InlineData("Yandex", Phone)]
     [InlineData("VK", Phone)]
     [InlineData("Google", null)]
@@ -154,6 +166,7 @@ public class SignInTests
     [InlineData("Yandex")]
     [InlineData("VK")]
     [InlineData("Google")]
+    [InlineData("Apple")]
     public async Task Redirect_with_another_state_gives_no_user_and_asks_the_provider_nothing(string name)
     {
         var (auth, standIn, redirect) = Start(name, state: "another-sign-in");
