@@ -54,11 +54,12 @@ public class Helper_BrowserChrome_Extentions
 
 
     /// <summary>
-    /// Moves folders listed in crx_Disabled_List into the holding folder. It returns true as soon
-    /// as one move succeeds, and false on a missing folder, an I/O error, or an empty list.
+    /// Moves folders listed in crx_Disabled_List into the holding folder. It returns true when at
+    /// least one move succeeds, and false on an I/O error or when nothing was moved.
     /// </summary>
     public bool DisableExtensionsList()
     {
+        bool moved = false;
         try
         {
             // Убедимся, что папка для хранения отключенных расширений существует
@@ -81,12 +82,11 @@ public class Helper_BrowserChrome_Extentions
                     // Перемещаем папку, фактически отключая расширение
                     Directory.Move(extensionSourcePath, targetPath);
                     Console.WriteLine("Расширение отключено: " + item);
-                    return true;
+                    moved = true;
                 }
                 else
                 {
                     Console.WriteLine("Расширение не найдено: " + item);
-                    return false;
                 }
             }
         }
@@ -95,15 +95,16 @@ public class Helper_BrowserChrome_Extentions
             Console.WriteLine("Произошла ошибка: " + ex.Message);
             return false;
         }
-        return false;
+        return moved;
     }
 
     /// <summary>
     /// Reverse of DisableExtensionsList: moves listed folders from the holding folder back under
-    /// Extensions. It returns true on the first successful move, otherwise false.
+    /// Extensions. It returns true when at least one move succeeds, otherwise false.
     /// </summary>
     public bool EnableExtensionsList()
     {
+        bool restored = false;
         try
         {
             foreach (string item in crx_Disabled_List)
@@ -117,7 +118,7 @@ public class Helper_BrowserChrome_Extentions
                     // Move the folder back, effectively enabling the extension
                     Directory.Move(extensionDisabledPath, targetPath);
                     Console.WriteLine("Расширение включено: " + item);
-                    return true;
+                    restored = true;
                 }
             }
 
@@ -129,7 +130,7 @@ public class Helper_BrowserChrome_Extentions
 
         }
 
-        return false;
+        return restored;
     }
 
 
