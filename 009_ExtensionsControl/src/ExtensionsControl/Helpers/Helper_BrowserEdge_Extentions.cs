@@ -61,6 +61,7 @@ namespace ExtensionsControl.Helpers
     /// </summary>
     public bool DisableExtensionsList()
     {
+      bool moved = false;
       try
       {
         // Создаем папку для отключенных расширений, если её нет
@@ -72,8 +73,7 @@ namespace ExtensionsControl.Helpers
           Console.WriteLine($"Создание временной папки для хранения отключенных расширений: {disabledFolderPath}");
         }
 
-        // Each branch below returns, so at most the first entry in the list is ever processed per
-        // call.
+        // Every entry in the list is processed; the result is true when at least one was moved.
         foreach (string Srx in crx_Disabled_List)
         {
 
@@ -89,12 +89,11 @@ namespace ExtensionsControl.Helpers
             Directory.Move(extensionFolder, destinationFolder);
 
             Console.WriteLine($"Расширение отключено: {Srx}");
-            return true;
+            moved = true;
           }
           else
           {
             Console.WriteLine($"Расширение не найдено: {Srx}");
-            return false;
           }
 
         }
@@ -104,7 +103,7 @@ namespace ExtensionsControl.Helpers
         Console.WriteLine($"Произошла ошибка: {ex.Message}");
         return false;
       }
-      return false;
+      return moved;
     }
 
     /// <summary>
@@ -112,6 +111,7 @@ namespace ExtensionsControl.Helpers
     /// </summary>
     public bool EnableExtensionsList()
     {
+      bool restored = false;
       try
       {
         // Возвращаем расширения из папки для отключенных расширений обратно в папку Extensions
@@ -123,7 +123,7 @@ namespace ExtensionsControl.Helpers
             var destinationFolder = Path.Combine(extensionsPath, Srx);
             Directory.Move(extensionFolder, destinationFolder);
             Console.WriteLine($"Расширение включено: {Srx}");
-            return true;
+            restored = true;
           }
         }
       }
@@ -132,7 +132,7 @@ namespace ExtensionsControl.Helpers
         Console.WriteLine($"Произошла ошибка при возврате папок: {ex.Message}");
         return false;
       }
-      return false;
+      return restored;
     }
 
 
