@@ -68,6 +68,7 @@ namespace ExtensionsControl.Helpers
         /// </summary>
         public bool DisableExtensionsList()
         {
+            bool moved = false;
             // Any IO failure, such as a target that already exists or a locked folder, is caught,
             // logged and reported as false rather than thrown.
             try
@@ -91,12 +92,11 @@ namespace ExtensionsControl.Helpers
                         // present in the holding folder is not overwritten.
                         Directory.Move(currentPath, targetPath);
                         Console.WriteLine($"Расширение отключено: {folder}");
-                        return true;
+                        moved = true;
                     }
                     else
                     {
                         Console.WriteLine($"Расширение не найдено: {folder}");
-                        return false;
                     }
                 }
             }
@@ -106,7 +106,7 @@ namespace ExtensionsControl.Helpers
                 return false;
             }
 
-            return false;
+            return moved;
         }
 
         /// <summary>
@@ -115,6 +115,7 @@ namespace ExtensionsControl.Helpers
         /// </summary>
         public bool EnableExtensionsList()
         {
+            bool restored = false;
             try
             {
                 // Возврат всех отключенных папок в исходное состояние
@@ -128,7 +129,7 @@ namespace ExtensionsControl.Helpers
                         // meantime; that lands in the catch below and returns false.
                         Directory.Move(disabledPath, originalPath);
                         Console.WriteLine($"Расширение включено: {folder}");
-                        return true;
+                        restored = true;
                     }
                 }
             }
@@ -138,7 +139,7 @@ namespace ExtensionsControl.Helpers
                 return false;
             }
 
-            return false;
+            return restored;
         }
 
         /// <summary>
