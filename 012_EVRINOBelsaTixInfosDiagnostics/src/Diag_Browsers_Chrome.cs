@@ -338,6 +338,8 @@ namespace EVRINO.BelsaTix.Infos.Diagnostics
 			{
 				using (var connection = new SqliteConnection("Data Source=" + db_path))
 				{
+					try
+					{
 					connection.Open();
 
 					foreach (var commandText in list_CommandText)
@@ -352,11 +354,14 @@ namespace EVRINO.BelsaTix.Infos.Diagnostics
 						if (result_count is not null && result_count > 0)
 							count += (int)result_count;
 					}
-
+					}
+					finally
+					{
 					connection.Close();
 					// Pooling keeps the file handle open after Close. Clearing the pool releases
 					// the database so that a later cleanup can delete or change it.
 					SqliteConnection.ClearPool(connection);
+					}
 				}
 
 				return count;

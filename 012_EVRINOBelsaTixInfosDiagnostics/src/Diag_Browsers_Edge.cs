@@ -304,6 +304,8 @@ namespace EVRINO.BelsaTix.Infos.Diagnostics
             {
                 using (Microsoft.Data.Sqlite.SqliteConnection connection = new Microsoft.Data.Sqlite.SqliteConnection($"Data Source={db_path}"))
                 {
+                    try
+                    {
                     connection.Open();
                     foreach (string CommandText in list_CommandText)
                     {
@@ -313,11 +315,14 @@ namespace EVRINO.BelsaTix.Infos.Diagnostics
                         if (c != null && c > 0)
                             COUNT += c.Value;
                     }
-
+                    }
+                    finally
+                    {
                     connection.Close();
                     // Clearing the pool releases the pooled handle so the database file can be
                     // deleted afterwards; without it the file can stay locked after Dispose.
                     Microsoft.Data.Sqlite.SqliteConnection.ClearPool(connection); //releasing db file for deletion
+                    }
                 }
             }
             catch (Exception exc)

@@ -240,6 +240,8 @@ namespace EVRINO.BelsaTix.Infos.Diagnostics
             {
                 using (Microsoft.Data.Sqlite.SqliteConnection connection = new Microsoft.Data.Sqlite.SqliteConnection($"Data Source={db_path}"))
                 {
+                    try
+                    {
                     connection.Open();
                     foreach (string CommandText in list_CommandText)
                     {
@@ -247,9 +249,12 @@ namespace EVRINO.BelsaTix.Infos.Diagnostics
                         if (c != null && c > 0)
                             COUNT += c.Value;
                     }
-
+                    }
+                    finally
+                    {
                     connection.Close();
                     Microsoft.Data.Sqlite.SqliteConnection.ClearPool(connection); //releasing db file for deletion
+                    }
                 }
             }
             catch (Exception exc)

@@ -289,6 +289,7 @@ public static class Diag_Browsers_Yandex {
 		}
 		try {
 			using var connection = new SqliteConnection("Data Source=" + db_path);
+			try {
 			connection.Open();
 
 			foreach (string commandText in list_CommandText) {
@@ -300,11 +301,12 @@ public static class Diag_Browsers_Yandex {
 					count += count_row.Value;
 				}
 			}
-
+			} finally {
 			connection.Close();
 			// Clearing the pool releases the file handle so the database is not kept open after
 			// the read.
 			SqliteConnection.ClearPool(connection);
+			}
 		} catch (Exception ex) {
 			_log.LogDebug(ex, ex.Message);
 			return count;
