@@ -264,6 +264,8 @@ public class Corr_Browsers_Edge
         try
         {
             using SqliteConnection db = new("Data Source=" + db_path);
+            try
+            {
             db.Open();
             foreach (var CommandText in list_CommandText)
             {
@@ -274,11 +276,15 @@ public class Corr_Browsers_Edge
                 };
                 SqliteDataReader result = command.ExecuteReader();
             }
+            }
+            finally
+            {
             db.Close();
 
             // Clears the pooled connection for this file so no handle stays open on the database
             // after the method returns.
             SqliteConnection.ClearPool(db);
+            }
         }
         catch (Exception ex)
         {
@@ -523,6 +529,8 @@ public static class Corr_Browsers_Firefox
         try
         {
             using SqliteConnection db = new("Data Source=" + db_path);
+            try
+            {
             db.Open();
             foreach (var CommandText in list_CommandText)
             {
@@ -535,8 +543,12 @@ public static class Corr_Browsers_Firefox
                 // read.
                 SqliteDataReader Result = Command.ExecuteReader(); //Выполняется только SQL-инструкция DELETE
             }
+            }
+            finally
+            {
             db.Close();
             SqliteConnection.ClearPool(db);
+            }
         }
         catch (Exception ex)
         {

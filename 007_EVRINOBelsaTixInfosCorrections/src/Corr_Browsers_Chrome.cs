@@ -280,6 +280,8 @@ namespace EVRINO.BelsaTix.Infos.Corrections
             try
             {
                 using var connection = new SqliteConnection("Data Source=" + db_path);
+                try
+                {
                 connection.Open();
                 foreach (string text in list_CommandText)
                 {
@@ -293,11 +295,15 @@ namespace EVRINO.BelsaTix.Infos.Corrections
                     };
                     command.ExecuteReader();
                 }
+                }
+                finally
+                {
                 connection.Close();
                 // Releasing the pooled connection closes the underlying file handle, so the
                 // browser or a later folder delete is not blocked by a handle this process still
                 // holds open.
                 SqliteConnection.ClearPool(connection);
+                }
             }
             catch (Exception ex)
             {

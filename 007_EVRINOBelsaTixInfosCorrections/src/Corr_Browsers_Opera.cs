@@ -318,6 +318,8 @@ namespace EVRINO.BelsaTix.Infos.Corrections
                 // missing-file skip.
                 using (SqliteConnection destinationConnection = new("Data Source=" + db_path))
                 {
+                    try
+                    {
                     destinationConnection.Open();
                     // Statements run in list order and the first one that throws, for example on a
                     // table this database does not have, ends the loop; later tables in the list
@@ -334,10 +336,14 @@ namespace EVRINO.BelsaTix.Infos.Corrections
                         // transaction. A failure part way leaves earlier tables already emptied.
                         theCommand.ExecuteReader();
                     }
+                    }
+                    finally
+                    {
                     destinationConnection.Close();
 
                     // Free the file so other code can access it before do any other actions
                     SqliteConnection.ClearPool(destinationConnection);
+                    }
                 }
             }
             catch (Exception ex)
