@@ -28,4 +28,11 @@ public class CryptoCoreTests
         File.Delete(file);
         Assert.Null(EVRINO_MD5.GetHash_ByFilePath(file));
     }
+
+    [Fact]
+    public void Md5_and_Sha1_hash_cyrillic_text_as_utf8()
+    {
+        Assert.Equal("608333ADC72F545078EDE3AAD71BFE74", EVRINO_MD5.GetHash_ByString("привет"));
+        Assert.Equal("4kUF+U2ytd9MfCWWsHiOcg4HMCE=", EVRINO_SHA1.GetSHA1("привет"));
+    }
 }
