@@ -71,4 +71,17 @@ public class Diag_BrowsersTests : IDisposable
         Assert.Equal(0, Diag_Browsers_Firefox.Firefox_History_Get());
         Assert.False(File.Exists(profile + "sessionstore.jsonlz4"));
     }
+
+    [Fact]
+    public void Firefox_cache_counts_each_file_of_a_nested_profile_once()
+    {
+        string profile = Path.Combine(_roaming, @"Mozilla\Firefox\Profiles", "t1.default-release");
+        Directory.CreateDirectory(Path.Combine(profile, "cache2", "entries"));
+        File.WriteAllText(Path.Combine(profile, "prefs.js"), "a");
+        File.WriteAllText(Path.Combine(profile, "cache2", "index"), "bb");
+        File.WriteAllText(Path.Combine(profile, "cache2", "entries", "E1"), "ccc");
+
+        Assert.Equal(3, Diag_Browsers_Firefox.Firefox_Cache_Get());
+        Assert.Equal(6, Diag_Browsers_Firefox.Firefox_Cache_GetBytes());
+    }
 }
