@@ -75,7 +75,7 @@ namespace belsaTixWPF_Installer.Helpers
             Process currentProcess = Process.GetCurrentProcess();
             foreach (Process proc in belsaTixProcess)
             {
-                if(proc != currentProcess)
+                if(proc.Id != currentProcess.Id)
                 {
                     // The window is found by title alone, because the class name is null.
                     hWnd = FindWindow(null, AppConfig_Const.BelsatixWidnowName);
@@ -103,7 +103,7 @@ namespace belsaTixWPF_Installer.Helpers
             Process currentProcess = Process.GetCurrentProcess();
             foreach (Process proc in belsaTixProcess)
             {
-                if (proc != currentProcess)
+                if (proc.Id != currentProcess.Id)
                 {
                     return true;
                 }
