@@ -45,4 +45,24 @@ public class DefaultDatabasesTests
         Assert.NotEqual(1, images.Add(1, "{}"));
         Assert.Equal(2, images.Add(2, "{}"));
     }
+
+    [Fact]
+    public void A_failed_add_of_an_existing_key_does_not_block_later_edits_and_deletes()
+    {
+        using (new TempDatabases())
+        {
+            using (var setups = new Setup_oper())
+            {
+                Assert.Null(setups.Add("AppVersion"));
+                Assert.Equal("AppVersion", setups.Edit("AppVersion", "1.0"));
+            }
+
+            var date = new DateTime(2024, 5, 6);
+            Assert.Equal(1, new Device_oper().Add(1, 1, "PC", "dev-1", "Home", date, "1.0"));
+            var devices = new Device_oper();
+            Assert.NotEqual(1, devices.Add(1, 1, "PC", "dev-2", "Work", date, "1.0"));
+            Assert.Equal(1, devices.Edit(1, 1, "PC", "dev-1", "Work", date, "1.1"));
+            Assert.True(devices.Delete(1));
+        }
+    }
 }
