@@ -474,13 +474,14 @@ namespace EVRINO.Belsatix.App.Main.Pages
                     };
 
                     // Processes are ended here rather than in the OK handler. Selection is read
-                    // from each visible row's checkbox Prop_State, not from Flag_IsSelected, so
-                    // rows without a generated container are skipped.
+                    // from each visible row's checkbox Prop_State; rows without a generated
+                    // container are read from Flag_IsSelected.
                     pages_Modal_Progress_Delete.Ev_Done += (object? m, RoutedEventArgs n) =>
                     {
                         // The header checkbox is cleared before the loop; the row flags of the
                         // ended processes are not reset here.
                         CheckBox_Main.Prop_ChechBoxState = Models.Models_Enums.EBoolState.False;
+                        List<Models.Model_ActiveProcess> list_offscreen = new();
 
                         foreach (Models.Model_ActiveProcess element in DataGrid_Main.Items)
                         {
@@ -531,6 +532,26 @@ namespace EVRINO.Belsatix.App.Main.Pages
 
                                 }
                             }
+                            else if (element.Flag_IsSelected == true)
+                            {
+                                bool flag_processIsDeleted = H_Processes.KillProcessesByID_CloseFirst(element.ID);
+                                if (flag_processIsDeleted)
+                                {
+                                    list_deleted.Add(element.ProcessName);
+                                }
+                                else
+                                {
+                                    list_non_deleted.Add(element.ProcessName);
+                                }
+                                list_offscreen.Add(element);
+                            }
+                        }
+
+                        if (list_offscreen.Count > 0)
+                        {
+                            foreach (var offscreen in list_offscreen) { _list_Data.Remove(offscreen); }
+                            DataGrid_Main.ItemsSource = null;
+                            DataGrid_Main.ItemsSource = _list_Data;
                         }
                     };
 
@@ -702,9 +723,10 @@ namespace EVRINO.Belsatix.App.Main.Pages
                 e.Handled = true;
             }
 
-            // This runs even when the sender is not a sort header, and assigns a new sorted
-            // collection without storing it back into _list_Data.
-            this.DataGrid_Main.ItemsSource = SortList(_list_Data);
+            // This runs even when the sender is not a sort header, and stores the new sorted
+            // collection back into _list_Data.
+            _list_Data = SortList(_list_Data);
+            this.DataGrid_Main.ItemsSource = _list_Data;
 
         }
 
@@ -714,10 +736,9 @@ namespace EVRINO.Belsatix.App.Main.Pages
             switch (this._esort)
             {
                 case ESortColumn._NotSet:
-                    // With no sort active the unsorted snapshot is returned instead of SourceList,
-                    // so rows removed from _list_Data after the last data update can reappear
-                    // until the next one.
-                    return new ObservableCollection<Models.Model_ActiveProcess>(this._list_Data_NotSorted);
+                    // With no sort active the rows of SourceList are returned in the order of the
+                    // unsorted snapshot.
+                    return new ObservableCollection<Models.Model_ActiveProcess>(this._list_Data_NotSorted.Where(SourceList.Contains));
 
                 case ESortColumn.ID: sorted = sorted.OrderBy(x => x.ID); break;
                 case ESortColumn.ID_Desc: sorted = sorted.OrderByDescending(x => x.ID); break;

@@ -61,14 +61,13 @@ public partial class Component_Programm_InstalledProgrammObsColl : UserControl
 				model_Program_Installed.ProgramSize_Sort = item.DiskSize;
 				model_Program_Installed.UninstallString = item.UninstallString;
 				Model_Program_Installed item2 = model_Program_Installed;
-				// Whether a row is skipped as a duplicate depends on how Model_Program_Installed
-				// defines equality.
-				if (!_list_Data_NotSorted.Contains(item2))
+				// A program already shown (same ID) is skipped as a duplicate.
+				if (!_list_Data_NotSorted.Any(x => x.ID == item2.ID))
 				{
 					_list_Data_NotSorted.Add(item2);
 				}
 			}
-			foreach (Model_Program_Installed item3 in _list_Data_NotSorted)
+			foreach (Model_Program_Installed item3 in _list_Data_NotSorted.ToList())
 			{
 				bool flag = false;
 				foreach (CProgramm item4 in value)
@@ -84,7 +83,7 @@ public partial class Component_Programm_InstalledProgrammObsColl : UserControl
 					model_Program_Installed2.ProgramSize_Sort = item4.DiskSize;
 					model_Program_Installed2.UninstallString = item4.UninstallString;
 					Model_Program_Installed model_Program_Installed3 = model_Program_Installed2;
-					if ((object)item3 == model_Program_Installed3)
+					if (item3.ID == model_Program_Installed3.ID)
 					{
 						flag = true;
 						break;
