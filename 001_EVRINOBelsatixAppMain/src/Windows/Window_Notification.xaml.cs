@@ -229,14 +229,12 @@ namespace EVRINO.Belsatix.App.Main.Windows
             using (Graphics graphics = Graphics.FromHwnd(IntPtr.Zero))
             {
                 IntPtr hdc = graphics.GetHdc();
-                double num = System.Windows.SystemParameters.WorkArea.Height;
-                // Indices 117 and 118 are DESKTOPVERTRES and DESKTOPHORZRES from the DeviceCap
-                // enum.
-                double num2 = (double)GetDeviceCaps(hdc, 117);
-                double num3 = System.Windows.SystemParameters.WorkArea.Width;
-                double num4 = (double)GetDeviceCaps(hdc, 118);
+                double workAreaHeight = System.Windows.SystemParameters.WorkArea.Height;
+                double desktopHeight = GetDeviceCaps(hdc, (int)DeviceCap.DESKTOPVERTRES);
+                double workAreaWidth = System.Windows.SystemParameters.WorkArea.Width;
+                double desktopWidth = GetDeviceCaps(hdc, (int)DeviceCap.DESKTOPHORZRES);
                 graphics.ReleaseHdc(hdc);
-                return Math.Max(num / num2, num3 / num4);
+                return Math.Max(workAreaHeight / desktopHeight, workAreaWidth / desktopWidth);
             }
         }
 
