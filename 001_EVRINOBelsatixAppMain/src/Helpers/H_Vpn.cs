@@ -338,7 +338,7 @@ namespace EVRINO.Belsatix.App.Main.Helpers
                                 // Blocking probe with a 2000 ms timeout, run one server after
                                 // another, so a full pass can take about 2 s per unreachable
                                 // server.
-                                var result = H_Connection.CheckConnectionToIpAndPort(ip, port, 2000);
+                                var result = H_Connection.CheckConnectionToIpAndPort(ip, port, AppConsts.Timeout_TcpConnection);
                                 var end = DateTime.Now;
 
                                 if (result)
@@ -368,7 +368,7 @@ namespace EVRINO.Belsatix.App.Main.Helpers
                             {
                                 var (status, ip, port) = GetIpAndPort(url);
                                 var start = DateTime.Now;
-                                var result = H_Connection.CheckConnectionToIpAndPort(ip, port, 2000);
+                                var result = H_Connection.CheckConnectionToIpAndPort(ip, port, AppConsts.Timeout_TcpConnection);
                                 var end = DateTime.Now;
                                 if (result)
                                 {
@@ -393,7 +393,7 @@ namespace EVRINO.Belsatix.App.Main.Helpers
                             {
                                 var (status, ip, port) = GetIpAndPort(url);
                                 var start = DateTime.Now;
-                                var result = H_Connection.CheckConnectionToIpAndPort(ip, port, 2000);
+                                var result = H_Connection.CheckConnectionToIpAndPort(ip, port, AppConsts.Timeout_TcpConnection);
                                 var end = DateTime.Now;
                                 if (result)
                                 {

@@ -776,7 +776,7 @@ namespace EVRINO.Belsatix.App.Main.Pages
                         // The running total is checked after each file, so the first file that
                         // pushes it past 5 * 1024 * 1024 = 5,242,880 bytes stops the whole
                         // selection. The limit applies to the original sizes, before compression.
-                        if (totalSize > 5 * 1024 * 1024) // 5 MB
+                        if (totalSize > AppConsts.Max_Sum_Limit_Attach) // 5 MB
                         {
                             var pages_modal_NoMessage = new Pages_Modal_StandartModal()
                             {

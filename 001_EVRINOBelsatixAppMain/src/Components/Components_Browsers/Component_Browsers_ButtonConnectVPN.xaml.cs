@@ -72,7 +72,7 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Browsers
             {
                 Prop_CountryCode = AppConfigWPF.ConnectedVpnServerCountry;
 
-                await Task.Delay(3000);
+                await Task.Delay(AppConsts.VPNButton_UpdateDelay);
 
             } while (_timerActive);
         }

@@ -40,7 +40,7 @@ namespace EVRINO.Belsatix.App.Main.Pages.Modals
         {
             try
             {
-                Process.Start(new ProcessStartInfo("https://helpdesk.example/Home/Support") { UseShellExecute = true });
+                Process.Start(new ProcessStartInfo(AppConsts.Support_WebUrl) { UseShellExecute = true });
                 Ev_Close?.Invoke(this, e);
             }
             catch (Exception ex)

@@ -56,7 +56,7 @@ public class Action_Update
             return;
         }
 
-        Model_Update_LastVersionGet_v5? appversion = bl.UpdateApp.Update_LastVersion_Get(3260909);
+        Model_Update_LastVersionGet_v5? appversion = bl.UpdateApp.Update_LastVersion_Get(AppConsts.VersionNum);
         if (appversion == null)
         {
             _log.LogWarning("Версия не была получена с API");
@@ -66,7 +66,7 @@ public class Action_Update
 
         try
         {
-            if (3260909 < appversion.VersionCode)
+            if (AppConsts.VersionNum < appversion.VersionCode)
             {
                 AppConfigWPF.Desc_isUpdatePlanned = appversion.Description;
                 AppConfigWPF.DescEn_isUpdatePlanned = appversion.Description_En;
@@ -78,7 +78,7 @@ public class Action_Update
                 if (!Directory.Exists(tmpdir))
                     Directory.CreateDirectory(tmpdir);
 
-                string setuppath = Path.Combine(tmpdir, "BelsaTix_Setup.exe");
+                string setuppath = Path.Combine(tmpdir, AppConsts.Updater_Name);
 
                 Ev_DownloadStarted?.Invoke(this, new EventArgs());
 
@@ -110,7 +110,7 @@ public class Action_Update
             return;
         }
 
-        Model_Update_LastVersionGet_v5? appversion = bl.UpdateApp.Update_LastVersion_Get(3260909);
+        Model_Update_LastVersionGet_v5? appversion = bl.UpdateApp.Update_LastVersion_Get(AppConsts.VersionNum);
         if (appversion == null)
         {
             _log.LogError("Ошибка получения версии, с api");
@@ -118,7 +118,7 @@ public class Action_Update
             return;
         }
 
-        if (3260909 < appversion.VersionCode)
+        if (AppConsts.VersionNum < appversion.VersionCode)
         {
             AppConfigWPF.Desc_isUpdatePlanned = appversion.Description;
             AppConfigWPF.DescEn_isUpdatePlanned = appversion.Description_En;
@@ -151,7 +151,7 @@ public class Action_Update
     {
         try
         {
-            string tmpdir = Path.Combine(Path.GetTempPath(), $"BelsaTix{3260909}\\");
+            string tmpdir = Path.Combine(Path.GetTempPath(), $"BelsaTix{AppConsts.VersionNum}\\");
             if (Directory.Exists(tmpdir))
             {
                 Directory.Delete(tmpdir, true);

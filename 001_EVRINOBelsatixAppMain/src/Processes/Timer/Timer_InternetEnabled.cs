@@ -20,7 +20,7 @@ namespace EVRINO.Belsatix.App.Main.Processes.Timer
         {
             _log = AppLog.CreateLogger(GetType());
             _log.LogTrace("Constructor");
-            this.Interval = 30;
+            this.Interval = AppConsts.TimerInterval_InternetEnabled_Good;
         }
 
         public event EventHandler Ev_Disabled;
@@ -46,13 +46,13 @@ namespace EVRINO.Belsatix.App.Main.Processes.Timer
             if (AppConfigWPF.InetAviable)
             {
                 Ev_Enabled?.Invoke(this, new EventArgs());
-                this.Interval = 30;
+                this.Interval = AppConsts.TimerInterval_InternetEnabled_Good;
             }
             else
             {
                 Ev_Disabled?.Invoke(this, new EventArgs());
                 // Offline: retries every 3 seconds instead of 30 so recovery is noticed quickly.
-                this.Interval = 3;
+                this.Interval = AppConsts.TimerInterval_InternetEnabled_Bad;
             }
         }
     }
