@@ -1523,22 +1523,22 @@ namespace EVRINO.Belsatix.App.Main
 		{
 			Dispatcher.Invoke(() =>
 			{
-				int? val1 = (AppVars.Correction_Params.List_FilesLarge_ToDel?.Count ?? 0) + (AppVars.Correction_Params.List_FilesDublicates_ToDel?.Count ?? 0) + (AppVars.Correction_Params.List_FilesGarbage_ToDel?.Count ?? 0) + (AppVars.Correction_Params.List_Registry_ToDel?.Count ?? 0);
+				int? systemCount = (AppVars.Correction_Params.List_FilesLarge_ToDel?.Count ?? 0) + (AppVars.Correction_Params.List_FilesDublicates_ToDel?.Count ?? 0) + (AppVars.Correction_Params.List_FilesGarbage_ToDel?.Count ?? 0) + (AppVars.Correction_Params.List_Registry_ToDel?.Count ?? 0);
 				// Each browser that has cleaning parameters adds one. For example, Chrome and Edge
 				// give 2.
-				int? val2 = 0;
+				int? browsersCount = 0;
 				if (AppVars.Correction_Params.Browser_Chrome != null)
-					val2 += 1;
+					browsersCount += 1;
 				if (AppVars.Correction_Params.Browser_Edge != null)
-					val2 += 1;
+					browsersCount += 1;
 				if (AppVars.Correction_Params.Browser_Firefox != null)
-					val2 += 1;
+					browsersCount += 1;
 				if (AppVars.Correction_Params.Browser_Opera != null)
-					val2 += 1;
+					browsersCount += 1;
 				if (AppVars.Correction_Params.Browser_Yandex != null)
-					val2 += 1;
-				int? val3 = (AppVars.Correction_Params.List_ProgrammsAutoruns_ToStop?.Count ?? 0) + (AppVars.Correction_Params.List_ProgrammsServices_ToStop?.Count ?? 0);
-				Page_Diagnostic_Result_Open($"{val1.ToString()} шт.", $"{val2.ToString()} шт.", $"{val3.ToString()} шт.");
+					browsersCount += 1;
+				int? programsCount = (AppVars.Correction_Params.List_ProgrammsAutoruns_ToStop?.Count ?? 0) + (AppVars.Correction_Params.List_ProgrammsServices_ToStop?.Count ?? 0);
+				Page_Diagnostic_Result_Open($"{systemCount} шт.", $"{browsersCount} шт.", $"{programsCount} шт.");
 			});
 		}
 
