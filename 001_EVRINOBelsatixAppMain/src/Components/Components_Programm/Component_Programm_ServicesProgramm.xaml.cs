@@ -104,7 +104,7 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Programm
 					{
 						if (elem != null)
 						{
-							bool flag = false;
+							bool wasSelected = false;
 							Brush RowColor = new SolidColorBrush();
 							if (this._list_Data_prevous.Count > 0)
 							{
@@ -113,7 +113,7 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Programm
 								var find_data = this._list_Data_prevous.Where(x => x.ID == elem.ID && x.Flag_IsSelected == true).FirstOrDefault();
 								if (find_data != null)
 								{
-									flag = true;
+									wasSelected = true;
 								}
 
 								// Brushes are compared by reference, so this only matches rows
@@ -134,7 +134,7 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Programm
 								ServicesDescription = elem.Description,
 								TypeStarting = elem.RunType_Str,
 								ProgramState = elem.Flag_IsRunning,
-								Flag_IsSelected = flag,
+								Flag_IsSelected = wasSelected,
 								RowColor = RowColor
 							};
 							this._list_Data.Add(item: model);
@@ -144,14 +144,13 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Programm
 
 					// Copy of the rows in arrival order, kept before sorting so that the unsorted
 					// mode can restore it later.
-					ObservableCollection<Model_Program_Services> prevous1 = new ObservableCollection<Model_Program_Services>();
+					ObservableCollection<Model_Program_Services> unsorted = new ObservableCollection<Model_Program_Services>();
 					foreach (Model_Program_Services elem in this._list_Data)
 					{
-						var newElem = elem;
-						prevous1.Add(item: newElem);
+						unsorted.Add(item: elem);
 					}
 
-					this._list_Data_NotSorted = prevous1;
+					this._list_Data_NotSorted = unsorted;
 
 					// SortList returns a new collection holding the same model instances.
 					// _list_Data is reassigned so that later lookups by ID and later snapshots see
@@ -1034,9 +1033,9 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_Programm
 						{
 							// Start is attempted even when Stop failed. A restart counts as a
 							// success only if both calls returned true.
-							bool res = await Task.Run(() => Corr_Programms_Services.Stop(elem.ServicesName));
-							bool res1 = await Task.Run(() => Corr_Programms_Services.Start(elem.ServicesName));
-							if (res && res1)
+							bool stopped = await Task.Run(() => Corr_Programms_Services.Stop(elem.ServicesName));
+							bool started = await Task.Run(() => Corr_Programms_Services.Start(elem.ServicesName));
+							if (stopped && started)
 							{
 								this.CheckBox_Main.Prop_ChechBoxState = Models_Enums.EBoolState.False;
 								list_success.Add(elem.ServicesName);
