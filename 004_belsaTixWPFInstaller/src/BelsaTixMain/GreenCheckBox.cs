@@ -67,18 +67,18 @@ namespace BelsaTixMain
             }
 
             // Состояние Checked или Stock
-            public int i1 = 0;
+            public int checkedState = 0;
             public bool ButtonStateChecked
             {
-                // i1 is 1 for both checked and indeterminate, so the getter also returns true for
+                // checkedState is 1 for both checked and indeterminate, so the getter also returns true for
                 // indeterminate.
-                get { return i1 == 1; }
+                get { return checkedState == 1; }
 
                 set
                 {
                     if (value)
                     {
-                        i1 = 1;
+                        checkedState = 1;
                         Check.Opacity = 1;
                         Stock.Opacity = 0;
                         Hover.Opacity = 0;
@@ -86,7 +86,7 @@ namespace BelsaTixMain
                     }
                     else
                     {
-                        i1 = 0;
+                        checkedState = 0;
                         Check.Opacity = 0;
                         Stock.Opacity = 1;
                         Hover.Opacity = 0;
@@ -98,7 +98,7 @@ namespace BelsaTixMain
             // Функция для перевода кнопки в зелёный цвет - checked!
             public void MainChecked()
             {
-                i1 = 1;
+                checkedState = 1;
                 Check.Opacity = 1;
                 Stock.Opacity = 0;
                 Hover.Opacity = 0;
@@ -108,8 +108,8 @@ namespace BelsaTixMain
             // Функция для перевода кнопки в промежуточное состояние - indeterminate!
             public void MainInterderminate()
             {
-                // i1 is set to 1, so the next click counts as a checked box and unchecks it.
-                i1 = 1;
+                // checkedState is set to 1, so the next click counts as a checked box and unchecks it.
+                checkedState = 1;
                 Check.Opacity = 0;
                 Stock.Opacity = 0;
                 Hover.Opacity = 0;
@@ -119,7 +119,7 @@ namespace BelsaTixMain
             // Функция для перевода кнопки в серый цвет - stoked!
             public void MainStoked()
             {
-                i1 = 0;
+                checkedState = 0;
                 Check.Opacity = 0;
                 Stock.Opacity = 1;
                 Hover.Opacity = 0;
@@ -129,7 +129,7 @@ namespace BelsaTixMain
             // Функция для перевода кнопки в зелёный цвет - hover!
             public void MainHoverade()
             {
-                // The hover look does not change i1, so the logical state stays unchecked.
+                // The hover look does not change checkedState, so the logical state stays unchecked.
                 Check.Opacity = 0;
                 Stock.Opacity = 0;
                 Hover.Opacity = 1;
@@ -144,9 +144,9 @@ namespace BelsaTixMain
             // Событие для клика кнопки!
             private void Button_Click(object sender, RoutedEventArgs e)
             {
-                // The click toggles on i1 alone. Each event is raised only after the visuals have
+                // The click toggles on checkedState alone. Each event is raised only after the visuals have
                 // switched, so handlers see the new state.
-                if (i1 == 0)
+                if (checkedState == 0)
                 {
                     MainChecked();
                     buttonChecked?.Invoke(this, e); // Вызов события после изменения состояния
@@ -164,7 +164,7 @@ namespace BelsaTixMain
             {
                 // Hover effects apply only while unchecked. Leaving the control restores the Stock
                 // look, so a checked or indeterminate box keeps its look.
-                if (i1 == 0)
+                if (checkedState == 0)
                 {
                     MainHoverade();
                 }
@@ -173,7 +173,7 @@ namespace BelsaTixMain
             // Событие для проиезжания мимо кнопки!
             private void Button_MouseLeave(object sender, MouseEventArgs e)
             {
-                if (i1 == 0)
+                if (checkedState == 0)
                 {
                     MainStoked();
                 }
