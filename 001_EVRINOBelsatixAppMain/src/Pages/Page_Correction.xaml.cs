@@ -27,7 +27,7 @@ namespace EVRINO.Belsatix.App.Main.Pages
     /// Uses the window that hosts this control, or the first MainWindow among the application's
     /// open windows when the control is not in a window's tree.
     /// </summary>
-    private MainWindow _mainWindow => Window.GetWindow((DependencyObject) this) as MainWindow ?? Application.Current.Windows.OfType<MainWindow>().FirstOrDefault<MainWindow>();
+    private MainWindow _mainWindow => Window.GetWindow(this) as MainWindow ?? Application.Current.Windows.OfType<MainWindow>().FirstOrDefault();
 
     // Animations
 
@@ -56,7 +56,7 @@ namespace EVRINO.Belsatix.App.Main.Pages
       RoutedEventHandler routedEventHandler = this.Ev_Cancel;
       if (routedEventHandler == null)
         return;
-      routedEventHandler((object) this, e);
+      routedEventHandler(this, e);
     }
 
     /// <summary>
@@ -169,8 +169,8 @@ namespace EVRINO.Belsatix.App.Main.Pages
       QuadraticEase quadraticEase1 = new QuadraticEase();
       quadraticEase1.EasingMode = EasingMode.EaseInOut;
       QuadraticEase quadraticEase2 = quadraticEase1;
-      doubleAnimation2.EasingFunction = (IEasingFunction) quadraticEase2;
-      StackPan.BeginAnimation(FrameworkElement.HeightProperty, (AnimationTimeline) doubleAnimation2);
+      doubleAnimation2.EasingFunction = quadraticEase2;
+      StackPan.BeginAnimation(FrameworkElement.HeightProperty, doubleAnimation2);
     }
 
     /// <summary>
@@ -197,17 +197,17 @@ namespace EVRINO.Belsatix.App.Main.Pages
       thicknessAnimation1.To = new Thickness?(thickness2);
       thicknessAnimation1.Duration = new Duration(TimeSpan.FromSeconds(1.0));
       thicknessAnimation1.FillBehavior = FillBehavior.HoldEnd;
-      thicknessAnimation1.EasingFunction = (IEasingFunction) quadraticEase2;
+      thicknessAnimation1.EasingFunction = quadraticEase2;
       ThicknessAnimation thicknessAnimation2 = thicknessAnimation1;
       // The start point of the next slide is the target of this one, not the value reached on
       // screen. A slide that interrupts another one therefore jumps to the earlier target first.
       this._prevMargin = NewMargin;
-      this.CleaningAnimations.BeginAnimation(FrameworkElement.MarginProperty, (AnimationTimeline) thicknessAnimation2);
+      this.CleaningAnimations.BeginAnimation(FrameworkElement.MarginProperty, thicknessAnimation2);
     }
 
     private void System_Cleaning_Animation()
     {
-      Page_Correction.StackPannel_Animation((FrameworkElement) this.StackPanel_System, this.stackPanel_System_Height);
+      Page_Correction.StackPannel_Animation(this.StackPanel_System, this.stackPanel_System_Height);
     }
 
     /// <summary>
@@ -217,24 +217,24 @@ namespace EVRINO.Belsatix.App.Main.Pages
     /// </summary>
     private async void Browsers_Cleaning_Animation()
     {
-      Page_Correction.StackPannel_Animation((FrameworkElement) this.StackPanel_System, 0.0);
+      Page_Correction.StackPannel_Animation(this.StackPanel_System, 0.0);
       // -340 is the unscaled offset of the browser section. At a height of 384 (scale 0.5) the
       // applied margin is -170.
       this.CleaningAnimations_ActualMargin = -340.0;
       this.Margin_Animation(this.CleaningAnimations_ActualMargin * this.controlModificateHeight);
       await Task.Delay(1000);
-      Page_Correction.StackPannel_Animation((FrameworkElement) this.StackPanel_Browsers, this.stackPanel_Browsers_Height);
+      Page_Correction.StackPannel_Animation(this.StackPanel_Browsers, this.stackPanel_Browsers_Height);
     }
 
     private async void Programms_Cleaning_Animation()
     {
-      Page_Correction.StackPannel_Animation((FrameworkElement) this.StackPanel_Browsers, 0.0);
+      Page_Correction.StackPannel_Animation(this.StackPanel_Browsers, 0.0);
       // -940 is the unscaled offset of the program section. The same one-second wait follows the
       // collapse and slide.
       this.CleaningAnimations_ActualMargin = -940.0;
       this.Margin_Animation(this.CleaningAnimations_ActualMargin * this.controlModificateHeight);
       await Task.Delay(1000);
-      Page_Correction.StackPannel_Animation((FrameworkElement) this.StackPanel_Programms, this.stackPanel_Programms_Height);
+      Page_Correction.StackPannel_Animation(this.StackPanel_Programms, this.stackPanel_Programms_Height);
     }
 
     /// <summary>
@@ -258,9 +258,9 @@ namespace EVRINO.Belsatix.App.Main.Pages
       this.CleaningLine_Browser_Edge.Act_Reload();
       this.CleaningLine_Soft_Autorun.Act_Reload();
       this.CleaningLine_Soft_Services.Act_Reload();
-      Page_Correction.StackPannel_Animation((FrameworkElement) this.StackPanel_Programms, 0.0);
-      Page_Correction.StackPannel_Animation((FrameworkElement) this.StackPanel_Browsers, 0.0);
-      Page_Correction.StackPannel_Animation((FrameworkElement) this.StackPanel_System, 0.0);
+      Page_Correction.StackPannel_Animation(this.StackPanel_Programms, 0.0);
+      Page_Correction.StackPannel_Animation(this.StackPanel_Browsers, 0.0);
+      Page_Correction.StackPannel_Animation(this.StackPanel_System, 0.0);
       this.CleaningAnimations_ActualMargin = 140.0;
       this.Margin_Animation(this.CleaningAnimations_ActualMargin * this.controlModificateHeight);
     }
@@ -294,28 +294,28 @@ namespace EVRINO.Belsatix.App.Main.Pages
           this.TextBlock_Title.Text = "Очистка файлов";
           if (AppVars.Correction_Params.List_FilesGarbage_ToDel != null)
           {
-            this.CleaningLine_Files_Garbage.Prop_MaxValue = (Decimal) AppVars.Correction_Params.List_FilesGarbage_ToDel.Count;
+            this.CleaningLine_Files_Garbage.Prop_MaxValue = AppVars.Correction_Params.List_FilesGarbage_ToDel.Count;
             this.CleaningLine_Files_Garbage.Prop_Unit = "Шт.";
           }
           else
             this.CleaningLine_Files_Garbage.Prop_MaxValue = Decimal.Zero;
           if (AppVars.Correction_Params.List_FilesDublicates_ToDel != null)
           {
-            this.CleaningLine_Files_Dublicates.Prop_MaxValue = (Decimal) AppVars.Correction_Params.List_FilesDublicates_ToDel.Count;
+            this.CleaningLine_Files_Dublicates.Prop_MaxValue = AppVars.Correction_Params.List_FilesDublicates_ToDel.Count;
             this.CleaningLine_Files_Dublicates.Prop_Unit = "Шт.";
           }
           else
             this.CleaningLine_Files_Dublicates.Prop_MaxValue = Decimal.Zero;
           if (AppVars.Correction_Params.List_Registry_ToDel != null)
           {
-            this.CleaningLine_Registry_Errors.Prop_MaxValue = (Decimal) AppVars.Correction_Params.List_Registry_ToDel.Count;
+            this.CleaningLine_Registry_Errors.Prop_MaxValue = AppVars.Correction_Params.List_Registry_ToDel.Count;
             this.CleaningLine_Registry_Errors.Prop_Unit = "Шт.";
           }
           else
             this.CleaningLine_Registry_Errors.Prop_MaxValue = Decimal.Zero;
           if (AppVars.Correction_Params.List_FilesLarge_ToDel != null)
           {
-            this.CleaningLine_Files_Large.Prop_MaxValue = (Decimal) AppVars.Correction_Params.List_FilesLarge_ToDel.Count;
+            this.CleaningLine_Files_Large.Prop_MaxValue = AppVars.Correction_Params.List_FilesLarge_ToDel.Count;
             this.CleaningLine_Files_Large.Prop_Unit = "Шт.";
           }
           else
@@ -368,14 +368,14 @@ namespace EVRINO.Belsatix.App.Main.Pages
           this.TextBlock_Title.Text = "Очистка программ";
           if (AppVars.Correction_Params.List_ProgrammsAutoruns_ToStop != null)
           {
-            this.CleaningLine_Soft_Autorun.Prop_MaxValue = (Decimal) AppVars.Correction_Params.List_ProgrammsAutoruns_ToStop.Count;
+            this.CleaningLine_Soft_Autorun.Prop_MaxValue = AppVars.Correction_Params.List_ProgrammsAutoruns_ToStop.Count;
             this.CleaningLine_Soft_Autorun.Prop_Unit = "Шт.";
           }
           else
             this.CleaningLine_Soft_Autorun.Prop_MaxValue = Decimal.Zero;
           if (AppVars.Correction_Params.List_ProgrammsServices_ToStop != null)
           {
-            this.CleaningLine_Soft_Services.Prop_MaxValue = (Decimal) AppVars.Correction_Params.List_ProgrammsServices_ToStop.Count;
+            this.CleaningLine_Soft_Services.Prop_MaxValue = AppVars.Correction_Params.List_ProgrammsServices_ToStop.Count;
             this.CleaningLine_Soft_Services.Prop_Unit = "Шт.";
           }
           else
@@ -392,8 +392,8 @@ namespace EVRINO.Belsatix.App.Main.Pages
         standartModal.Prop_Title = "Очистка уже идет.";
         standartModal.Prop_Content = "";
         standartModal.Prop_ButtonText = "Закрыть";
-        standartModal.Ev_Click += (RoutedEventHandler) ((sender, e) => this._mainWindow.Dialog_Close());
-        this._mainWindow.ModalDialog_Open((UserControl) standartModal, false);
+        standartModal.Ev_Click += (sender, e) => this._mainWindow.Dialog_Close();
+        this._mainWindow.ModalDialog_Open(standartModal, false);
       }
     }
 
@@ -405,7 +405,7 @@ namespace EVRINO.Belsatix.App.Main.Pages
       RoutedEventHandler evEnded = this.Ev_Cleaned;
       if (evEnded == null)
         return;
-      evEnded((object) this, new RoutedEventArgs());
+      evEnded(this, new RoutedEventArgs());
     }
 
     private void Data_Action_Correction_Ev_SubProcess_Start(EActionDiagnostic_Subprocess CurrentSubprocess, EDiagnosticState CurrentState)
