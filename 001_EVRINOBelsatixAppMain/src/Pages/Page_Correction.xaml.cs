@@ -161,8 +161,8 @@ namespace EVRINO.Belsatix.App.Main.Pages
     private static void StackPannel_Animation(FrameworkElement StackPan, double Height)
     {
       DoubleAnimation doubleAnimation1 = new DoubleAnimation();
-      doubleAnimation1.From = new double?(StackPan.Height);
-      doubleAnimation1.To = new double?(Height);
+      doubleAnimation1.From = StackPan.Height;
+      doubleAnimation1.To = Height;
       doubleAnimation1.Duration = new Duration(TimeSpan.FromSeconds(1.0));
       doubleAnimation1.FillBehavior = FillBehavior.HoldEnd;
       DoubleAnimation doubleAnimation2 = doubleAnimation1;
@@ -188,13 +188,13 @@ namespace EVRINO.Belsatix.App.Main.Pages
       thickness1.Top = this._prevMargin;
       thickness1.Right = 0.0;
       thickness1.Bottom = 0.0;
-      thicknessAnimation1.From = new Thickness?(thickness1);
+      thicknessAnimation1.From = thickness1;
       Thickness thickness2 = new Thickness();
       thickness2.Left = 0.0;
       thickness2.Top = NewMargin;
       thickness2.Right = 0.0;
       thickness2.Bottom = 0.0;
-      thicknessAnimation1.To = new Thickness?(thickness2);
+      thicknessAnimation1.To = thickness2;
       thicknessAnimation1.Duration = new Duration(TimeSpan.FromSeconds(1.0));
       thicknessAnimation1.FillBehavior = FillBehavior.HoldEnd;
       thicknessAnimation1.EasingFunction = quadraticEase2;
