@@ -160,17 +160,15 @@ namespace EVRINO.Belsatix.App.Main.Pages
     /// </summary>
     private static void StackPannel_Animation(FrameworkElement StackPan, double Height)
     {
-      DoubleAnimation doubleAnimation1 = new DoubleAnimation();
-      doubleAnimation1.From = StackPan.Height;
-      doubleAnimation1.To = Height;
-      doubleAnimation1.Duration = new Duration(TimeSpan.FromSeconds(1.0));
-      doubleAnimation1.FillBehavior = FillBehavior.HoldEnd;
-      DoubleAnimation doubleAnimation2 = doubleAnimation1;
-      QuadraticEase quadraticEase1 = new QuadraticEase();
-      quadraticEase1.EasingMode = EasingMode.EaseInOut;
-      QuadraticEase quadraticEase2 = quadraticEase1;
-      doubleAnimation2.EasingFunction = quadraticEase2;
-      StackPan.BeginAnimation(FrameworkElement.HeightProperty, doubleAnimation2);
+      DoubleAnimation doubleAnimation = new DoubleAnimation();
+      doubleAnimation.From = StackPan.Height;
+      doubleAnimation.To = Height;
+      doubleAnimation.Duration = new Duration(TimeSpan.FromSeconds(1.0));
+      doubleAnimation.FillBehavior = FillBehavior.HoldEnd;
+      QuadraticEase ease = new QuadraticEase();
+      ease.EasingMode = EasingMode.EaseInOut;
+      doubleAnimation.EasingFunction = ease;
+      StackPan.BeginAnimation(FrameworkElement.HeightProperty, doubleAnimation);
     }
 
     /// <summary>
@@ -179,30 +177,28 @@ namespace EVRINO.Belsatix.App.Main.Pages
     /// </summary>
     private void Margin_Animation(double NewMargin)
     {
-      QuadraticEase quadraticEase1 = new QuadraticEase();
-      quadraticEase1.EasingMode = EasingMode.EaseInOut;
-      QuadraticEase quadraticEase2 = quadraticEase1;
-      ThicknessAnimation thicknessAnimation1 = new ThicknessAnimation();
-      Thickness thickness1 = new Thickness();
-      thickness1.Left = 0.0;
-      thickness1.Top = this._prevMargin;
-      thickness1.Right = 0.0;
-      thickness1.Bottom = 0.0;
-      thicknessAnimation1.From = thickness1;
-      Thickness thickness2 = new Thickness();
-      thickness2.Left = 0.0;
-      thickness2.Top = NewMargin;
-      thickness2.Right = 0.0;
-      thickness2.Bottom = 0.0;
-      thicknessAnimation1.To = thickness2;
-      thicknessAnimation1.Duration = new Duration(TimeSpan.FromSeconds(1.0));
-      thicknessAnimation1.FillBehavior = FillBehavior.HoldEnd;
-      thicknessAnimation1.EasingFunction = quadraticEase2;
-      ThicknessAnimation thicknessAnimation2 = thicknessAnimation1;
+      QuadraticEase ease = new QuadraticEase();
+      ease.EasingMode = EasingMode.EaseInOut;
+      ThicknessAnimation thicknessAnimation = new ThicknessAnimation();
+      Thickness from = new Thickness();
+      from.Left = 0.0;
+      from.Top = this._prevMargin;
+      from.Right = 0.0;
+      from.Bottom = 0.0;
+      thicknessAnimation.From = from;
+      Thickness to = new Thickness();
+      to.Left = 0.0;
+      to.Top = NewMargin;
+      to.Right = 0.0;
+      to.Bottom = 0.0;
+      thicknessAnimation.To = to;
+      thicknessAnimation.Duration = new Duration(TimeSpan.FromSeconds(1.0));
+      thicknessAnimation.FillBehavior = FillBehavior.HoldEnd;
+      thicknessAnimation.EasingFunction = ease;
       // The start point of the next slide is the target of this one, not the value reached on
       // screen. A slide that interrupts another one therefore jumps to the earlier target first.
       this._prevMargin = NewMargin;
-      this.CleaningAnimations.BeginAnimation(FrameworkElement.MarginProperty, thicknessAnimation2);
+      this.CleaningAnimations.BeginAnimation(FrameworkElement.MarginProperty, thicknessAnimation);
     }
 
     private void System_Cleaning_Animation()
@@ -555,15 +551,15 @@ namespace EVRINO.Belsatix.App.Main.Pages
     {
       // The horizontal and vertical scale factors relative to 1300x768. For a 1950x1152 grid both
       // are 1.5.
-      double num1 = this.Grid_Main.ActualWidth / this.controlDefaultWidth;
-      double num2 = this.Grid_Main.ActualHeight / this.controlDefaultHeight;
-      this.controlModificateHeight = num2;
-      this.CleaningAnimations.Prop_ScreenViewHeight = num2;
-      this.CleaningAnimations.Prop_ScreenViewWidth = num1;
+      double scaleX = this.Grid_Main.ActualWidth / this.controlDefaultWidth;
+      double scaleY = this.Grid_Main.ActualHeight / this.controlDefaultHeight;
+      this.controlModificateHeight = scaleY;
+      this.CleaningAnimations.Prop_ScreenViewHeight = scaleY;
+      this.CleaningAnimations.Prop_ScreenViewWidth = scaleX;
       // The animation column is 1440 units tall at reference size and scales with the height
       // factor, so the section offsets (140, -340, -940) stay lined up when multiplied by the same
       // factor.
-      this.CleaningAnimations.Height = 1440.0 * num2;
+      this.CleaningAnimations.Height = 1440.0 * scaleY;
       // Reapplies the current section offset at the new scale. At a scale of 1.5 the browser
       // offset becomes -510.
       this.Margin_Animation(this.CleaningAnimations_ActualMargin * this.controlModificateHeight);
