@@ -106,7 +106,7 @@ namespace EVRINO.Belsatix.App.Main.Helpers
                         (bool successm, string ip, int port) = H_Vpn.GetIpAndPort(connection);
 
                         // быстрая проверка на соединение
-                        bool tcp_success = H_Connection.CheckConnectionToIpAndPort(ip, port, 2000);
+                        bool tcp_success = H_Connection.CheckConnectionToIpAndPort(ip, port, AppConsts.Timeout_TcpConnection);
                         // The port probe has a 2000 ms limit, so an unreachable server fails here
                         // before any profile is generated.
                         if (!tcp_success)

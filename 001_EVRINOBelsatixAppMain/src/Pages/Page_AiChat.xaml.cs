@@ -1009,7 +1009,7 @@ namespace EVRINO.Belsatix.App.Main.Pages
         {
             Block_Copied.Visibility = Visibility.Visible;
 
-            await Task.Delay(5000);
+            await Task.Delay(AppConsts.Block_Copied_Timeout);
 
             Block_Copied.Visibility = Visibility.Hidden;
         }
@@ -1022,9 +1022,9 @@ namespace EVRINO.Belsatix.App.Main.Pages
         {
             flag_newMessagesisEmpty = false;
             flag_LoadMessagesNow = false;
-            await Task.Delay(500);
+            await Task.Delay(AppConsts.AiChat_ReloadDelay);
 
-            while (list_Observable_Data.Count() > 20)
+            while (list_Observable_Data.Count() > AppConsts.AiChat_MaxReloadMessages)
             {
                 list_Observable_Data.RemoveAt(0);
             }

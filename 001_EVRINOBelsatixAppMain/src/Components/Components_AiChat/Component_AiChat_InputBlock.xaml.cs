@@ -296,7 +296,7 @@ namespace EVRINO.Belsatix.App.Main.Components.Components_AiChat
                         }
                         files_Size += file_Size;
 
-                        if (files_Size < (5 * 1024 * 1024))
+                        if (files_Size < AppConsts.Max_Sum_Limit_Attach)
                         {
                             byte[] fileBytes;
                             try
