@@ -48,10 +48,9 @@ public partial class Component_Programm_InstalledProgrammObsColl : UserControl
 			{
 				Model_Program_Installed model_Program_Installed = new Model_Program_Installed();
 				model_Program_Installed.ID = item.ID;
-				string installLocation = item.InstallLocation;
 				// The icon is loaded from the file system for every program. Each call can touch
 				// the disk.
-				model_Program_Installed.ProgrammIcon = GetImage(item.DisplayIcon, installLocation);
+				model_Program_Installed.ProgrammIcon = GetImage(item.DisplayIcon, item.InstallLocation);
 				model_Program_Installed.ProgramName = item.Name;
 				model_Program_Installed.ProgramInstallDate = item.Date_Install_str;
 				// The _Sort fields keep the raw date and size for ordering. The _str values are
@@ -60,38 +59,35 @@ public partial class Component_Programm_InstalledProgrammObsColl : UserControl
 				model_Program_Installed.ProgramSize = item.DiskSize_str;
 				model_Program_Installed.ProgramSize_Sort = item.DiskSize;
 				model_Program_Installed.UninstallString = item.UninstallString;
-				Model_Program_Installed item2 = model_Program_Installed;
 				// A program already shown (same ID) is skipped as a duplicate.
-				if (!_list_Data_NotSorted.Any(x => x.ID == item2.ID))
+				if (!_list_Data_NotSorted.Any(x => x.ID == model_Program_Installed.ID))
 				{
-					_list_Data_NotSorted.Add(item2);
+					_list_Data_NotSorted.Add(model_Program_Installed);
 				}
 			}
-			foreach (Model_Program_Installed item3 in _list_Data_NotSorted.ToList())
+			foreach (Model_Program_Installed shown in _list_Data_NotSorted.ToList())
 			{
-				bool flag = false;
-				foreach (CProgramm item4 in value)
+				bool found = false;
+				foreach (CProgramm program in value)
 				{
-					Model_Program_Installed model_Program_Installed2 = new Model_Program_Installed();
-					model_Program_Installed2.ID = item4.ID;
-					string installLocation2 = item4.InstallLocation;
-					model_Program_Installed2.ProgrammIcon = GetImage(item4.DisplayIcon, installLocation2);
-					model_Program_Installed2.ProgramName = item4.Name;
-					model_Program_Installed2.ProgramInstallDate = item4.Date_Install_str;
-					model_Program_Installed2.ProgramInstallDate_Sort = item4.Date_Install;
-					model_Program_Installed2.ProgramSize = item4.DiskSize_str;
-					model_Program_Installed2.ProgramSize_Sort = item4.DiskSize;
-					model_Program_Installed2.UninstallString = item4.UninstallString;
-					Model_Program_Installed model_Program_Installed3 = model_Program_Installed2;
-					if (item3.ID == model_Program_Installed3.ID)
+					Model_Program_Installed incoming = new Model_Program_Installed();
+					incoming.ID = program.ID;
+					incoming.ProgrammIcon = GetImage(program.DisplayIcon, program.InstallLocation);
+					incoming.ProgramName = program.Name;
+					incoming.ProgramInstallDate = program.Date_Install_str;
+					incoming.ProgramInstallDate_Sort = program.Date_Install;
+					incoming.ProgramSize = program.DiskSize_str;
+					incoming.ProgramSize_Sort = program.DiskSize;
+					incoming.UninstallString = program.UninstallString;
+					if (shown.ID == incoming.ID)
 					{
-						flag = true;
+						found = true;
 						break;
 					}
 				}
-				if (!flag)
+				if (!found)
 				{
-					_list_Data_NotSorted.Remove(item3);
+					_list_Data_NotSorted.Remove(shown);
 				}
 			}
 		}
