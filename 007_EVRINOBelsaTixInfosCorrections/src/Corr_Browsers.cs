@@ -266,24 +266,24 @@ public class Corr_Browsers_Edge
             using SqliteConnection db = new("Data Source=" + db_path);
             try
             {
-            db.Open();
-            foreach (var CommandText in list_CommandText)
-            {
-                SqliteCommand command = new()
+                db.Open();
+                foreach (var CommandText in list_CommandText)
                 {
-                    Connection = db,
-                    CommandText = CommandText
-                };
-                SqliteDataReader result = command.ExecuteReader();
-            }
+                    SqliteCommand command = new()
+                    {
+                        Connection = db,
+                        CommandText = CommandText
+                    };
+                    SqliteDataReader result = command.ExecuteReader();
+                }
             }
             finally
             {
-            db.Close();
+                db.Close();
 
-            // Clears the pooled connection for this file so no handle stays open on the database
-            // after the method returns.
-            SqliteConnection.ClearPool(db);
+                // Clears the pooled connection for this file so no handle stays open on the database
+                // after the method returns.
+                SqliteConnection.ClearPool(db);
             }
         }
         catch (Exception ex)
@@ -531,23 +531,23 @@ public static class Corr_Browsers_Firefox
             using SqliteConnection db = new("Data Source=" + db_path);
             try
             {
-            db.Open();
-            foreach (var CommandText in list_CommandText)
-            {
-                SqliteCommand Command = new()
+                db.Open();
+                foreach (var CommandText in list_CommandText)
                 {
-                    Connection = db,
-                    CommandText = CommandText
-                };
-                // Only DELETE statements are passed in, so the reader returns no rows and is not
-                // read.
-                SqliteDataReader Result = Command.ExecuteReader(); //Выполняется только SQL-инструкция DELETE
-            }
+                    SqliteCommand Command = new()
+                    {
+                        Connection = db,
+                        CommandText = CommandText
+                    };
+                    // Only DELETE statements are passed in, so the reader returns no rows and is not
+                    // read.
+                    SqliteDataReader Result = Command.ExecuteReader(); //Выполняется только SQL-инструкция DELETE
+                }
             }
             finally
             {
-            db.Close();
-            SqliteConnection.ClearPool(db);
+                db.Close();
+                SqliteConnection.ClearPool(db);
             }
         }
         catch (Exception ex)

@@ -282,27 +282,27 @@ namespace EVRINO.BelsaTix.Infos.Corrections
                 using var connection = new SqliteConnection("Data Source=" + db_path);
                 try
                 {
-                connection.Open();
-                foreach (string text in list_CommandText)
-                {
-                    // Each statement is a separate command. A table that does not exist in this
-                    // database version throws here, and the remaining statements in the list are
-                    // skipped.
-                    var command = new SqliteCommand()
+                    connection.Open();
+                    foreach (string text in list_CommandText)
                     {
-                        Connection = connection,
-                        CommandText = text
-                    };
-                    command.ExecuteReader();
-                }
+                        // Each statement is a separate command. A table that does not exist in this
+                        // database version throws here, and the remaining statements in the list are
+                        // skipped.
+                        var command = new SqliteCommand()
+                        {
+                            Connection = connection,
+                            CommandText = text
+                        };
+                        command.ExecuteReader();
+                    }
                 }
                 finally
                 {
-                connection.Close();
-                // Releasing the pooled connection closes the underlying file handle, so the
-                // browser or a later folder delete is not blocked by a handle this process still
-                // holds open.
-                SqliteConnection.ClearPool(connection);
+                    connection.Close();
+                    // Releasing the pooled connection closes the underlying file handle, so the
+                    // browser or a later folder delete is not blocked by a handle this process still
+                    // holds open.
+                    SqliteConnection.ClearPool(connection);
                 }
             }
             catch (Exception ex)

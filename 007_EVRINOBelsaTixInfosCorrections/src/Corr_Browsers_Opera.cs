@@ -320,29 +320,29 @@ namespace EVRINO.BelsaTix.Infos.Corrections
                 {
                     try
                     {
-                    destinationConnection.Open();
-                    // Statements run in list order and the first one that throws, for example on a
-                    // table this database does not have, ends the loop; later tables in the list
-                    // are then left untouched and the method returns false.
-                    foreach (string commandText in list_CommandText)
-                    {
-                        SqliteCommand theCommand = new()
+                        destinationConnection.Open();
+                        // Statements run in list order and the first one that throws, for example on a
+                        // table this database does not have, ends the loop; later tables in the list
+                        // are then left untouched and the method returns false.
+                        foreach (string commandText in list_CommandText)
                         {
-                            Connection = destinationConnection,
-                            CommandText = commandText
-                        };
-                        // ExecuteReader runs the DELETE at once; the returned reader is never read
-                        // or disposed, so each statement commits on its own with no wrapping
-                        // transaction. A failure part way leaves earlier tables already emptied.
-                        theCommand.ExecuteReader();
-                    }
+                            SqliteCommand theCommand = new()
+                            {
+                                Connection = destinationConnection,
+                                CommandText = commandText
+                            };
+                            // ExecuteReader runs the DELETE at once; the returned reader is never read
+                            // or disposed, so each statement commits on its own with no wrapping
+                            // transaction. A failure part way leaves earlier tables already emptied.
+                            theCommand.ExecuteReader();
+                        }
                     }
                     finally
                     {
-                    destinationConnection.Close();
+                        destinationConnection.Close();
 
-                    // Free the file so other code can access it before do any other actions
-                    SqliteConnection.ClearPool(destinationConnection);
+                        // Free the file so other code can access it before do any other actions
+                        SqliteConnection.ClearPool(destinationConnection);
                     }
                 }
             }

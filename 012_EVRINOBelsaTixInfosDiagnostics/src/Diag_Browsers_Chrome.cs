@@ -340,27 +340,27 @@ namespace EVRINO.BelsaTix.Infos.Diagnostics
 				{
 					try
 					{
-					connection.Open();
+						connection.Open();
 
-					foreach (var commandText in list_CommandText)
-					{
-						int? result_count = ((SqliteCommand)new()
+						foreach (var commandText in list_CommandText)
 						{
-							Connection = connection,
-							CommandText = commandText
-						}).ExecuteScalar().ToInt_Nullable();
+							int? result_count = ((SqliteCommand)new()
+							{
+								Connection = connection,
+								CommandText = commandText
+							}).ExecuteScalar().ToInt_Nullable();
 
-						// Only positive counts are added, so an empty table adds nothing.
-						if (result_count is not null && result_count > 0)
-							count += (int)result_count;
-					}
+							// Only positive counts are added, so an empty table adds nothing.
+							if (result_count is not null && result_count > 0)
+								count += (int)result_count;
+						}
 					}
 					finally
 					{
-					connection.Close();
-					// Pooling keeps the file handle open after Close. Clearing the pool releases
-					// the database so that a later cleanup can delete or change it.
-					SqliteConnection.ClearPool(connection);
+						connection.Close();
+						// Pooling keeps the file handle open after Close. Clearing the pool releases
+						// the database so that a later cleanup can delete or change it.
+						SqliteConnection.ClearPool(connection);
 					}
 				}
 

@@ -306,22 +306,22 @@ namespace EVRINO.BelsaTix.Infos.Diagnostics
                 {
                     try
                     {
-                    connection.Open();
-                    foreach (string CommandText in list_CommandText)
-                    {
-                        // Null or non-positive scalars are skipped, so a failed conversion adds
-                        // nothing rather than failing the loop.
-                        int? c = new Microsoft.Data.Sqlite.SqliteCommand { Connection = connection, CommandText = CommandText }.ExecuteScalar().ToInt_Nullable();
-                        if (c != null && c > 0)
-                            COUNT += c.Value;
-                    }
+                        connection.Open();
+                        foreach (string CommandText in list_CommandText)
+                        {
+                            // Null or non-positive scalars are skipped, so a failed conversion adds
+                            // nothing rather than failing the loop.
+                            int? c = new Microsoft.Data.Sqlite.SqliteCommand { Connection = connection, CommandText = CommandText }.ExecuteScalar().ToInt_Nullable();
+                            if (c != null && c > 0)
+                                COUNT += c.Value;
+                        }
                     }
                     finally
                     {
-                    connection.Close();
-                    // Clearing the pool releases the pooled handle so the database file can be
-                    // deleted afterwards; without it the file can stay locked after Dispose.
-                    Microsoft.Data.Sqlite.SqliteConnection.ClearPool(connection); //releasing db file for deletion
+                        connection.Close();
+                        // Clearing the pool releases the pooled handle so the database file can be
+                        // deleted afterwards; without it the file can stay locked after Dispose.
+                        Microsoft.Data.Sqlite.SqliteConnection.ClearPool(connection); //releasing db file for deletion
                     }
                 }
             }

@@ -242,18 +242,18 @@ namespace EVRINO.BelsaTix.Infos.Diagnostics
                 {
                     try
                     {
-                    connection.Open();
-                    foreach (string CommandText in list_CommandText)
-                    {
-                        int? c = new Microsoft.Data.Sqlite.SqliteCommand { Connection = connection, CommandText = CommandText }.ExecuteScalar().ToInt_Nullable();
-                        if (c != null && c > 0)
-                            COUNT += c.Value;
-                    }
+                        connection.Open();
+                        foreach (string CommandText in list_CommandText)
+                        {
+                            int? c = new Microsoft.Data.Sqlite.SqliteCommand { Connection = connection, CommandText = CommandText }.ExecuteScalar().ToInt_Nullable();
+                            if (c != null && c > 0)
+                                COUNT += c.Value;
+                        }
                     }
                     finally
                     {
-                    connection.Close();
-                    Microsoft.Data.Sqlite.SqliteConnection.ClearPool(connection); //releasing db file for deletion
+                        connection.Close();
+                        Microsoft.Data.Sqlite.SqliteConnection.ClearPool(connection); //releasing db file for deletion
                     }
                 }
             }

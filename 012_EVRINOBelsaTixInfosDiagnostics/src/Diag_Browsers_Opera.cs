@@ -320,34 +320,34 @@ namespace EVRINO.BelsaTix.Infos.Diagnostics
                 {
                     try
                     {
-                    conn.Open();
-                    foreach (string text_query in list_CommandText)
-                    {
-                        // Each query returns a single COUNT(*) value. All the queries share the
-                        // one open connection.
-                        int? count_temp = new SqliteCommand
+                        conn.Open();
+                        foreach (string text_query in list_CommandText)
                         {
-                            Connection = conn,
-                            CommandText = text_query
-                        }
-                        .ExecuteScalar().ToInt_Nullable();
+                            // Each query returns a single COUNT(*) value. All the queries share the
+                            // one open connection.
+                            int? count_temp = new SqliteCommand
+                            {
+                                Connection = conn,
+                                CommandText = text_query
+                            }
+                            .ExecuteScalar().ToInt_Nullable();
 
-                        // Only positive results are added. A null scalar, or one the conversion
-                        // cannot turn into a number, is skipped, as is zero, so one odd query
-                        // cannot lower the total.
-                        if (count_temp > 0)
-                        {
-                            count += count_temp.Value;
+                            // Only positive results are added. A null scalar, or one the conversion
+                            // cannot turn into a number, is skipped, as is zero, so one odd query
+                            // cannot lower the total.
+                            if (count_temp > 0)
+                            {
+                                count += count_temp.Value;
+                            }
                         }
-                    }
                     }
                     finally
                     {
-                    conn.Close();
-                    // Closing a Microsoft.Data.Sqlite connection returns it to the pool with the
-                    // file still open. Clearing the pool releases the database file so the cleanup
-                    // step can delete or rewrite it afterwards.
-                    SqliteConnection.ClearPool(conn);
+                        conn.Close();
+                        // Closing a Microsoft.Data.Sqlite connection returns it to the pool with the
+                        // file still open. Clearing the pool releases the database file so the cleanup
+                        // step can delete or rewrite it afterwards.
+                        SqliteConnection.ClearPool(conn);
                     }
                 }
             }

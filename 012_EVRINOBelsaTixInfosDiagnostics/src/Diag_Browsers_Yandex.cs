@@ -290,22 +290,22 @@ public static class Diag_Browsers_Yandex {
 		try {
 			using var connection = new SqliteConnection("Data Source=" + db_path);
 			try {
-			connection.Open();
+				connection.Open();
 
-			foreach (string commandText in list_CommandText) {
-				var command = new SqliteCommand { Connection = connection, CommandText = commandText };
+				foreach (string commandText in list_CommandText) {
+					var command = new SqliteCommand { Connection = connection, CommandText = commandText };
 
-				// A null or non-numeric scalar adds nothing instead of failing.
-				int? count_row = command.ExecuteScalar().ToInt_Nullable();
-				if (count_row != null && count_row > 0) {
-					count += count_row.Value;
+					// A null or non-numeric scalar adds nothing instead of failing.
+					int? count_row = command.ExecuteScalar().ToInt_Nullable();
+					if (count_row != null && count_row > 0) {
+						count += count_row.Value;
+					}
 				}
-			}
 			} finally {
-			connection.Close();
-			// Clearing the pool releases the file handle so the database is not kept open after
-			// the read.
-			SqliteConnection.ClearPool(connection);
+				connection.Close();
+				// Clearing the pool releases the file handle so the database is not kept open after
+				// the read.
+				SqliteConnection.ClearPool(connection);
 			}
 		} catch (Exception ex) {
 			_log.LogDebug(ex, ex.Message);
