@@ -505,10 +505,6 @@ namespace EVRINO.Belsatix.App.Main
         {
             Action_Update action_Update = new Action_Update();
 
-            // The handlers are attached after CheckForUpdate returns. They receive only events
-            // raised later, not any raised during the check itself.
-            action_Update.CheckForUpdate();
-
             action_Update.Ev_ForceUpdate += (o, e) => {
                 // forced, с установкой связи без подтверждения пользователя -
                 AppConfigWPF.FlagArg_isUpdatePlanned = true;
@@ -518,6 +514,8 @@ namespace EVRINO.Belsatix.App.Main
                 // manual, оповещения + выдача окна
                 AppConfigWPF.FlagArg_isUpdatePlanned = true;
             };
+            // The handlers are attached first, so a result of the check is not missed.
+            action_Update.CheckForUpdate();
         }
 
         private static void CleanupAfterUpdate()

@@ -1418,8 +1418,7 @@ namespace EVRINO.Belsatix.App.Main
 						// Action_Vpn_Connect pick on its own.
 						int? vpnserverid = new Setups().GetIntVal(nameof(AppProps.Servers_LastConnectedVpnServerID));
 						Action_Vpn_Connect action_Vpn_Connect = new Action_Vpn_Connect();
-						action_Vpn_Connect.Start_Once(VpnServerID: vpnserverid, TryNext: true);
-						// Both handlers are attached right after Start_Once. They marshal through
+						// Both handlers are attached before Start_Once. They marshal through
 						// Dispatcher.Invoke because the action raises them from its own thread.
 						action_Vpn_Connect.Ev_OK_Connection += (Sender, Ev) =>
 						{
@@ -1451,6 +1450,7 @@ namespace EVRINO.Belsatix.App.Main
 								page_Home.Component_SecureNetwork.Button_Server.Act_SetCountry(AppConfigWPF.ConnectedVpnServerCountry);
 							});
 						};
+						action_Vpn_Connect.Start_Once(VpnServerID: vpnserverid, TryNext: true);
 					}
 				}
 				else
@@ -1717,7 +1717,6 @@ namespace EVRINO.Belsatix.App.Main
 						await Task.Delay(2000);
 						int? vpnserverid = new Setups().GetIntVal(nameof(AppProps.Servers_LastConnectedVpnServerID));
 						Action_Vpn_Connect action_Vpn_Connect = new Action_Vpn_Connect();
-						action_Vpn_Connect.Start_Once(VpnServerID: vpnserverid, TryNext: true);
 						action_Vpn_Connect.Ev_OK_Connection += (Sender, Ev) =>
 						{
 							Dispatcher.Invoke(() =>
@@ -1746,6 +1745,7 @@ namespace EVRINO.Belsatix.App.Main
 								page_Home.Component_SecureNetwork.Button_Server.Act_SetCountry(AppConfigWPF.ConnectedVpnServerCountry);
 							});
 						};
+						action_Vpn_Connect.Start_Once(VpnServerID: vpnserverid, TryNext: true);
 					}
 					else
 					{

@@ -256,7 +256,6 @@ public partial class Page_ServersVPN : UserControl
                 if (id != null)
                 {
                     var act = new Action_Vpn_Connect();
-                    act.Start_Once(id, false);
 
                     act.Ev_OK_Connection += (Sender, Ev) =>
                     {
@@ -319,6 +318,7 @@ public partial class Page_ServersVPN : UserControl
                             }
                         });
                     };
+                    act.Start_Once(id, false);
                 }
 
                 else
