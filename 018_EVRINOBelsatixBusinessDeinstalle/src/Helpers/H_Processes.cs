@@ -10,6 +10,8 @@ namespace EVRINO.Belsatix.Business_Deinstaller.Helpers
     public class H_Processes
     {
         const int WM_CLOSE = 0x10;
+        /// <summary>How long the app gets to close on request before it is killed</summary>
+        const int CloseTimeoutMs = 10000;
 
 
 
@@ -52,8 +54,8 @@ namespace EVRINO.Belsatix.Business_Deinstaller.Helpers
                 if (wHandle != 0)
                 {
                     PostMessage(wHandle, WM_CLOSE, new IntPtr(0), new IntPtr(0));
-                    if (!belsatixProcess.HasExited)
-                        belsatixProcess.WaitForExit();
+                    if (!belsatixProcess.HasExited && !belsatixProcess.WaitForExit(CloseTimeoutMs))
+                        belsatixProcess.Kill();
                 }
             }
         }

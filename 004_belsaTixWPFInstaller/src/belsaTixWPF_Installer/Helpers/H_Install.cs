@@ -17,6 +17,11 @@ namespace belsaTixWPF_Installer.Helpers
         /// </summary>
         private const int WM_CLOSE = 0x0010;
 
+        /// <summary>
+        /// How long the app gets to close on request before it is killed.
+        /// </summary>
+        private const int CloseTimeoutMs = 10000;
+
         [DllImport("user32.dll", SetLastError = true, CharSet = CharSet.Auto)]
         public static extern IntPtr FindWindow(string lpClassName, string lpWindowName); // Нашли хэндл окна приложения
 
@@ -82,12 +87,11 @@ namespace belsaTixWPF_Installer.Helpers
                     if (hWnd != 0)
                     {
                         // WM_CLOSE is posted, not sent, so only the wait below makes this call
-                        // block. WaitForExit has no timeout: if the app never exits, this call
-                        // never returns.
+                        // block. A process that has not exited when the wait ends is killed.
                         IntPtr ret = PostMessage(hWnd, WM_CLOSE, new IntPtr(0), new IntPtr(0));
                         if(!proc.HasExited) 
                         {
-                            proc.WaitForExit();
+                            if (!proc.WaitForExit(CloseTimeoutMs)) proc.Kill();
                         }
                     }
                 }
