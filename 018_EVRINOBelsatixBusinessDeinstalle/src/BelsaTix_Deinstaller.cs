@@ -60,10 +60,9 @@ namespace EVRINO.Belsatix.Business_Deinstaller
             // Packages are uninstalled before files and registry cleanup, because the product
             // lookup reads the Installer registry keys that DeleteRegestry removes later.
             DeleteMsies();
-            // Checked after DeleteMsies, so files are deleted only when a matching Installer
-            // product entry is still present. If every package was uninstalled and its entry
-            // removed, this count is zero and the file phase is skipped.
-            if (H_Regestry.GetMsiProducts().Count != 0)
+            // Checked after DeleteMsies, so files are deleted once no matching Installer product
+            // entry is left. If a package could not be uninstalled, the file phase is skipped.
+            if (H_Regestry.GetMsiProducts().Count == 0)
                 DeleteFiles();
             // Runs even when the file phase was skipped, so leftover registry entries are always
             // attempted.
