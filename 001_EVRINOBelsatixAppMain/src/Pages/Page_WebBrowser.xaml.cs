@@ -10,7 +10,7 @@ namespace EVRINO.Belsatix.App.Main.Pages
         /// Sets the browser zoom and the box text together; the TextChanged handler then applies
         /// the same zoom again.
         /// </summary>
-        public double Prop_Zoom { set { this.Browser_Main.ZoomFactor = value; this.TextBox_Scale.Text = value.ToString(); } }
+        public double Prop_Zoom { set { this.Browser_Main.ZoomFactor = value; this.TextBox_Scale.Text = value.ToString(System.Globalization.CultureInfo.InvariantCulture); } }
         public string Prop_Title { set { this.TextBlock_Title.Text = value; } }
         public string Prop_Description { set { this.TextBlock_Description.Text = value; } }
         public event RoutedEventHandler Ev_GoBack;
@@ -43,13 +43,13 @@ namespace EVRINO.Belsatix.App.Main.Pages
             {
                 e.Handled = true;
                 this.TextBox_Scale.Text = "0.";
-                this.TextBox_Scale.TabIndex = 2;
+                this.TextBox_Scale.CaretIndex = 2;
             }
             if (e.Text == "0" && this.TextBox_Scale.Text.Length <= 0)
             {
                 e.Handled = true;
                 this.TextBox_Scale.Text = "0.";
-                this.TextBox_Scale.TabIndex = 2;
+                this.TextBox_Scale.CaretIndex = 2;
             }
         }
 
@@ -81,9 +81,8 @@ namespace EVRINO.Belsatix.App.Main.Pages
 
             if (double.TryParse(inputText, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out double result))
             {
-                // Decreases only while positive; from 0.1 the result reaches 0.0 and is still
-                // applied to the browser.
-                if (result > 0)
+                // Decreases only while above 0.1, so the zoom never reaches 0.
+                if (result > 0.1)
                 {
                     result -= 0.1;
                     this.TextBox_Scale.Text = result.ToString("F1", System.Globalization.CultureInfo.InvariantCulture);
